@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 
-using TUtilities.Classes;
 
 namespace peltevo.SportPro3.Data
 {

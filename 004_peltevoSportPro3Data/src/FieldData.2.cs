@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Data;
-using peltevo.SportPro3.Data.Null;
 
 namespace peltevo.SportPro3.Data
 {
@@ -192,7 +191,7 @@ namespace peltevo.SportPro3.Data
                         tempRow["LineMode"] = ((ItemLine)oItem).LineMode;
                         // Only curved or zone-end lines store a curve point, and only line types
                         // that allow a second curve store the spare point.
-                        if (((ItemLine)oItem).LineMode != enLineMode.DrawNormal)
+                        if (((ItemLine)oItem).LineMode != enLineMode.Normal)
                         {
                             tempRow["ZoneEndPointId"] = ((ItemLine)oItem).CurvePoint.PointId;
                             if (((ItemLine)oItem).LineType.CanCurve2nd)
@@ -391,7 +390,7 @@ namespace peltevo.SportPro3.Data
             Item oItem = null;
             FieldSize oSize = new FieldSize(0,0);
             // None and Delay make no item and return null, so callers must allow for that.
-            if ((iType == enItemType.None) || (iType == enItemType.Delay))
+            if ((iType == enItemType.Unkown) || (iType == enItemType.Delay))
             {
                 return oItem; //NOTE: This should never happen
             }

@@ -392,7 +392,7 @@ namespace peltevo.SportPro3.Data
                         FieldData.ItemLine newLine = (FieldData.ItemLine)newItem;
                         // Straight lines have no curve points. A second curve point exists only
                         // when the line type allows a second curve.
-                        if (newLine.LineMode != enLineMode.Straight)
+                        if (newLine.LineMode != enLineMode.Normal)
                         {
                             newLine.CurvePoint = copy.Points[copy.Points.IndexOf(((FieldData.ItemLine)item).CurvePoint.PointId)];
                             if (newLine.LineType.CanCurve2nd)

@@ -175,11 +175,11 @@ namespace peltevo.SportPro3.Data {
                 ItemAssociation oAssociation = this;
                 // associations are always a straight line other then the main association (end to end)
                 bool bFound = false;
-                if (oAssociation.AssociationMode == enAssociationMode.Line || oAssociation.AssociationMode == enAssociationMode.Label) {
+                if (oAssociation.AssociationMode == enAssociationMode.Normal || oAssociation.AssociationMode == enAssociationMode.Label) {
                     if (oAssociation.TargetItem.ItemType == enItemType.Line) {
                         ItemLine oLine = oAssociation.TargetItem as ItemLine;
                         // get the line-style for hittesting
-                        if (oLine.LineMode == enLineMode.Line) {
+                        if (oLine.LineMode == enLineMode.Normal) {
                             // A straight line also counts the line item's width (ItemPoint.Wi) as
                             // part of the hit area.
                             bFound = LineUtils.HitTest(oAssociation.SourceXi, oAssociation.SourceYi, oAssociation.TargetXi, oAssociation.TargetYi, (int)Math.Round((double)X), (int)Math.Round((double)Y), 3, oLine.ItemPoint.Wi);
@@ -239,13 +239,13 @@ namespace peltevo.SportPro3.Data {
                 ItemAssociation oAssociation = this;
                 int iDis = 0;
 
-                if (oAssociation.AssociationMode == enAssociationMode.Line || oAssociation.AssociationMode == enAssociationMode.Label) {
+                if (oAssociation.AssociationMode == enAssociationMode.Normal || oAssociation.AssociationMode == enAssociationMode.Label) {
                     if (oAssociation.TargetItem.ItemType == enItemType.Line) {
                         ItemLine oLine = oAssociation.TargetItem as ItemLine;
                         // The halfway point is measured along the line from the source, not taken
                         // as the average of the two end points. For a straight line the two give
                         // nearly the same result.
-                        if (oLine.LineMode == enLineMode.Line) {
+                        if (oLine.LineMode == enLineMode.Normal) {
                             iDis = LineUtils.DistanceLine(oAssociation.SourceXi, oAssociation.SourceYi, oAssociation.TargetXi, oAssociation.TargetYi);
                             // halfen..
                             iDis = iDis / 2;
@@ -294,7 +294,7 @@ namespace peltevo.SportPro3.Data {
             /// null, so callers must check for it.
             /// </summary>
             public FieldPoint GetPoint() {
-                if (AssociationMode == enAssociationMode.Line || AssociationMode == enAssociationMode.Label) {
+                if (AssociationMode == enAssociationMode.Normal || AssociationMode == enAssociationMode.Label) {
                     return TargetItem.ItemPoint;
                 } else {
                     return null;
@@ -422,7 +422,7 @@ namespace peltevo.SportPro3.Data {
                 bool bEnd = false;
                 for (int i = 0; !bEnd && i < this.Count; i++) {
                     ItemAssociation ass = this[i];
-                    if (ass.AssociationMode == enAssociationMode.Line) {
+                    if (ass.AssociationMode == enAssociationMode.Normal) {
                         if (ass.TargetItem.ItemPoint.IsSelected) {
                             list.Add(ass);
                         } else {
@@ -438,7 +438,7 @@ namespace peltevo.SportPro3.Data {
                 foreach (ItemAssociation ass in this) {
                     // Only rendered Line associations are counted. Delays, labels and hidden lines
                     // are left out.
-                    if (ass.SourceItem.ItemPoint.PointId == oPoint.PointId && ass.AssociationMode == enAssociationMode.Line && !ass.NotRendered) {
+                    if (ass.SourceItem.ItemPoint.PointId == oPoint.PointId && ass.AssociationMode == enAssociationMode.Normal && !ass.NotRendered) {
                         list.Add(ass);
                     }
                 }
@@ -448,7 +448,7 @@ namespace peltevo.SportPro3.Data {
             public ItemAssociationList GetTargetItemsByPoint(FieldPoint oPoint) {
                 ItemAssociationList list = new ItemAssociationList();
                 foreach (ItemAssociation ass in this) {
-                    if (ass.TargetItem.ItemPoint.PointId == oPoint.PointId && ass.AssociationMode == enAssociationMode.Line && !ass.NotRendered) {
+                    if (ass.TargetItem.ItemPoint.PointId == oPoint.PointId && ass.AssociationMode == enAssociationMode.Normal && !ass.NotRendered) {
                         list.Add(ass);
                     }
                 }
@@ -495,7 +495,7 @@ namespace peltevo.SportPro3.Data {
                     ItemAssociation ass = this[i];
                     if (ass.ItemId != iAssId) {
                         if ( ! ass.TargetItem.IsBaseLineType(enBaseLineType.Hit) &&
-                            ass.AssociationMode == enAssociationMode.Line && !ass.NotRendered) {
+                            ass.AssociationMode == enAssociationMode.Normal && !ass.NotRendered) {
                             iSum += ass.FrameTotal().Frames;
                         }
                     } else {
@@ -517,7 +517,7 @@ namespace peltevo.SportPro3.Data {
                     if (ass.ItemId != iAssId) {
                         // do not count the frames of waiting before the ball is hit, cause this is not followed.
                         if (!ass.TargetItem.IsBaseLineType(enBaseLineType.Hit) &&
-                            ass.AssociationMode == enAssociationMode.Line && !ass.NotRendered) {
+                            ass.AssociationMode == enAssociationMode.Normal && !ass.NotRendered) {
                             iSum += ass.FrameTotal().Frames;
                         }
                     } else {
@@ -602,7 +602,7 @@ namespace peltevo.SportPro3.Data {
                 FrameParentList list = new FrameParentList();
                 while (!bEnd && i < this.Count) {
                     ItemAssociation obj = this[i];
-                    if (obj.ItemId != iAssId && obj.AssociationMode == enAssociationMode.Line) {
+                    if (obj.ItemId != iAssId && obj.AssociationMode == enAssociationMode.Normal) {
                         list.Add(obj.FrameDepend);
                     } else {
                         bEnd = true;
@@ -815,7 +815,7 @@ namespace peltevo.SportPro3.Data {
                     oAssociation.SourceItem.TagAssociation.Add(oAssociation);
                 } else if (oAssociation.AssociationMode == enAssociationMode.Direction) {
                     oAssociation.SourceItem.DirectionAssociation.Add(oAssociation);
-                } else if (oAssociation.AssociationMode == enAssociationMode.Line) {
+                } else if (oAssociation.AssociationMode == enAssociationMode.Normal) {
                     // add association to item
                     oAssociation.SourceItem.SourceAssociation.Add(oAssociation);
                     oAssociation.TargetItem.TargetAssociation.Add(oAssociation);
@@ -893,7 +893,7 @@ namespace peltevo.SportPro3.Data {
                     oAssociation.SourceItem.TagAssociation.Remove(oAssociation);
                 } else if (oAssociation.AssociationMode == enAssociationMode.Direction) {
                     oAssociation.SourceItem.DirectionAssociation.Remove(oAssociation);
-                } else if (oAssociation.AssociationMode == enAssociationMode.Line) {
+                } else if (oAssociation.AssociationMode == enAssociationMode.Normal) {
                     // remove association to item
                     oAssociation.SourceItem.SourceAssociation.Remove(oAssociation);
                     oAssociation.TargetItem.TargetAssociation.Remove(oAssociation);

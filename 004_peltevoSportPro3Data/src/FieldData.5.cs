@@ -517,7 +517,7 @@ namespace peltevo.SportPro3.Data
 				{
 					oAssoc = TraceAssociation[ n ];
 					
-					if( oAssoc.AssociationMode == enAssociationMode.None )
+					if( oAssoc.AssociationMode == enAssociationMode.Normal )
 					{
 						if( oAssoc.TargetItem.IsBaseLineType(enBaseLineType.Hit) == false ||
 						   (oAssoc.TargetItem.IsBaseLineType(enBaseLineType.Hit) &&
@@ -884,7 +884,7 @@ namespace peltevo.SportPro3.Data
 				ItemList objRes = new ItemList();
 				foreach(FieldData.Item objRec in objTemp.GetItemsByType(enItemType.Line))
 				{
-					if(((ItemLine)objRec).LineMode != enLineMode.Straight)
+					if(((ItemLine)objRec).LineMode != enLineMode.Normal)
 					{
 						objRes.Add(objRec);
 					}
@@ -1382,7 +1382,7 @@ namespace peltevo.SportPro3.Data
 						for(int i = 0; i < oItem.TraceAssociation.Count; i++)
 						{
 							ItemAssociation oAssoc = oItem.TraceAssociation[i];
-							if(oAssoc.AssociationMode == enAssociationMode.None && oAssoc.TargetItem.ItemType == enItemType.Line)
+							if(oAssoc.AssociationMode == enAssociationMode.Normal && oAssoc.TargetItem.ItemType == enItemType.Line)
 							{
 								// also only balls may use hits
 								if(
@@ -1462,7 +1462,7 @@ namespace peltevo.SportPro3.Data
 						for(int i = 0; i < oItem.TraceAssociation.Count; i++)
 						{
 							ItemAssociation oAssoc = oItem.TraceAssociation[i];
-							if(oAssoc.AssociationMode == enAssociationMode.None && oAssoc.TargetItem.ItemType == enItemType.Line)
+							if(oAssoc.AssociationMode == enAssociationMode.Normal && oAssoc.TargetItem.ItemType == enItemType.Line)
 							{
 								// also only balls may use hits
 								if(

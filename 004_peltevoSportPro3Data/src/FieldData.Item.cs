@@ -260,17 +260,17 @@ public string ToHTML() {
 	string str = "";
 	str += string.Format("{0} - [{1}] - [{2}]", IdToHTML(), this.SourceItem.ToHTML(), this.TargetItem.ToHTML());
 	if (this.PrevAssociationId != -1) {
-		str += string.Format(" P: {0}", this.IdToHTML(this.PrevAssociationId));
+		str += string.Format(" P: {0}", IdToHTML(this.PrevAssociationId));
 	} else {
 		str += " P: NA";
 	}
 	if (this.NextAssociationId != -1) {
-		str += string.Format(" N: {0}", this.IdToHTML(this.NextAssociationId));
+		str += string.Format(" N: {0}", IdToHTML(this.NextAssociationId));
 	} else {
 		str += " N: NA";
 	}
 	if (this.RefAssociationId != 0) {
-		str += string.Format(" R: {0}", this.IdToHTML(this.RefAssociationId));
+		str += string.Format(" R: {0}", IdToHTML(this.RefAssociationId));
 	}
 	if (this.Ball != null) {
 		str += string.Format(" B: {0}", this.Ball.IdToHTML());
@@ -603,7 +603,7 @@ private void SetLineFramePassing(ItemAssociation oAssociation) {
 		this.SetFrameDepend();
 		this.SetParentList();
 	} else {
-		this.SetParentList(oAssociation.RefAssociation, oAssociation.ParentsList);
+		SetParentList(oAssociation.RefAssociation, oAssociation.ParentsList);
 	}
 	this.SetLineFramesByMode(oAssociation, iPassMode, false);
 

@@ -231,7 +231,7 @@ namespace peltevo.SportPro3.Data
                 default:
                     // None and Delay are accepted, so the drag ends normally, but they never
                     // create an item.
-                    if (bSave && iType != enItemType.None && iType != enItemType.Delay)
+                    if (bSave && iType != enItemType.Unkown && iType != enItemType.Delay)
                     {
                         oNewItem = this.Data.AddItem(iType, oImgInfo.Title, oImgInfo.Id, e.X, e.Y, oViewCtrl.CurrentLayer);
                         UndoItemOwner oUndoItem = new UndoItemOwner();

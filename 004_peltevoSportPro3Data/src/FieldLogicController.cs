@@ -85,9 +85,9 @@ namespace peltevo.SportPro3.Data
 					//Show the Tools - or.. was clicked?
 					ProcessToolAction(this.oFieldTools.MouseUp(e), e);
 
-					// The tool bar closes itself by switching its Mode off, and the State follows
+					// The tool bar closes itself by switching its State off, and the State follows
 					// here so painting and hit tests stop.
-					if (this.oFieldTools.Mode == FieldTools.enMode.Off)
+					if (this.oFieldTools.State == FieldTools.enState.Off)
 					{
 						this.oFieldTools.State = FieldTools.enState.Off;
 					}
@@ -2231,8 +2231,8 @@ namespace peltevo.SportPro3.Data
 					 // The undo entry holds the live item, not a copy taken before the toggle.
 					 oUndo.Item = oItem;
 
-					 // The arrow toggles between Arrow and Round.
-					 oItem.ArrowHeadStart = (oItem.ArrowHeadStart == enLineCap.Arrow) ? enLineCap.Round : enLineCap.Arrow;
+					 // The arrow toggles between Arrow and None.
+					 oItem.ArrowHeadStart = (oItem.ArrowHeadStart == enLineCap.Arrow) ? enLineCap.None : enLineCap.Arrow;
 
 				    Data.UndoList.Add(oUndo);
 				 }
@@ -2259,7 +2259,7 @@ namespace peltevo.SportPro3.Data
 				 {
 					 oUndo.Item = oItem;
 
-					 oItem.ArrowHeadEnd = (oItem.ArrowHeadEnd == enLineCap.Arrow) ? enLineCap.Round : enLineCap.Arrow;
+					 oItem.ArrowHeadEnd = (oItem.ArrowHeadEnd == enLineCap.Arrow) ? enLineCap.None : enLineCap.Arrow;
 
 				    Data.UndoList.Add(oUndo);
 				 }

@@ -179,7 +179,7 @@ namespace peltevo.SportPro3.Data
                                 float fPosPercent = (float)dummyFrame / (float)oTotal.FramesLine;
                                 FieldData.ItemLine line = oAsso.TargetItem as FieldData.ItemLine;
                                 ((FieldData.ItemBall)oItem).PlayPassMode = line.LineType.LinePassMode;
-                                if (line.LineType.LinePassMode != enLinePassMode.None)
+                                if (line.LineType.LinePassMode != enLinePassMode.Normal)
                                 {
                                     int iTotalImages = this.Data.Images.GetById(oItem.ImageId).GetTotalImages(line.LineType.LinePassMode);
                                     int iPos = (int)Math.Round(iTotalImages * fPosPercent) - 1;
@@ -317,7 +317,7 @@ namespace peltevo.SportPro3.Data
             FieldData.ItemLine line = oAss.TargetItem as FieldData.ItemLine;
             if (line != null)
             {
-                if (line.LineMode == enLineMode.Line)
+                if (line.LineMode == enLineMode.Normal)
                 {
                     if (!oAss.TargetItem.Hidden)
                     {

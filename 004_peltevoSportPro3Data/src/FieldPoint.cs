@@ -482,7 +482,7 @@ namespace peltevo.SportPro3.Data
             float fX = 0, fY = 0;
 
             // Example with fSize 600 and a figure at (100, 40): the result is (40, 500).
-            if (iRotation == enFieldRotation.Minus90)
+            if (iRotation == enFieldRotation.Horizontal)
             {
                 fX = this.PointY;
                 // Zones are anchored at their top-left corner, so their width is subtracted as

@@ -213,7 +213,7 @@ namespace peltevo.SportPro3.Data {
               // Curved or other non-normal lines also need their control point copied into the
               // target layer and registered.
               if ( oAssociation.TargetItem.ItemType == enItemType.Line &&
-                   ((FieldData.ItemLine)oAssociation.TargetItem).LineMode != FieldData.ItemLine.enLineMode.Normal ) {
+                   ((FieldData.ItemLine)oAssociation.TargetItem).LineMode != enLineMode.Normal ) {
                 ((FieldData.ItemLine)oItemNew).LineMode   = ((FieldData.ItemLine)oAssociation.TargetItem).LineMode;
                 ((FieldData.ItemLine)oItemNew).CurvePoint = ((FieldData.ItemLine)oAssociation.TargetItem).CurvePoint.Copy();
                 ((FieldData.ItemLine)oItemNew).CurvePoint.LayerId = iLayerId;

@@ -27,7 +27,7 @@ namespace peltevo.SportPro3.Data
             {
                 // After a successful open, the logic controller, view info and verifier are
                 // rebuilt, because they point at the newly opened document.
-                this.oLogicCtrl = new FieldData.FieldLogicController(this.oDoc.Data, this.oDoc.FieldInfo, this.oView);
+                this.oLogicCtrl = new FieldLogicController(this.oDoc.Data, this.oDoc.FieldInfo, this.oView);
                 this.oView.Info = this.oDoc.FieldInfo;
                 this.oVerifier = new FieldVerifier(this.oDoc, this.oSportCtrl);
 

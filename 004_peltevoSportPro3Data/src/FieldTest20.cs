@@ -1,7 +1,5 @@
 using System.IO;
 
-using TUtilities;
-using TUtilities.Classes;
 
 namespace peltevo.SportPro3.Data
 {

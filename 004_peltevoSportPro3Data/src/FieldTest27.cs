@@ -1,5 +1,5 @@
-using FieldData;
-using FieldTools;
+using static peltevo.SportPro3.Data.FieldData;
+using static peltevo.SportPro3.Data.FieldTools;
 
 namespace peltevo.SportPro3.Data
 {

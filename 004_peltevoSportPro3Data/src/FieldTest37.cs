@@ -1,7 +1,7 @@
 using System;
 
-using FieldTools;
-using FieldData;
+using static peltevo.SportPro3.Data.FieldTools;
+using static peltevo.SportPro3.Data.FieldData;
 
 namespace peltevo.SportPro3.Data
 {

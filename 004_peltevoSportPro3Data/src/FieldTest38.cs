@@ -28,7 +28,7 @@ namespace peltevo.SportPro3.Data
             {
                 this.oDoc = new SportDocDrill(this.AppInfo, this.oSportCtrl, this.oView);
                 this.oDoc.Open(@"C:\Projects\Sport Pro\Plays\brokenIt3.hpf");
-                this.oLogicCtrl = new FieldData.FieldLogicController(this.oDoc.Data, this.oDoc.FieldInfo, this.oView);
+                this.oLogicCtrl = new FieldLogicController(this.oDoc.Data, this.oDoc.FieldInfo, this.oView);
                 this.oView.Info = this.oDoc.FieldInfo;
                 this.oVerifier = new FieldVerifier(this.oDoc, this.oSportCtrl);
 

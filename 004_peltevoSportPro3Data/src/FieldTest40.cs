@@ -1,5 +1,3 @@
-using TUtilities;
-using TUtilities.Classes;
 
 namespace peltevo.SportPro3.Data
 {

@@ -1,5 +1,3 @@
-using TUtilities;
-using TUtilities.Classes;
 
 namespace peltevo.SportPro3.Data
 {
@@ -46,7 +44,7 @@ namespace peltevo.SportPro3.Data
 			var iCountItems = oDoc.Data.Items.Count;
 
 			// The checks run only if an item is found at p2; otherwise only Verify runs.
-			if (oItem != null && oItem.SelectableType == enSelectableType.Item)
+			if (oItem != null && oItem.SelectableType == enSelectableType.Point)
 			{
 				var oColItems = oDoc.Data.Items.GetItemsByPoint(oItem.GetPoint());
 				oLogicCtrl.ProcessMenuDeleteLine(oColItems, 0);

@@ -1,7 +1,7 @@
 using System;
 
-using FieldData;
-using FieldTools;
+using static peltevo.SportPro3.Data.FieldData;
+using static peltevo.SportPro3.Data.FieldTools;
 
 namespace peltevo.SportPro3.Data
 {

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 
-using FieldData;
-using FieldTools;
+using static peltevo.SportPro3.Data.FieldData;
+using static peltevo.SportPro3.Data.FieldTools;
 
 namespace peltevo.SportPro3.Data
 {

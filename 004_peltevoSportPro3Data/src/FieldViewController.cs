@@ -208,7 +208,7 @@ namespace peltevo.SportPro3.Data
             bool flagHandled = false;
             if (iKeyCode == enKeys.Space)
             {
-                if (oFieldLogic.MouseState == enFieldMouseState.None)
+                if (oFieldLogic.MouseState == FieldLogicBase.enMouseState.None)
                 {
                     View_SetZoneCursor(enZoneGrabHandle.All);
                     oFieldLogic.MoveField();

@@ -270,7 +270,7 @@ namespace peltevo.SportPro3.Data
             LineTypeList newlist = new LineTypeList();
             foreach (LineTypeInfo oInfo in this)
             {
-                if (oInfo.Mode == mode || oInfo.Mode == enBaseLineMode.Unknown)
+                if (oInfo.Mode == mode || oInfo.Mode == enBaseLineMode.Both)
                 {
                     if (oInfo.ReplacedId == -1 && oInfo.BaseType == iBase && oInfo.ReplacedId == -1)
                         newlist.Add(oInfo);
@@ -284,7 +284,7 @@ namespace peltevo.SportPro3.Data
             LineTypeList newlist = new LineTypeList();
             foreach (LineTypeInfo oInfo in this)
             {
-                if (oInfo.Mode == mode || oInfo.Mode == enBaseLineMode.Unknown)
+                if (oInfo.Mode == mode || oInfo.Mode == enBaseLineMode.Both)
                 {
                     if (oInfo.ReplacedId == -1) newlist.Add(oInfo);
                 }

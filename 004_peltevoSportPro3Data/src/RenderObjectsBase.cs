@@ -379,7 +379,7 @@ namespace peltevo.SportPro3.Data
 
       // The mode branches are exclusive. A LineToPoint association with CanShowLines off draws
       // nothing, because later branches check only their own mode.
-      if (oAss.AssociationMode == enAssociationMode.LineToPoint && this.Config.CanShowLines)
+      if (oAss.AssociationMode == enAssociationMode.Normal && this.Config.CanShowLines)
       {
         // Only line targets that are not hidden are drawn. RenderLine and its helpers cast the
         // target to ItemLine.
@@ -463,7 +463,7 @@ namespace peltevo.SportPro3.Data
     private bool CanRenderLine(FieldData.ItemAssociation oAss, int iFrame)
     {
       bool bCanDraw = false;
-      if (oAss.AssociationMode == enAssociationMode.LineToPoint)
+      if (oAss.AssociationMode == enAssociationMode.Normal)
       {
         FieldData.ItemAssociation oCurrentAss;
         // Finds the association the owner is on at this frame. When there is none, only mode All
@@ -621,7 +621,7 @@ namespace peltevo.SportPro3.Data
       // The start is moved toward the first control point it heads to: the end point for a
       // straight line, the curve for a curve, the rebound point for a rebound. Any other mode
       // keeps the raw source point.
-      if (oLine.LineMode == enLineMode.Straight)
+      if (oLine.LineMode == enLineMode.Normal)
       {
         oStartPoint = LineUtils.FindLinePoint(oStartPoint.Xi, oStartPoint.Yi, oEndPoint.Xi, oEndPoint.Yi, dist);
       }
@@ -646,7 +646,7 @@ namespace peltevo.SportPro3.Data
       FieldData.ItemLine oLine = oAss.TargetItem as FieldData.ItemLine;
       FieldPoint oStartPoint = new FieldPoint(oAss.SourceX, oAss.SourceY);
       FieldPoint oEndPoint = new FieldPoint(oAss.TargetX, oAss.TargetY);
-      if (oLine.LineMode == enLineMode.Straight)
+      if (oLine.LineMode == enLineMode.Normal)
       {
         oEndPoint = LineUtils.FindLinePoint(oEndPoint.Xi, oEndPoint.Yi, oStartPoint.Xi, oStartPoint.Yi, dist);
       }

@@ -334,7 +334,7 @@ namespace peltevo.SportPro3.Data
 
                     if (drField["FenbetroId"] != System.DBNull.Value)
                     {
-                        objField.FenbetroId = drField["FenbetroId"].ToString();
+                        objField.SportplanId = drField["FenbetroId"].ToString();
                     }
 
                     objField.Name = drField["NAME"].ToString();
@@ -702,7 +702,7 @@ namespace peltevo.SportPro3.Data
                     values[0] = objField.Base;
                     values[1] = objField.FieldId;
                     values[2] = objField.SportId;
-                    values[3] = objField.FenbetroId;
+                    values[3] = objField.SportplanId;
                     values[4] = objField.Name;
                     values[5] = objField.CanExtendHitLine;
                     values[6] = objField.PixelScale;

@@ -245,7 +245,7 @@ namespace peltevo.SportPro3.Data
 
                     if (showUpload)
                     {
-                        this.View.ShowUploadToFenbetroReminder();
+                        this.View.ShowUploadToSportplanReminder();
                     }
                 }
                 else

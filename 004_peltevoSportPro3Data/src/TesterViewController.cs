@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using FieldData;
-using FieldTools;
+using static peltevo.SportPro3.Data.FieldData;
+using static peltevo.SportPro3.Data.FieldTools;
 
 namespace peltevo.SportPro3.Data
 {
@@ -46,15 +46,15 @@ namespace peltevo.SportPro3.Data
 
         public override FieldSize View_GetDisplaySize()
         {
-            return new FieldTools.FieldSize(0, 0);
+            return new FieldSize(0, 0);
         }
 
-        public override FieldTools.FieldPoint View_CheckRectVisible(FieldTools.FieldRectangle rect)
+        public override FieldPoint View_CheckRectVisible(FieldRectangle rect)
         {
             return rect.Location;
         }
 
-		public override LineTypeInfo ShowLineTypeSelectionForm(FieldTools.FieldPoint pointScreen, enBaseLineType iType)
+		public override LineTypeInfo ShowLineTypeSelectionForm(FieldPoint pointScreen, enBaseLineType iType)
 		{
 			// For a Hit line, the type comes from SelectedBaseLine, which the test sets
 			// beforehand. Any other type uses the requested base type. In both cases the first
@@ -65,12 +65,12 @@ namespace peltevo.SportPro3.Data
 				return this.oDoc.FieldInfo.LineTypes.GetByBaseType((this.Document.Data.FieldHeader.Config.BaseLineMode), this.iSelectedBaseLine)[0];
 		}
 
-        public override LineTypeInfo ShowLineTypeSelectionForm(FieldTools.FieldPoint pointScreen, List<enBaseLineType> alTypes, bool bShow)
+        public override LineTypeInfo ShowLineTypeSelectionForm(FieldPoint pointScreen, List<enBaseLineType> alTypes, bool bShow)
         {
 			return this.oDoc.FieldInfo.LineTypes.GetByBaseType((this.Document.Data.FieldHeader.Config.BaseLineMode), this.iSelectedBaseLine)[0];
         }
 
-		public override string Menu_ShowFieldItem(FieldTools.FieldPoint pointScreen, Dictionary<FieldTools.enFieldItemMenu, MenuStatus> htMenuList)
+		public override string Menu_ShowFieldItem(FieldPoint pointScreen, Dictionary<enFieldItemMenu, MenuStatus> htMenuList)
 		{
 			// Returns the menu id as text. An empty string stands for no choice.
 			if (this.iSelectedMenuItem != enFieldItemMenu.None)
@@ -79,7 +79,7 @@ namespace peltevo.SportPro3.Data
 				return "";
 		}
 
-		public override int Menu_SelectLine(FieldTools.FieldPoint pointScreen, ItemList listItems, enLineMode iMode)
+		public override int Menu_SelectLine(FieldPoint pointScreen, ItemList listItems, enLineMode iMode)
 		{
 			// Always picks the first candidate line. -1 stands for no line.
 			if (listItems.Count > 0)
@@ -88,13 +88,13 @@ namespace peltevo.SportPro3.Data
 				return -1;
 		}
 
-		public override enFieldItemMenu Menu_SelectPassReceiveMode(FieldTools.FieldPoint pointScreen, FieldData.ItemLine oLineItem)
+		public override enFieldItemMenu Menu_SelectPassReceiveMode(FieldPoint pointScreen, FieldData.ItemLine oLineItem)
 		{
 			// Uses the same preset as Menu_ShowFieldItem, so a test sets one value for both.
 			return this.iSelectedMenuItem;
 		}
 
-		public override enFieldItemMenu Menu_SelectPassToFrom(FieldTools.FieldPoint pointScreen, enFieldItemMenu iMenuItem, FieldData.ItemLine oLineItem)
+		public override enFieldItemMenu Menu_SelectPassToFrom(FieldPoint pointScreen, enFieldItemMenu iMenuItem, FieldData.ItemLine oLineItem)
 		{
 			return this.iSelectedMenuItemPassToFrom;
 		}
@@ -133,13 +133,13 @@ namespace peltevo.SportPro3.Data
 		}
         #endregion
 
-        public override void View_SetZoneCursor(FieldTools.enZoneGrabHandle iHandle)
+        public override void View_SetZoneCursor(enZoneGrabHandle iHandle)
         {
         }
 
-        public override FieldTools.FieldPoint View_GetScrollBarValues()
+        public override FieldPoint View_GetScrollBarValues()
         {
-            return new FieldTools.FieldPoint(0, 0);
+            return new FieldPoint(0, 0);
         }
 
         public override void View_Update()
@@ -172,13 +172,13 @@ namespace peltevo.SportPro3.Data
         {
         }
 
-		public override FieldTools.enDirectionMode Menu_SelectDirectionLine(FieldTools.FieldPoint pointScreen, FieldTools.enDirectionMode iCurrent)
+		public override enDirectionMode Menu_SelectDirectionLine(FieldPoint pointScreen, enDirectionMode iCurrent)
 		{
 			// Always answers Always, whatever the current mode is.
 			return enDirectionMode.Always;
 		}
 
-		public override FieldData.ItemAssociation Menu_SelectAssociation(FieldTools.FieldPoint pointScreen, FieldData.ItemAssociationList listItems, FieldTools.enAssociationMode iMode)
+		public override FieldData.ItemAssociation Menu_SelectAssociation(FieldPoint pointScreen, FieldData.ItemAssociationList listItems, enAssociationMode iMode)
 		{
 			// Prefers the selected association, then falls back to the first one, and returns null
 			// only when the list is empty.

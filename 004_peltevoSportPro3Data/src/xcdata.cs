@@ -5,14 +5,7 @@ using System.Collections;
 using System.IO;
 
 using peltevo.SportPro3;
-using peltevo.SportPro3.Printing;
-using peltevo.SportPro3.Layer;
-using peltevo.SportPro3.Drawing;
-using peltevo.SportPro3.FieldControl;
-using peltevo.SportPro3.Licensing;
-using peltevo.SportPro3.FileHandling;
 using peltevo.SportPro3.Data;
-using peltevo.SportPro3.Videos;
 
 using System.Linq;
 
