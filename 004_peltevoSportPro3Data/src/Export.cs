@@ -177,6 +177,33 @@ namespace peltevo.SportPro3.Data
         float _OffsetX = 0;
         float _OffsetY = 0;
         List<spaItem> _Items;
+        string _Version;
+        string _Field;
+        string _Orientation;
+
+        [XmlElement("version")]
+        public string Version
+        {
+            get { return _Version; }
+            set { _Version = value; }
+        }
+
+        [XmlElement("field")]
+        public string Field
+        {
+            get { return _Field; }
+            set { _Field = value; }
+        }
+
+        /// <summary>
+        /// "h" for a horizontal field, "v" for a vertical one.
+        /// </summary>
+        [XmlElement("orientation")]
+        public string Orientation
+        {
+            get { return _Orientation; }
+            set { _Orientation = value; }
+        }
 
         [XmlElement("scale")]
         public float Scale

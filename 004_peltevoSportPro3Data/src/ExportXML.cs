@@ -143,7 +143,7 @@ namespace peltevo.SportPro3.Data
                 spaItem oItem = exportInfo.Items.Find(_item => _item.Id == owner.ItemId);
                 if (oItem != null)
                 {
-                    oItem.Frames.Add(new spaFrames(owner.ItemPoint.X, owner.ItemPoint.Y, owner.Angle, 1.0f));
+                    oItem.Frames.Add(new spaFrames(owner.ItemPoint.X, owner.ItemPoint.Y, 0, 0, owner.Angle, 1.0f));
                 }
             }
         }

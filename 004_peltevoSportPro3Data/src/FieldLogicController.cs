@@ -85,8 +85,8 @@ namespace peltevo.SportPro3.Data
 					//Show the Tools - or.. was clicked?
 					ProcessToolAction(this.oFieldTools.MouseUp(e), e);
 
-					// The tool bar closes itself by switching its State off, and the State follows
-					// here so painting and hit tests stop.
+					// The tool bar closes itself by switching its State off, which also stops
+					// painting and hit tests.
 					if (this.oFieldTools.State == FieldTools.enState.Off)
 					{
 						this.oFieldTools.State = FieldTools.enState.Off;

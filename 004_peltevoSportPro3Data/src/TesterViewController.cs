@@ -168,6 +168,54 @@ namespace peltevo.SportPro3.Data
         {
         }
 
+        public override void View_AnimationStop()
+        {
+        }
+
+        public override void View_AnimationPlay()
+        {
+        }
+
+        public override void View_AnimationPause()
+        {
+        }
+
+        public override void View_AnimationLoop()
+        {
+        }
+
+        public override void View_AnimationSpeed(FieldPoint p)
+        {
+        }
+
+        public override void View_Copy()
+        {
+        }
+
+        public override void View_Paste()
+        {
+        }
+
+        public override void View_SetUndoRedo()
+        {
+        }
+
+        public override void View_ScaleCombo(string scale)
+        {
+        }
+
+        public override void View_SetToolbarPlaying(bool flagEnable)
+        {
+        }
+
+        /// <summary>
+        /// The silent view never offers the upload.
+        /// </summary>
+        public override bool ShowUploadToSportplan()
+        {
+            return false;
+        }
+
         public override void DocumentDirty()
         {
         }

@@ -17,6 +17,7 @@ namespace peltevo.SportPro3.Data
         private int _id;
         private string _Title;
         private string _Type;
+        private string _Icon;
         private List<spaFrames> _Frames;
         
 
@@ -43,6 +44,16 @@ namespace peltevo.SportPro3.Data
         {
             get { return _Type; }
             set { _Type = value; }
+        }
+
+        /// <summary>
+        /// Path of the item's image, with forward slashes.
+        /// </summary>
+        [XmlElement("icon")]
+        public string Icon
+        {
+            get { return _Icon; }
+            set { _Icon = value; }
         }
 
         [XmlIgnore]

@@ -43,18 +43,18 @@ namespace peltevo.SportPro3.SysDrawing
 
       AddItem("Marker Orange", new FieldPoint(40, 300));
 
-      DrawLine(fBto, fBC, enBaseLineType.curve);
-      DrawLine(fAto, fAWB, enBaseLineType.line);
+      DrawLine(fBto, fBC, enBaseLineType.Hit);
+      DrawLine(fAto, fAWB, enBaseLineType.Move);
 
-      DrawLine(fBC, fAWB, enBaseLineType.zone);
+      DrawLine(fBC, fAWB, enBaseLineType.MoveWithBall);
 
-      DrawLine(fAWB, fCWB, enBaseLineType.line);
-      DrawLine(fCto, fCWB, enBaseLineType.zone);
+      DrawLine(fAWB, fCWB, enBaseLineType.Move);
+      DrawLine(fCto, fCWB, enBaseLineType.MoveWithBall);
 
-      DrawLine(fEto, fEWB, enBaseLineType.curve);
-      // The only line drawn with the right button and the extra true flag, from B across to the
+      DrawLine(fEto, fEWB, enBaseLineType.Hit);
+      // The only line drawn with the explicit button and the extra true flag, from B across to the
       // point below E.
-      DrawLine(fBto, fEWB, enBaseLineType.arc, FieldTools.enButtonType.right, true);
+      DrawLine(fBto, fEWB, enBaseLineType.Hit, FieldTools.enButtonType.DrawLine, true);
 
       AddItem("Zone Ellipse", new FieldPoint(200, 200));
       AddItem("Zone Rectangle", new FieldPoint(100, 100));
@@ -64,32 +64,32 @@ namespace peltevo.SportPro3.SysDrawing
       // Line generica 1
       iLine = DrawFreeLine(fAto, fAWB, false);
 
-      iLine.ArrowHeadEnd = enLineCap.ArrowFilled;
+      iLine.ArrowHeadEnd = enLineCap.Arrow;
       iLine.FreeLineType = enBaseLineStyles.Dash;
 
       // Line generica 2
       iLine = DrawFreeLine(fBto, fBC, false);
 
-      iLine.ArrowHeadEnd = enLineCap.ArrowFilled;
-      iLine.FreeLineType = enBaseLineStyles.Dot;
+      iLine.ArrowHeadEnd = enLineCap.Arrow;
+      iLine.FreeLineType = enBaseLineStyles.Dash;
 
       // Line generica 3
       iLine = DrawFreeLine(fBC, fAWB, false);
 
-      iLine.ArrowHeadEnd = enLineCap.ArrowFilled;
-      iLine.FreeLineType = enBaseLineStyles.Dot;
+      iLine.ArrowHeadEnd = enLineCap.Arrow;
+      iLine.FreeLineType = enBaseLineStyles.Dash;
 
       // Line generica 3
       iLine = DrawFreeLine(fAWB, fCWB, false);
 
-      iLine.ArrowHeadEnd = enLineCap.ArrowFilled;
+      iLine.ArrowHeadEnd = enLineCap.Arrow;
       iLine.FreeLineType = enBaseLineStyles.Dash;
 
       // Line generica 3
       iLine = DrawFreeLine(fEto, fEWB, false);
 
-      iLine.ArrowHeadEnd = enLineCap.ArrowFilled;
-      iLine.FreeLineType = enBaseLineStyles.DotDash;
+      iLine.ArrowHeadEnd = enLineCap.Arrow;
+      iLine.FreeLineType = enBaseLineStyles.ShapeDashLine;
       // Sets a wave shape on top of the dot-dash style, the one free line that does.
       iLine.LineType.Shape = "Wave";
 

@@ -32,13 +32,13 @@ namespace peltevo.SportPro3.SysDrawing
       // one corner.
       AddTwoPlayersWithBall(fAto, fBto);
 
-      DrawLine(fAto, fBC, enBaseLineType.line);
-      DrawLine(fBto, fBC, enBaseLineType.zone);
+      DrawLine(fAto, fBC, enBaseLineType.Move);
+      DrawLine(fBto, fBC, enBaseLineType.MoveWithBall);
 
       // Lancio free-line
       FieldData.ItemLine la = DrawFreeLine(fLa, fLb, false);
 
-      la.ArrowHeadEnd = enLineCap.ArrowAnchor;
+      la.ArrowHeadEnd = enLineCap.Arrow;
       la.FreeLineType = enBaseLineStyles.Dash;
 
       // Rename the second-to-last label

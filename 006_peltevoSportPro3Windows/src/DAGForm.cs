@@ -1,6 +1,6 @@
 using System;
 using peltevo.SportPro3.Data;
-using peltevo.SportPro3.Data.FieldData;
+using static peltevo.SportPro3.Data.FieldData;
 using System.Windows.Forms;
 using System.Drawing;
 
@@ -55,7 +55,7 @@ namespace peltevo.SportPro3.Windows
                 {
                     // Only default-mode associations with no dependencies and no pass become
                     // roots; every other association appears only beneath a root.
-                    if (association.HasDependencies == false && association.HasPass == false && association.AssociationMode == enAssociationMode.Default)
+                    if (association.HasDependencies == false && association.HasPass == false && association.AssociationMode == enAssociationMode.Normal)
                         roots.Add(association);
                     // Reset Visited mode while scanning
                     association.WasVisited = false;

@@ -169,7 +169,7 @@ namespace peltevo.SportPro3.Windows
 			fieldPreviewControl1.FieldRotation = oData.FieldHeader.Rotation;
 			fieldPreviewControl1.PrintDrill = oPrintDrill;
 			fieldPreviewControl1.PageSize = fieldPreviewControl1.Size;
-			fieldPreviewControl1.ScaleMode = peltevo.SportPro3.Windows.Forms.Drills.FieldPreviewControl.enScaleMode.ScaleFilled;
+			fieldPreviewControl1.ScaleMode = -1;
 			fieldPreviewControl1.FieldSelectionPercentage = new RectangleF(0.0f, 0.0f, 1.0f, 1.0f);
 			fieldPreviewControl1.AllowMove = true;
 			fieldPreviewControl1.AllowResize = true;
@@ -200,11 +200,11 @@ namespace peltevo.SportPro3.Windows
 				
 			fScale = 1.0f;
 
-			if (oData.FieldHeader.Rotation == peltevo.SportPro3.Data.enFieldRotation.Degree0)
+			if (oData.FieldHeader.Rotation == peltevo.SportPro3.Data.enFieldRotation.Horizontal)
 			{
 				comboBoxRotation.SelectedIndex = 0;
 			}
-			else if (oData.FieldHeader.Rotation == peltevo.SportPro3.Data.enFieldRotation.Degree90)
+			else if (oData.FieldHeader.Rotation == peltevo.SportPro3.Data.enFieldRotation.Vertical)
 			{
 				comboBoxRotation.SelectedIndex = 1;
 			}
@@ -982,7 +982,7 @@ namespace peltevo.SportPro3.Windows
 			this.fieldPreviewControl1.Data = null;
 			this.fieldPreviewControl1.FieldHorizPos = 0;
 			this.fieldPreviewControl1.FieldInfo = null;
-			this.fieldPreviewControl1.FieldRotation = peltevo.SportPro3.Data.enFieldRotation.Degree0;
+			this.fieldPreviewControl1.FieldRotation = peltevo.SportPro3.Data.enFieldRotation.Horizontal;
 			this.fieldPreviewControl1.FieldSelection = ((System.Drawing.RectangleF)(resources.GetObject("fieldPreviewControl1.FieldSelection")));
 			this.fieldPreviewControl1.FieldSelectionPercentage = ((System.Drawing.RectangleF)(resources.GetObject("fieldPreviewControl1.FieldSelectionPercentage")));
 			this.fieldPreviewControl1.FieldVertPos = 0;
@@ -993,7 +993,7 @@ namespace peltevo.SportPro3.Windows
 			this.fieldPreviewControl1.PageLandscape = false;
 			this.fieldPreviewControl1.PageSize = new System.Drawing.Size(0, 0);
 			this.fieldPreviewControl1.PrintDrill = null;
-			this.fieldPreviewControl1.ScaleMode = peltevo.SportPro3.Windows.Forms.Drills.FieldPreviewControl.enScaleMode.FitWidth;
+			this.fieldPreviewControl1.ScaleMode = 0;
 			this.fieldPreviewControl1.Size = new System.Drawing.Size(230, 247);
 			this.fieldPreviewControl1.TabIndex = 87;
 			// 

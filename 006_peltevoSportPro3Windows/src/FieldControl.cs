@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 using peltevo.SportPro3.Data;
 using peltevo.SportPro3.SysDrawing;
-using peltevo.SportPro3.Resources;
 
 namespace peltevo.SportPro3.Windows
 {

@@ -158,7 +158,7 @@ namespace peltevo.SportPro3.Windows
                                 oFieldInfo = null;
                             }
                             oFieldData = new FieldData();
-                            oFieldData.FieldHeader.Rotation = enFieldRotation.Rotate90;
+                            oFieldData.FieldHeader.Rotation = enFieldRotation.Vertical;
                             oFieldData.FieldHeader.Scale = 1.0f;
                             oItem = null;
                             oShadow = null;
@@ -273,7 +273,7 @@ namespace peltevo.SportPro3.Windows
                                             oShadow = this.CreateFieldItem(oFieldData, arrValue[1].Trim());
                                             oShadow.Owner = oItem;
 
-                                            oFieldData.AddAssociation(oItem, oShadow, null);
+                                            oFieldData.AddAssociation(oItem, oShadow, null, false, enAssociationMode.Normal);
                                             continue;
                                         }
 

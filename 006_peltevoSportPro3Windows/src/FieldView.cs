@@ -214,7 +214,7 @@ namespace peltevo.SportPro3.Windows
 
         private void FieldView_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
-            e.Handled = oViewCtrl.View_KeyDown(e.KeyCode, e.Modifiers);
+            e.Handled = oViewCtrl.View_KeyDown((enKeys)e.KeyCode, (enKeys)e.Modifiers);
         }
 
         /// <summary>
@@ -229,7 +229,7 @@ namespace peltevo.SportPro3.Windows
                 this.Cursor = Cursors.Default;
                 fieldArea.Cursor = this.Cursor;
             }
-            e.Handled = oViewCtrl.View_KeyUp(e.KeyCode, e.Modifiers);
+            e.Handled = oViewCtrl.View_KeyUp((enKeys)e.KeyCode, (enKeys)e.Modifiers);
         }
 
         /// <summary>
@@ -243,7 +243,7 @@ namespace peltevo.SportPro3.Windows
                 if (sItem.Length == 2 && sItem[0] == "ImageInfo")
                 {
                     ImageInfo oImage = oViewCtrl.Document.Data.Images.GetById(int.Parse(sItem[1]));
-                    System.Drawing.Cursor oCur = CustomCursor.CreateCursor((Bitmap)oImage.GetCursorImage(), 5, 5);
+                    System.Windows.Forms.Cursor oCur = CustomCursor.CreateCursor((Bitmap)oImage.GetCursorImage(), 5, 5);
                     this.Cursor = oCur;
                     fieldArea.Cursor = this.Cursor;
                     return;
@@ -900,7 +900,7 @@ namespace peltevo.SportPro3.Windows
 
                             bRemove = true;
                         }
-                        else if (o.TargetItem.ItemType == enItemType.Text)
+                        else if (o.TargetItem.ItemType == enItemType.Label)
                         {
                             if (bRemove)
                                 o.TargetItem.Owner = null;
@@ -942,7 +942,7 @@ namespace peltevo.SportPro3.Windows
 
                 // Removes only associations in Delayed mode; the Tags command below does the same
                 // for ChangeTag.
-                FieldData.ItemAssociationList oList = fdData.Associations.GetItemsByMode(enAssociationMode.Delayed);
+                FieldData.ItemAssociationList oList = fdData.Associations.GetItemsByMode(enAssociationMode.Delay);
                 foreach (FieldData.ItemAssociation o in oList)
                     fdData.Associations.Remove(o);
 
@@ -962,7 +962,7 @@ namespace peltevo.SportPro3.Windows
 
                 fdData.UndoList.Clear();
 
-                FieldData.ItemAssociationList oList = fdData.Associations.GetItemsByMode(enAssociationMode.ChangeTag);
+                FieldData.ItemAssociationList oList = fdData.Associations.GetItemsByMode(enAssociationMode.Tag);
                 foreach (FieldData.ItemAssociation o in oList)
                     fdData.Associations.Remove(o);
 
@@ -1090,7 +1090,7 @@ namespace peltevo.SportPro3.Windows
 
         private void menuButtonItemUpload_Activate(object sender, EventArgs e)
         {
-            oViewCtrl.ShowUploadToFenbetro();
+            oViewCtrl.ShowUploadToSportplan();
         }
 
         private void menuButtonItemCut_Activate(object sender, EventArgs e)
@@ -1169,7 +1169,7 @@ namespace peltevo.SportPro3.Windows
                 oItem.Alpha = 255;
 
                 UndoItemOwner oUndo = new UndoItemOwner();
-                oUndo.Action = enUndoAction.Added;
+                oUndo.Action = enUndoAction.Add;
                 oUndo.Item = oItem;
 
                 oData.UndoList.Add(oUndo);
@@ -1246,7 +1246,7 @@ namespace peltevo.SportPro3.Windows
             oViewCtrl.Document.FieldInfo.ScaleField(oViewCtrl.Document.Data.FieldHeader.Scale);
 
             enFieldRotation enRotate = oViewCtrl.Document.Data.FieldHeader.Rotation;
-            if (enRotate == enFieldRotation.Vert)
+            if (enRotate == enFieldRotation.Vertical)
             {
                 oViewCtrl.Document.FieldInfo.Rotate();
                 this.menuButtonItemHoz.Checked = false;
@@ -1262,7 +1262,7 @@ namespace peltevo.SportPro3.Windows
 
         public void PlayStop()
         {
-            if (oViewCtrl.AnimationState == enViewAnimationState.Pausing)
+            if (oViewCtrl.AnimationState == enViewAnimationState.Paused)
                 oViewCtrl.View_AnimationStop();
         }
 
@@ -1436,8 +1436,8 @@ namespace peltevo.SportPro3.Windows
 
         public void SetRotationButtons(enFieldRotation fieldRotation)
         {
-            menuButtonItemHoz.Checked = fieldRotation == enFieldRotation.Hoz;
-            menuButtonItemVert.Checked = fieldRotation == enFieldRotation.Vert;
+            menuButtonItemHoz.Checked = fieldRotation == enFieldRotation.Horizontal;
+            menuButtonItemVert.Checked = fieldRotation == enFieldRotation.Vertical;
         }
 
         /// <summary>
@@ -1456,10 +1456,10 @@ namespace peltevo.SportPro3.Windows
                 case enViewAnimationState.Playing:
                     AnimationPlay();
                     break;
-                case enViewAnimationState.Stopping:
+                case enViewAnimationState.Stopped:
                     AnimationStop();
                     break;
-                case enViewAnimationState.Pausing:
+                case enViewAnimationState.Paused:
                     AnimationPause();
                     break;
             }

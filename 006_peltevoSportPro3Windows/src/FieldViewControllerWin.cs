@@ -10,7 +10,6 @@ using System.Drawing.Printing;
 using System.Drawing.Imaging;
 
 using peltevo.SportPro3.Data;
-using peltevo.SportPro3.SportData;
 using peltevo.SportPro3.SysDrawing;
 
 namespace peltevo.SportPro3.Windows
@@ -261,7 +260,7 @@ namespace peltevo.SportPro3.Windows
 		public override void ActivateDocument()
 		{
 			//show document windows
-			MainWindow.LoadLayout(enLayoutType.enDrillDrTacticalTrainer);
+			MainWindow.LoadLayout(enLayoutType.Field);
 
 			// A panel that already has a parent is only reopened if it is not docked anywhere. A
 			// panel without a parent is docked for the first time, unless it is collapsed.
@@ -356,7 +355,7 @@ namespace peltevo.SportPro3.Windows
 			if (bClose)
 			{
 				//hide document windows
-				MainWindow.SaveLayout(enLayoutType.enDrillDrTacticalTrainer);
+				MainWindow.SaveLayout(enLayoutType.Field);
 				
 				MainWindow.ToolBox.Close();
 				MainWindow.Comments.Close();
@@ -571,12 +570,12 @@ namespace peltevo.SportPro3.Windows
 
 			switch (iHandle)
 			{
-				case enZoneGrabHandle.enNone:
+				case enZoneGrabHandle.All:
 					View.FieldPictureBox.Cursor = Cursors.SizeAll;
 					break;
 				// Leaving to the inside of a zone restores the saved cursor and clears it, so the
 				// next handle hover captures a fresh one.
-				case enZoneGrabHandle.enInternal:
+				case enZoneGrabHandle.None:
 					if (oCursorPrev != null)
 					{
 						View.FieldPictureBox.Cursor = oCursorPrev;
@@ -587,20 +586,20 @@ namespace peltevo.SportPro3.Windows
 					}
 					oCursorPrev = null;
 					break;
-				case enZoneGrabHandle.enTopLeft:
-				case enZoneGrabHandle.enBottomRight:
+				case enZoneGrabHandle.TopLeft:
+				case enZoneGrabHandle.BottomRight:
 					View.FieldPictureBox.Cursor = Cursors.SizeNWSE;
 					break;
-				case enZoneGrabHandle.enTopCentre:
-				case enZoneGrabHandle.enBottomCentre:
+				case enZoneGrabHandle.Top:
+				case enZoneGrabHandle.Bottom:
 					View.FieldPictureBox.Cursor = Cursors.SizeNS;
 					break;
-				case enZoneGrabHandle.enTopRight:
-				case enZoneGrabHandle.enBottomLeft:
+				case enZoneGrabHandle.TopRight:
+				case enZoneGrabHandle.BottomLeft:
 					View.FieldPictureBox.Cursor = Cursors.SizeNESW;
 					break;
-				case enZoneGrabHandle.enCentreLeft:
-				case enZoneGrabHandle.enCentreRight:
+				case enZoneGrabHandle.Left:
+				case enZoneGrabHandle.Right:
 					View.FieldPictureBox.Cursor = Cursors.SizeWE;
 					break;
 				default:
@@ -655,16 +654,16 @@ namespace peltevo.SportPro3.Windows
 			{
 				switch (iMode)
 				{
-					case enControllerMode.enEditMode:
+					case enControllerMode.Move:
 						FieldLogic.MoveMode();
 						break;
-					case enControllerMode.enZoneMode:
+					case enControllerMode.Zone:
 						FieldLogic.ZoneMode();
 						break;
-					case enControllerMode.enZoomInMode:
+					case enControllerMode.ZoomIn:
 						FieldLogic.ZoomInMode();
 						break;
-					case enControllerMode.enZoomOutMode:
+					case enControllerMode.ZoomOut:
 						FieldLogic.ZoomOutMode();
 						break;
 					default:
@@ -684,7 +683,7 @@ namespace peltevo.SportPro3.Windows
 		/// </summary>
 		public override void View_AnimationStop()
 		{
-			AnimationState = enViewAnimationState.enStop;
+			AnimationState = enViewAnimationState.Stopped;
 			oFieldView.AnimationStop();
 			MainWindow.AnimationStop();
 		}
@@ -696,7 +695,7 @@ namespace peltevo.SportPro3.Windows
 		/// </summary>
 		public override void View_AnimationPlay()
 		{
-			AnimationState = enViewAnimationState.enPlay;
+			AnimationState = enViewAnimationState.Playing;
 			oFieldView.AnimationPlay();
 			MainWindow.AnimationPlay();
 		}
@@ -708,7 +707,7 @@ namespace peltevo.SportPro3.Windows
 		/// </summary>
 		public override void View_AnimationPause()
 		{
-			AnimationState = enViewAnimationState.enPause;
+			AnimationState = enViewAnimationState.Paused;
 			oFieldView.AnimationPause();
 			MainWindow.AnimationPause();
 		}
@@ -799,7 +798,7 @@ namespace peltevo.SportPro3.Windows
 		{
 			// Nothing happens when the field is already horizontal. Field info rotates before the
 			// data, because the data is rotated using the new field size.
-			if (Document.Data.FieldHeader.Rotation != enFieldRotation.enHorizontal)
+			if (Document.Data.FieldHeader.Rotation != enFieldRotation.Horizontal)
 			{
 				Document.FieldInfo.Rotate();
 				Document.Data.Rotate(Document.FieldInfo.FieldSize);
@@ -809,8 +808,8 @@ namespace peltevo.SportPro3.Windows
 				//however this will mean that when severy documents are open only one 
 				//menu will change - the current activated menu - not the deactivated menu
 				//even if the document is the deactivated one.
-				oFieldView.SetRotationButtons(enFieldRotation.enHorizontal);
-				MainWindow.SetRotationButtons(enFieldRotation.enHorizontal);
+				oFieldView.SetRotationButtons(enFieldRotation.Horizontal);
+				MainWindow.SetRotationButtons(enFieldRotation.Horizontal);
 
 				// The render must be reset after the field size changes so the field area and
 				// scroll bars match.
@@ -829,7 +828,7 @@ namespace peltevo.SportPro3.Windows
 		{
 			// Nothing happens when the field is already vertical. Field info rotates before the
 			// data, because the data is rotated using the new field size.
-			if (Document.Data.FieldHeader.Rotation != enFieldRotation.enVertical)
+			if (Document.Data.FieldHeader.Rotation != enFieldRotation.Vertical)
 			{
 				Document.FieldInfo.Rotate();
 				Document.Data.Rotate(Document.FieldInfo.FieldSize);
@@ -839,8 +838,8 @@ namespace peltevo.SportPro3.Windows
 				//however this will mean that when severy documents are open only one 
 				//menu will change - the current activated menu - not the deactivated menu
 				//even if the document is the deactivated one.
-				oFieldView.SetRotationButtons(enFieldRotation.enVertical);
-				MainWindow.SetRotationButtons(enFieldRotation.enVertical);
+				oFieldView.SetRotationButtons(enFieldRotation.Vertical);
+				MainWindow.SetRotationButtons(enFieldRotation.Vertical);
 
 				View_ResetRender();
 				View_UpdateField();
@@ -1099,7 +1098,7 @@ namespace peltevo.SportPro3.Windows
             //the field must be saved before it can be uploaded
             if (Document.IsDirty)
             {
-                bSaved = Document.Save(Document.IsNew ? SportDoc.enSaveType.enSaveAs : SportDoc.enSaveType.enSave, false);
+                bSaved = Document.Save(Document.IsNew ? SportDoc.enSaveType.SaveAs : SportDoc.enSaveType.Save, false);
             }
             if (bSaved)
             {
@@ -1167,9 +1166,9 @@ namespace peltevo.SportPro3.Windows
 						oMenuItem.Text = (i + 1).ToString() + ". " + iLine.LineType.Name;
 						oMenuItem.Image = RenderObjectsGDI.RenderLineIcon(Color.FromArgb(iLine.LineType.LineColour), 16, 16);
 						oMenuItem.Tag = iLine.ItemId;
-						// With enNone nothing is checked. Otherwise an entry is checked when its
+						// With Normal nothing is checked. Otherwise an entry is checked when its
 						// line mode equals iMode.
-						oMenuItem.Checked = iMode == enLineMode.enNone ? false : iLine.LineMode == iMode;
+						oMenuItem.Checked = iMode == enLineMode.Normal ? false : iLine.LineMode == iMode;
 						mbiFile.Items.Add(oMenuItem);
 					}
 				}
@@ -1204,10 +1203,10 @@ namespace peltevo.SportPro3.Windows
 				{
 					FieldData.ItemAssociation oItem = listItems[i];
 
-					// A mode of enNone accepts every association. enCenterPosition accepts every
+					// A mode of All accepts every association. NoLabels accepts every
 					// one except tagging. Any other mode needs an exact match.
-					if (oItem.AssociationMode == iMode || iMode == enAssociationMode.enNone ||
-						(iMode == enAssociationMode.enCenterPosition && (oItem.AssociationMode != enAssociationMode.enTagging)))
+					if (oItem.AssociationMode == iMode || iMode == enAssociationMode.All ||
+						(iMode == enAssociationMode.NoLabels && (oItem.AssociationMode != enAssociationMode.Tag)))
 					{
 						//return early if something is selected
 						if (!oItem.IsSelected)
@@ -1216,10 +1215,10 @@ namespace peltevo.SportPro3.Windows
 							string sLine = " -> ";
 							switch (oItem.AssociationMode)
 							{
-								case enAssociationMode.enMove: sLine = " -> "; break;
-								case enAssociationMode.enDelay: sLine = " is delayed by "; break;
-								case enAssociationMode.enTagging: sLine = " is tagging "; break;
-								case enAssociationMode.enViewing: sLine = " is viewing "; break;
+								case enAssociationMode.Normal: sLine = " -> "; break;
+								case enAssociationMode.Delay: sLine = " is delayed by "; break;
+								case enAssociationMode.Tag: sLine = " is tagging "; break;
+								case enAssociationMode.Direction: sLine = " is viewing "; break;
 							}
 							// The numbering uses the position in listItems, so filtered-out
 							// entries leave gaps in the numbers.
@@ -1280,18 +1279,18 @@ namespace peltevo.SportPro3.Windows
 
 			mbiAdd = new MenuButtonItem();
 			mbiAdd.Text = "Timed";
-			mbiAdd.Tag = enFieldItemMenu.enPassTimed;
-			mbiAdd.Checked = oLineItem.PassReceiveMode == enPassReceiveMode.enTimed;
+			mbiAdd.Tag = enFieldItemMenu.ReceiveModeTimed;
+			mbiAdd.Checked = oLineItem.PassReceiveMode == enPassReceiveMode.Timed;
 			mbiFile.Items.Add(mbiAdd);
 			mbiAdd = new MenuButtonItem();
 			mbiAdd.Text = "No Waitting";
-			mbiAdd.Tag = enFieldItemMenu.enPassNoWaitting;
-			mbiAdd.Checked = oLineItem.PassReceiveMode == enPassReceiveMode.enNoWaitting;
+			mbiAdd.Tag = enFieldItemMenu.ReceiveModeNoWait;
+			mbiAdd.Checked = oLineItem.PassReceiveMode == enPassReceiveMode.NoWait;
 			mbiFile.Items.Add(mbiAdd);
 			mbiAdd = new MenuButtonItem();
 			mbiAdd.Text = "Wait";
-			mbiAdd.Tag = enFieldItemMenu.enPassWait;
-			mbiAdd.Checked = oLineItem.PassReceiveMode == enPassReceiveMode.enWait;
+			mbiAdd.Tag = enFieldItemMenu.ReceiveModeWait;
+			mbiAdd.Checked = oLineItem.PassReceiveMode == enPassReceiveMode.Wait;
 			mbiFile.Items.Add(mbiAdd);
 
 			oMenu.Items.Add(mbiFile);
@@ -1303,7 +1302,7 @@ namespace peltevo.SportPro3.Windows
 				return (enFieldItemMenu)oAction.Tag;
 			}
 			// enInvalid tells the caller the menu was dismissed without a choice.
-			return enFieldItemMenu.enInvalid;
+			return enFieldItemMenu.None;
 		}
 		/// <summary>
 		/// popup menu allowing to select pass to or from the item
@@ -1321,7 +1320,7 @@ namespace peltevo.SportPro3.Windows
 			string sMiddle = "";
 			string sRight = "";
 
-			if (iMenuItem == enFieldItemMenu.enPassFrom)
+			if (iMenuItem == enFieldItemMenu.PassingFrom)
 			{
 				// Only the first target association is read, so the line must have at least one.
 				iPosition = oLineItem.TargetAssociation[0].PassFromPosition;
@@ -1343,24 +1342,24 @@ namespace peltevo.SportPro3.Windows
 			{
 				mbiAdd = new MenuButtonItem();
 				mbiAdd.Text = sLeft;
-				mbiAdd.Tag = enFieldItemMenu.enPassLeft;
-				mbiAdd.Checked = iPosition == enBallPosition.enLeft;
+				mbiAdd.Tag = enFieldItemMenu.PassLeft;
+				mbiAdd.Checked = iPosition == enBallPosition.Left;
 				mbiFile.Items.Add(mbiAdd);
 			}
 			if (sMiddle.Length > 0)
 			{
 				mbiAdd = new MenuButtonItem();
 				mbiAdd.Text = sMiddle;
-				mbiAdd.Tag = enFieldItemMenu.enPassMiddle;
-				mbiAdd.Checked = iPosition == enBallPosition.enMiddle;
+				mbiAdd.Tag = enFieldItemMenu.PassMiddle;
+				mbiAdd.Checked = iPosition == enBallPosition.Middle;
 				mbiFile.Items.Add(mbiAdd);
 			}
 			if (sRight.Length > 0)
 			{
 				mbiAdd = new MenuButtonItem();
 				mbiAdd.Text = sRight;
-				mbiAdd.Tag = enFieldItemMenu.enPassRight;
-				mbiAdd.Checked = iPosition == enBallPosition.enRight;
+				mbiAdd.Tag = enFieldItemMenu.PassRight;
+				mbiAdd.Checked = iPosition == enBallPosition.Right;
 				mbiFile.Items.Add(mbiAdd);
 			}
 
@@ -1373,7 +1372,7 @@ namespace peltevo.SportPro3.Windows
 				return (enFieldItemMenu)oAction.Tag;
 			}
 			// enInvalid tells the caller the menu was dismissed without a choice.
-			return enFieldItemMenu.enInvalid;
+			return enFieldItemMenu.None;
 		}
 
 		/// <summary>
@@ -1384,7 +1383,7 @@ namespace peltevo.SportPro3.Windows
 		public override enDirectionMode Menu_SelectDirectionLine(FieldPoint pointScreen, enDirectionMode iCurrent)
 		{
 			// Always returns enInvalid, so no direction menu is shown.
-			return enDirectionMode.enInvalid;
+			return enDirectionMode.None;
 		}
 		/// <summary>
 		/// Sets the menu items from the given dictionary of titles and checked values

@@ -7,7 +7,7 @@ using TD.SandDock.Rendering;
 
 using peltevo.SportPro3.SysDrawing;
 using peltevo.SportPro3.Data;
-using peltevo.SportPro3.Data.FieldData;
+using static peltevo.SportPro3.Data.FieldData;
 
 namespace peltevo.SportPro3.Windows
 {
@@ -106,7 +106,7 @@ namespace peltevo.SportPro3.Windows
                     {
                         oDocument.Data.Associations.Remove(oAssociation);
                     }
-                    foreach (Item oI in ilItems)
+                    foreach (FieldData.Item oI in ilItems)
                     {
                         oDocument.Data.Items.Remove(oI);
                     }

@@ -758,7 +758,7 @@ namespace peltevo.SportPro3.Windows
 
         private void menuButtonItemExportBatch_Activate(object sender, System.EventArgs e)
         {
-            ExportBatch form = new ExportBatch();
+            ExportBatchCD form = new ExportBatchCD();
             form.SportCtrl = SportCtrl;
             form.ShowDialog(this);
         }
@@ -974,7 +974,7 @@ namespace peltevo.SportPro3.Windows
                 // then is the file added to the recent list.
                 if (bSaveAs || oDockDoc.Document.IsNew)
                 {
-                    bResult = oDockDoc.Document.Save(SportDoc.enSaveType.Copy);
+                    bResult = oDockDoc.Document.Save(SportDoc.enSaveType.SaveAs);
                     if (bResult)
                     {
                         MainCtrl.Instance.SetMRU(oDockDoc.Document.FilePath);
@@ -982,7 +982,7 @@ namespace peltevo.SportPro3.Windows
                 }
                 else
                 {
-                    bResult = oDockDoc.Document.Save();
+                    bResult = oDockDoc.Document.Save(SportDoc.enSaveType.Save);
                 }
 
                 if (!bResult)
@@ -1510,8 +1510,8 @@ namespace peltevo.SportPro3.Windows
         /// </summary>
         public void SetRotationButtons(enFieldRotation fieldRotation)
         {
-            buttonItemFieldHoz.Checked = (fieldRotation == enFieldRotation.Standard);
-            buttonItemFieldVert.Checked = (fieldRotation == enFieldRotation.FiftyRotate);
+            buttonItemFieldHoz.Checked = (fieldRotation == enFieldRotation.Horizontal);
+            buttonItemFieldVert.Checked = (fieldRotation == enFieldRotation.Vertical);
         }
 
         public void StartZoomComboTimer()
@@ -1550,13 +1550,13 @@ namespace peltevo.SportPro3.Windows
 
                 switch (oSportDrill.View.AnimationState)
                 {
-                    case enViewAnimationState.Play:
+                    case enViewAnimationState.Playing:
                         AnimationPlay();
                         break;
-                    case enViewAnimationState.Stop:
+                    case enViewAnimationState.Stopped:
                         AnimationStop();
                         break;
-                    case enViewAnimationState.Pause:
+                    case enViewAnimationState.Paused:
                         AnimationPause();
                         break;
                 }

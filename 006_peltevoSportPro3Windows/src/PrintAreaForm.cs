@@ -4,9 +4,6 @@ using System.Windows.Forms;
 
 using peltevo.SportPro3.SysDrawing;
 using peltevo.SportPro3.Data;
-using peltevo.SportPro3.Data.XmlTools;
-using peltevo.SportPro3.Data.FieldData;
-using peltevo.SportPro3.Data.Drills.Col;
 
 namespace peltevo.SportPro3.Windows
 {
@@ -240,7 +237,7 @@ namespace peltevo.SportPro3.Windows
             this.fieldPreviewControl1.Data = null;
             this.fieldPreviewControl1.FieldHorizPos = 0;
             this.fieldPreviewControl1.FieldInfo = null;
-            this.fieldPreviewControl1.FieldRotation = peltevo.SportPro3.Data.enFieldRotation.NONE;
+            this.fieldPreviewControl1.FieldRotation = peltevo.SportPro3.Data.enFieldRotation.Horizontal;
             this.fieldPreviewControl1.FieldSelection = ((System.Drawing.RectangleF)(resources.GetObject("fieldPreviewControl1.FieldSelection")));
             this.fieldPreviewControl1.FieldVertPos = 0;
             this.fieldPreviewControl1.Location = new System.Drawing.Point(13, 13);

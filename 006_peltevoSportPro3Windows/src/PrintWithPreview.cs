@@ -151,7 +151,7 @@ namespace peltevo.SportPro3.Windows
             this.fieldPreviewControl1.PageLandscape = false;
             this.fieldPreviewControl1.PageSize = new System.Drawing.Size(0, 0);
             this.fieldPreviewControl1.PrintDrill = null;
-            this.fieldPreviewControl1.ScaleMode = peltevo.SportPro3.Data.enPrintScaleMode.Page;
+            this.fieldPreviewControl1.ScaleMode = 0;
             this.fieldPreviewControl1.Size = new System.Drawing.Size(303, 270);
             this.fieldPreviewControl1.TabIndex = 7;
             // 
@@ -482,6 +482,7 @@ namespace peltevo.SportPro3.Windows
             dialog.Data = Data.Copy();
             dialog.Info = Info.Copy();
             dialog.Selection = rectSelection;
+            dialog.FieldRotation = Data.FieldHeader.PrintRotation;
 
             if (dialog.ShowDialog(this) == DialogResult.OK)
             {

@@ -159,9 +159,18 @@ namespace peltevo.SportPro3.Windows
         {
             if (listViewNew.SelectedItems.Count == 1)
             {
-                ListViewItem lvi = listViewNew.SelectedItems[0];
+                NewDrill(((SportDocStart)this.Document).MainWindow, oSportCtrl, listViewNew.SelectedItems[0]);
+            }
+        }
+
+        /// <summary>
+        /// Creates a drill from a blank field (numeric Tag) or a template (file path Tag); also
+        /// used by NewForm.
+        /// </summary>
+        public static void NewDrill(MainWindow oMainWnd, SportController oSportCtrl, ListViewItem lvi)
+        {
                 int iFieldId = 0;
-                SportDocDrill oDoc = new SportDocDrill(((SportDocStart)this.Document).MainWindow.AppInfo, oSportCtrl, new FieldViewControllerWin(((SportDocStart)this.Document).MainWindow));
+                SportDocDrill oDoc = new SportDocDrill(oMainWnd.AppInfo, oSportCtrl, new FieldViewControllerWin(oMainWnd));
 
                 // A numeric Tag is a built-in field id. Any other Tag is a template file path.
                 if (int.TryParse(lvi.Tag.ToString(), out iFieldId))
@@ -177,8 +186,7 @@ namespace peltevo.SportPro3.Windows
                     oDoc.IsDirty = true;
                 }
                 MainCtrl.Instance.AppInfo.Documents.Add(oDoc);
-                ((SportDocStart)this.Document).MainWindow.EnableMenuItems(true);
-            }
+                oMainWnd.EnableMenuItems(true);
         }
 
         private void listViewOpen_DoubleClick(object sender, EventArgs e)
@@ -344,7 +352,7 @@ namespace peltevo.SportPro3.Windows
                     lvi = new ListViewItem();
                     lvi.Tag = oSportCtrl.Info.Fields[i].FieldId;
                     lvi.Text = oSportCtrl.Info.Fields[i].Name;
-                    AddBlank(lvi, PrintDrillBase.GetFileThumbnail(oSportCtrl, oSportCtrl.Info.Fields[i].FieldId.ToString(), FieldGeo.SizeToFieldSize(pageSize), new PrintDrill()));
+                    AddBlank(lvi, (Image)PrintDrillBase.GetFileThumbnail(oSportCtrl, oSportCtrl.Info.Fields[i].FieldId.ToString(), FieldGeo.SizeToFieldSize(pageSize), new PrintDrill()));
                 }
             }
 
@@ -360,7 +368,7 @@ namespace peltevo.SportPro3.Windows
                     // For example, "plan.fld" with extension ".fld" gives "plan".
                     lvi2.Text = fi.Name.Replace(fi.Extension, "");
                     lvi2.Tag= fi.FullName;
-                    AddBlank(lvi2, PrintDrillBase.GetFileThumbnail(oSportCtrl, fi.FullName, FieldGeo.SizeToFieldSize(pageSize), new PrintDrill()));
+                    AddBlank(lvi2, (Image)PrintDrillBase.GetFileThumbnail(oSportCtrl, fi.FullName, FieldGeo.SizeToFieldSize(pageSize), new PrintDrill()));
                 }
             }
         }
@@ -384,7 +392,7 @@ namespace peltevo.SportPro3.Windows
                         lvi.Text = fi.Name.Replace(fi.Extension, "");
                         lvi.Tag = fi.FullName;
                         Logging.WriteToLog("AddLibrary: (" + i.ToString() + " of " + ((SportDocStart)this.Document).MainWindow.AppInfo.MRUMax.ToString() + ") " + fi.FullName);
-                        AddLibrary(lvi, PrintDrillBase.GetFileThumbnail(oSportCtrl, fi.FullName, FieldGeo.SizeToFieldSize(pageSize), new PrintDrill()));
+                        AddLibrary(lvi, (Image)PrintDrillBase.GetFileThumbnail(oSportCtrl, fi.FullName, FieldGeo.SizeToFieldSize(pageSize), new PrintDrill()));
                     }
                 }
             }
@@ -404,7 +412,7 @@ namespace peltevo.SportPro3.Windows
                     FileInfo fi = new FileInfo(li.Path);
                     lvi.Text = fi.Name.Replace(fi.Extension, "");
                     lvi.Tag = fi.FullName;
-                    AddLibrary(lvi, PrintDrillBase.GetFileThumbnail(oSportCtrl, fi.FullName, FieldGeo.SizeToFieldSize(pageSize), new PrintDrill()));
+                    AddLibrary(lvi, (Image)PrintDrillBase.GetFileThumbnail(oSportCtrl, fi.FullName, FieldGeo.SizeToFieldSize(pageSize), new PrintDrill()));
                 }
             }
         }

@@ -1,6 +1,6 @@
 using System;
 using peltevo.SportPro3.Data;
-using peltevo.SportPro3.Data.FieldData;
+using static peltevo.SportPro3.Data.FieldData;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -84,10 +84,10 @@ namespace peltevo.SportPro3.Windows
             }
 
             x = 0;
-            foreach (Item item in data.Items)
+            foreach (FieldData.Item item in data.Items)
             {
               // Rows are drawn for unowned items and for owned lynch pins only.
-              if (item.OwnerId == 0 || (item.OwnerId != 0 && item.ItemType == enItemType.LynchPin))
+              if (item.OwnerId == 0 || (item.OwnerId != 0 && item.ItemType == enItemType.Ball))
               {
                   g.DrawString(item.ItemId.ToString("00") + ":", font, textBrush, x, y - 20);
 
@@ -95,11 +95,11 @@ namespace peltevo.SportPro3.Windows
                   for (int iTA = 0; iTA < item.TraceAssociation.Count; iTA++)
                   {
                       ItemAssociation association = item.TraceAssociation[iTA];
-                      if (association.AssociationMode == enAssociationMode.Default && association.TargetItem.ItemType == enItemType.Line)
+                      if (association.AssociationMode == enAssociationMode.Normal && association.TargetItem.ItemType == enItemType.Line)
                       {
 
                           // Cloak line associations are drawn only on lynch pin rows.
-                          if ((item.ItemType == enItemType.LynchPin ) || (association.TargetItem.IsBaseLineType(enBaseLineType.Cloack) == false))
+                          if ((item.ItemType == enItemType.Ball ) || (association.TargetItem.IsBaseLineType(enBaseLineType.MoveWithBall) == false))
                           {
                               
                               FramePacket f = association.FrameTotal();

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using peltevo.SportPro3.Data;
-using peltevo.SportPro3.Data.FieldData;
+using static peltevo.SportPro3.Data.FieldData;
 
 namespace peltevo.SportPro3.Windows
 {
@@ -35,7 +35,7 @@ namespace peltevo.SportPro3.Windows
 		private System.ComponentModel.IContainer components = null;
 
 		SportDocDrill oDocument;
-		Item oItem;
+		FieldData.Item oItem;
 
 		public SportDocDrill Document
 		{
@@ -43,7 +43,7 @@ namespace peltevo.SportPro3.Windows
 			set { oDocument = value; }
 		}
 
-		public Item Item
+		public FieldData.Item Item
 		{
 			get { return oItem; }
 			set { oItem = value; }
@@ -86,7 +86,7 @@ namespace peltevo.SportPro3.Windows
 					((ItemZone)Item).MarkerId = ((ImageInfo) ((ImageComboItem) imageComboMarkers.Items[imageComboMarkers.SelectedIndex]).Tag).Id;
 				((ItemZone)Item).NumMarkers = (int) numericUpDownMarkers.Value;
 
-				((Item)(ItemZone)oItem).ImageId = ((ImageInfo) listViewImages.SelectedItems[0].Tag).Id;
+				((FieldData.Item)(ItemZone)oItem).ImageId = ((ImageInfo) listViewImages.SelectedItems[0].Tag).Id;
 				((ItemZone)oItem).CreateMakerPoints(((ImageInfo) listViewImages.SelectedItems[0].Tag).ZoneType);
 
 				Close();
@@ -117,11 +117,11 @@ namespace peltevo.SportPro3.Windows
 			float fratio, fx, fy;
 			ListViewItem li;
 
-			foreach (ImageInfo i in oDocument.Data.Images.GetByType(enItemType.ZONE))
+			foreach (ImageInfo i in oDocument.Data.Images.GetByType(enItemType.Zone))
 			{
 				bm = new Bitmap(32, 32, PixelFormat.Format32bppArgb);
 				gr = Graphics.FromImage(bm);
-				img = i.GetToolboxImage();
+				img = (Image)i.GetToolboxImage();
 
 				gr.InterpolationMode = InterpolationMode.HighQualityBicubic;
 				gr.SmoothingMode = SmoothingMode.HighQuality;
@@ -161,7 +161,7 @@ namespace peltevo.SportPro3.Windows
 				listViewImages.Items.Add(li);
 
 				// select current image.
-				if (i.Id == ((Item)(ItemZone)oItem).ImageId)
+				if (i.Id == ((FieldData.Item)(ItemZone)oItem).ImageId)
 				li.Selected = true;
 			}
 			listViewImages.EndUpdate();
@@ -183,11 +183,11 @@ namespace peltevo.SportPro3.Windows
 			float fratio, fx, fy;
 			ImageComboItem ci;
 
-			foreach (ImageInfo i in oDocument.Data.Images.GetByType(enItemType.MARKER))
+			foreach (ImageInfo i in oDocument.Data.Images.GetByType(enItemType.Marker))
 			{
 				bm = new Bitmap(32, 32, PixelFormat.Format32bppArgb);
 				gr = Graphics.FromImage(bm);
-				img = i.GetToolboxImage();
+				img = (Image)i.GetToolboxImage();
 
 				gr.InterpolationMode = InterpolationMode.HighQualityBicubic;
 				gr.SmoothingMode = SmoothingMode.HighQuality;
@@ -267,7 +267,7 @@ namespace peltevo.SportPro3.Windows
 
 				// Only Grid and Row zones use markers, so the marker controls are turned off for
 				// every other zone type.
-				if (info.ZoneType == enZoneType.Grid || info.ZoneType == enZoneType.Row)
+				if (info.ZoneType == enZoneType.RectangleMarkers || info.ZoneType == enZoneType.EllipseMarkers)
 				{
 					imageComboMarkers.Enabled = true;
 					numericUpDownMarkers.Enabled = true;

@@ -453,7 +453,7 @@ namespace peltevo.SportPro3.Windows.Forms.Drills
                         if (left > right) left = right;
                         if (top > bottom) top = bottom;
                         break;
-                    case enZoneGrabHandle.TopMiddle:
+                    case enZoneGrabHandle.Top:
                         top = e.Y;
 
                         if (top > bottom) top = bottom;
@@ -465,12 +465,12 @@ namespace peltevo.SportPro3.Windows.Forms.Drills
                         if (left > right) right = left;
                         if (top > bottom) top = bottom;
                         break;
-                    case enZoneGrabHandle.MiddleLeft:
+                    case enZoneGrabHandle.Left:
                         left = e.X;
 
                         if (left > right) left = right;
                         break;
-                    case enZoneGrabHandle.MiddleRight:
+                    case enZoneGrabHandle.Right:
                         right = e.X;
 
                         if (left > right) right = left;
@@ -482,7 +482,7 @@ namespace peltevo.SportPro3.Windows.Forms.Drills
                         if (left > right) left = right;
                         if (top > bottom) bottom = top;
                         break;
-                    case enZoneGrabHandle.BottomMiddle:
+                    case enZoneGrabHandle.Bottom:
                         bottom = e.Y;
 
                         if (top > bottom) bottom = top;
@@ -616,7 +616,7 @@ namespace peltevo.SportPro3.Windows.Forms.Drills
             {
                 iIndex = -1;
 
-                SetZoneCursor(enZoneGrabHandle.Center);
+                SetZoneCursor(enZoneGrabHandle.All);
             }
 
             return iIndex;
@@ -626,7 +626,7 @@ namespace peltevo.SportPro3.Windows.Forms.Drills
         {
             switch (iHandle)
             {
-                case enZoneGrabHandle.Center:
+                case enZoneGrabHandle.All:
                     this.Cursor = Cursors.SizeAll;
                     break;
                 case enZoneGrabHandle.None:
@@ -636,16 +636,16 @@ namespace peltevo.SportPro3.Windows.Forms.Drills
                 case enZoneGrabHandle.BottomRight:
                     this.Cursor = Cursors.SizeNWSE;
                     break;
-                case enZoneGrabHandle.TopMiddle:
-                case enZoneGrabHandle.BottomMiddle:
+                case enZoneGrabHandle.Top:
+                case enZoneGrabHandle.Bottom:
                     this.Cursor = Cursors.SizeNS;
                     break;
                 case enZoneGrabHandle.TopRight:
                 case enZoneGrabHandle.BottomLeft:
                     this.Cursor = Cursors.SizeNESW;
                     break;
-                case enZoneGrabHandle.MiddleLeft:
-                case enZoneGrabHandle.MiddleRight:
+                case enZoneGrabHandle.Left:
+                case enZoneGrabHandle.Right:
                     this.Cursor = Cursors.SizeWE;
                     break;
             }
