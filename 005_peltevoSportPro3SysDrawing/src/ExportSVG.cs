@@ -135,9 +135,11 @@ namespace peltevo.SportPro3.SysDrawing
       string sTemplate = streamTemplate == null ? null : new StreamReader(streamTemplate).ReadToEnd();
       if (string.IsNullOrEmpty(sTemplate) || sTemplate.IndexOf("%CONTENT%", StringComparison.Ordinal) < 0)
         sTemplate = "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<svg xmlns=\"http://www.w3.org/2000/svg\" xmlns:xlink=\"http://www.w3.org/1999/xlink\" version=\"1.1\" width=\"%WIDTH%\" height=\"%HEIGHT%\" viewBox=\"0 0 %WIDTH% %HEIGHT%\">\n<title>%TITLE%</title>\n%CONTENT%\n</svg>\n";
-      sTemplate = sTemplate.Replace("%WIDTH%", sizeDisplay.Width.ToString()).Replace("%HEIGHT%", sizeDisplay.Height.ToString())
+      // The place holders are filled from the svg element on (a comment before it may name them).
+      int iSvg = Math.Max(0, sTemplate.IndexOf("<svg", StringComparison.Ordinal));
+      sTemplate = sTemplate.Substring(0, iSvg) + sTemplate.Substring(iSvg).Replace("%WIDTH%", sizeDisplay.Width.ToString()).Replace("%HEIGHT%", sizeDisplay.Height.ToString())
         .Replace("%TITLE%", SecurityElement.Escape(oData.FieldHeader.Title ?? ""));
-      int iContent = sTemplate.IndexOf("%CONTENT%", StringComparison.Ordinal);
+      int iContent = sTemplate.LastIndexOf("%CONTENT%", StringComparison.Ordinal);
       sTemplateEnd = sTemplate.Substring(iContent + "%CONTENT%".Length);
 
       oWriter = new StreamWriter(sFile, false, new UTF8Encoding(false));
@@ -233,7 +235,7 @@ namespace peltevo.SportPro3.SysDrawing
       float y = oItem.Y + pointOffset.Y;
       float fWidth = oItem.ItemPoint.PointW;
       float fHeight = oItem.ItemPoint.PointH;
-      if (oPicture != null && (bPass || fWidth <= 0 || fHeight <= 0))
+      if (oPicture != null)
       {
         fWidth = oPicture.Width;
         fHeight = oPicture.Height;
@@ -257,7 +259,7 @@ namespace peltevo.SportPro3.SysDrawing
       bool bLabel = (oItem.ItemType == enItemType.Player && oConfig.CanShowLabelPlayers) || (oItem.ItemType == enItemType.Ball && oConfig.CanShowLabelBalls);
       if (bLabel && !string.IsNullOrEmpty(oItem.Name))
         oWriter.Write("<text x=\"{0}\" y=\"{1}\" font-family=\"{2}\" font-size=\"{3}\" text-anchor=\"middle\" dominant-baseline=\"hanging\" fill=\"{4}\">{5}</text>",
-          F(x), F(y + fHeight / 2 + 1), SecurityElement.Escape(oConfig.FontFace), F(oConfig.FontSize * oData.FieldHeader.Scale),
+          F(x), F(y + fHeight / 2 + 1), SecurityElement.Escape(oConfig.FontFace), F(oConfig.FontSize * oData.FieldHeader.Scale * 96f / 72f),
           PrintDrill.SvgColour(oConfig.FontColour), SecurityElement.Escape(oItem.Name));
     }
 

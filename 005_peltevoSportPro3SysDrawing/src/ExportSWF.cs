@@ -217,11 +217,6 @@ namespace peltevo.SportPro3.SysDrawing
       Tag(9, new byte[] { colBackground.R, colBackground.G, colBackground.B });
     }
 
-    public int Frames
-    {
-      get { return iFrames; }
-    }
-
     public void WriteBitmapFrame(Bitmap bmp)
     {
       int iBitmapId = iNextId++;

@@ -23,11 +23,6 @@ namespace peltevo.SportPro3.SysDrawing
       return new Point((int)Math.Round(p.X), (int)Math.Round(p.Y));
     }
 
-    public static PointF FieldPointToPointF(FieldPoint p)
-    {
-      return new PointF(p.X, p.Y);
-    }
-
     public static Size FieldSizeToSize(FieldSize s)
     {
       return new Size((int)Math.Round(s.Width), (int)Math.Round(s.Height));

@@ -1,21 +1,14 @@
-using peltevo.SportPro3.Data;
-
 namespace peltevo.SportPro3.SysDrawing
 {
   /// <summary>
-  /// The System.Drawing level of the main controller: loads the application data with the
-  /// System.Drawing image loader unless the caller hands in another one.
+  /// The System.Drawing level of the main controller, between the data library's MainCtrlBase
+  /// and the Windows UI's MainCtrl (which loads the data with the ImageLoader of this part).
   /// </summary>
   public class MainCtrlSD : MainCtrlBase
   {
     public MainCtrlSD()
       : base()
     {
-    }
-
-    public override bool Load(string sExeDataPath, string sExeName, ImageLoaderBase oImgLoader)
-    {
-      return base.Load(sExeDataPath, sExeName, oImgLoader ?? new ImageLoader());
     }
   }
 }

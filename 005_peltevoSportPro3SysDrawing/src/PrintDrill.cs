@@ -70,7 +70,7 @@ namespace peltevo.SportPro3.SysDrawing
                 GdiTools.ToInvariant(x - size.Width / 2), GdiTools.ToInvariant(y - size.Height / 2), GdiTools.ToInvariant(size.Width), GdiTools.ToInvariant(size.Height),
                 SvgColour(oLabel.BackColour), GdiTools.ToInvariant(oLabel.Alpha / 255f));
             sb.AppendFormat("<text x=\"{0}\" y=\"{1}\" font-family=\"{2}\" font-size=\"{3}\" text-anchor=\"middle\" dominant-baseline=\"central\" fill=\"{4}\" fill-opacity=\"{5}\">{6}</text>",
-              GdiTools.ToInvariant(x), GdiTools.ToInvariant(y), SecurityElement.Escape(sFont), GdiTools.ToInvariant(fSize),
+              GdiTools.ToInvariant(x), GdiTools.ToInvariant(y), SecurityElement.Escape(sFont), GdiTools.ToInvariant(fSize * 96f / 72f),
               SvgColour(oLabel.ForeColour), GdiTools.ToInvariant(oLabel.Alpha / 255f), SecurityElement.Escape(oLabel.Name));
           }
         }

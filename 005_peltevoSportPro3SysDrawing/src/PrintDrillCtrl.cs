@@ -26,7 +26,7 @@ namespace peltevo.SportPro3.SysDrawing
     /// <summary>
     /// Name of the data set in the report; the print preview sets its rows by this name.
     /// </summary>
-    public const string sDataSetName = "peltevo_SportPro3_Data_DrillPrint";
+    private const string sDataSetName = "peltevo_SportPro3_Data_DrillPrint";
 
     private AppInfoBase oAppInfo;
     private List<SportDocDrill> listDocs = new List<SportDocDrill>();

@@ -127,7 +127,7 @@ namespace peltevo.SportPro3.SysDrawing
           if (aFont.Length > 1) float.TryParse(aFont[1], out fSize);
           if (aFont.Length > 2) int.TryParse(aFont[2], out iStyle);
           return string.Format("<text x=\"{0}\" y=\"{1}\" transform=\"rotate({2} {0} {1})\" font-family=\"{3}\" font-size=\"{4}\"{5}{6} dominant-baseline=\"hanging\" fill=\"{7}\" fill-opacity=\"{8}\">{9}</text>",
-            F(oObj.BoxLeft), F(oObj.BoxTop), F(oObj.StartAngle), SecurityElement.Escape(aFont[0]), F(fSize),
+            F(oObj.BoxLeft), F(oObj.BoxTop), F(oObj.StartAngle), SecurityElement.Escape(aFont[0]), F(fSize * 96f / 72f),
             (iStyle & 1) != 0 ? " font-weight=\"bold\"" : "", (iStyle & 2) != 0 ? " font-style=\"italic\"" : "",
             Colour(oStyle.LineColour), sOpacity, SecurityElement.Escape(oObj.Text ?? ""));
       }

@@ -88,11 +88,9 @@ namespace peltevo.SportPro3.SysDrawing
       float fHeight = oItem.ItemPoint.PointH;
       if (oImage != null)
       {
-        if (fWidth <= 0 || fHeight <= 0)
-        {
-          fWidth = oImage.Width;
-          fHeight = oImage.Height;
-        }
+        // A ball shares its owner's point, so the picture's own (scaled) size is drawn.
+        fWidth = oImage.Width;
+        fHeight = oImage.Height;
         GdiTools.DrawImageCentred(this.g, oImage, x, y, fWidth, fHeight, oItem.Angle, iAlpha);
       }
       else
@@ -174,7 +172,7 @@ namespace peltevo.SportPro3.SysDrawing
             break;
           case enBaseLineStyles.Dash:
           case enBaseLineStyles.ShapeDashLine:
-            oPen.DashStyle = DashStyle.Dash;
+            oPen.DashPattern = new float[] { 4f, 3f };
             this.g.DrawLines(oPen, aPoints);
             oPen.DashStyle = DashStyle.Solid;
             break;
@@ -344,10 +342,7 @@ namespace peltevo.SportPro3.SysDrawing
         else
           oImage = (Image)oInfo.GetImage();
       }
-      if (oImage != null && this.Config.IsPlaying && oItem.PlayPassMode != enLinePassMode.Normal)
-        GdiTools.DrawImageCentred(this.g, oImage, oItem.X + this.OffsetX, oItem.Y + this.OffsetY, oImage.Width, oImage.Height, oItem.Angle, this.Config.Alpha);
-      else
-        DrawOwner(oItem, oImage, this.Config.Alpha);
+      DrawOwner(oItem, oImage, this.Config.Alpha);
     }
 
     protected override void RenderMaker(FieldData.ItemMarker oItem)

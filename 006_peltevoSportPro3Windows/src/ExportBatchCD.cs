@@ -97,7 +97,7 @@ namespace peltevo.SportPro3.Windows
 				// recursion above.
 				FileInfo[] files = oDir.GetFiles("*." + SportCtrl.Info.FieldExtension);
 
-				string sHTMLIndex = ReadFile(sPathHTML + @"\section_temp.html");
+				string sHTMLIndex = ReadFile(Path.Combine(sPathHTML, "section_temp.html"));
 				string sHTMLSection = "";
 				int index = 0;
 
@@ -118,7 +118,7 @@ namespace peltevo.SportPro3.Windows
 
 					// A fresh copy of the template is needed for each drill page, because the
 					// placeholder replacements below use up the markers.
-					string sPageTemp = ReadFile(sPathHTML + @"\section_temp.html");
+					string sPageTemp = ReadFile(Path.Combine(sPathHTML, "section_temp.html"));
 
 					// Three thumbnails per row. At index 3, 6, 9 the row is closed and a new one
 					// opened.
@@ -141,7 +141,7 @@ namespace peltevo.SportPro3.Windows
 						sHTML = file.Name.Substring(0, file.Name.Length - file.Extension.Length);
 
 						// update the path
-						sFile = file.DirectoryName + @"\" + sHTML.Replace(" ", "_");
+						sFile = file.DirectoryName + Path.DirectorySeparatorChar + sHTML.Replace(" ", "_");
 
 						/*
 						 * create HTML file to add to the section sHTMLSection
@@ -208,7 +208,7 @@ namespace peltevo.SportPro3.Windows
 						sPageTemp = sPageTemp.Replace("default.html", oDir.Name + ".html");
 						// The folder prefix keeps drills with the same name in different folders
 						// from overwriting each other in the flat output folder.
-						WriteFile(sPathHTML + @"\" + sImageFile, sPageTemp);
+						WriteFile(sPathHTML + Path.DirectorySeparatorChar + sImageFile, sPageTemp);
 					}
 					index ++;
 				}
@@ -219,7 +219,7 @@ namespace peltevo.SportPro3.Windows
 				sHTMLIndex = sHTMLIndex.Replace("<!-- Section Heading -->", oDir.Name.Replace("_", " "));
 				sHTMLIndex = sHTMLIndex.Replace("<!-- Drills -->", sHTMLSection);
 				// Underscores in the folder name appear as spaces in the section heading.
-				WriteFile(sPathHTML + @"\" + oDir.Name + ".html", sHTMLIndex);
+				WriteFile(sPathHTML + Path.DirectorySeparatorChar + oDir.Name + ".html", sHTMLIndex);
 			}
 		}
 

@@ -82,7 +82,7 @@ namespace peltevo.SportPro3.Windows
 				string		sSectionFile;
 				int			iImage = 0;
       
-				sSectionFile = ReadFile(sPathHTML+"\\section_temp.html");
+				sSectionFile = ReadFile(Path.Combine(sPathHTML, "section_temp.html"));
 				sHTML = "";
 				iImage = 0;
 				sLine = "\r\n";
@@ -99,7 +99,7 @@ namespace peltevo.SportPro3.Windows
 					sLine = '\r'.ToString() + '\n'.ToString();
 					// The template is re-read for every drill because the Replace calls below
 					// consume its placeholders, and each drill page needs a fresh copy.
-					sWriteReadFile = ReadFile(sPathHTML+"\\section_temp.html");
+					sWriteReadFile = ReadFile(Path.Combine(sPathHTML, "section_temp.html"));
 					
 		    		// A row breaks after every third file, e.g. before iImage 3 and 6. iImage
 		    		// counts files rather than written cells, so a drill that fails to open still
@@ -124,7 +124,7 @@ namespace peltevo.SportPro3.Windows
 						sFilename = oFile.Name.Substring(0, oFile.Name.Length - oFile.Extension.Length);
       					// Spaces become underscores in every generated file name so the names work
       					// in URLs.
-      					sFullName = oFile.DirectoryName+"\\"+sFilename.Replace(" ","_");
+      					sFullName = oFile.DirectoryName+Path.DirectorySeparatorChar+sFilename.Replace(" ","_");
       					sWriteFile = oDir.Name + "_"+sFilename.Replace(" ","_")+".html";
       					// Links are relative to sPathHTML, so drills must sit in Drills/<folder
       					// name> beneath it. Only the immediate folder name is used, not the full
@@ -173,7 +173,7 @@ namespace peltevo.SportPro3.Windows
 						// Links to "default.html" in the template are retargeted to this folder's
 						// index page.
 						sWriteReadFile = sWriteReadFile.Replace("default.html", oDir.Name + ".html");
-						WriteFile(sPathHTML+"\\"+sWriteFile, sWriteReadFile);
+						WriteFile(sPathHTML+Path.DirectorySeparatorChar+sWriteFile, sWriteReadFile);
 
 					}
 					iImage++;
@@ -187,7 +187,7 @@ namespace peltevo.SportPro3.Windows
 				
 				// This is written even when the folder holds no drills, giving a table with one
 				// empty row.
-				WriteFile(sPathHTML+"\\"+oDir.Name+".html", sSectionFile);
+				WriteFile(sPathHTML+Path.DirectorySeparatorChar+oDir.Name+".html", sSectionFile);
 			}
         }
 

@@ -190,7 +190,7 @@ namespace peltevo.SportPro3.Windows
                             break;
 
                         case "Playname":
-                            sFilename = sOutputFolder + "\\" + arrValue[1].Trim() + "." + this.oSportCtrl.Info.FieldExtension;
+                            sFilename = sOutputFolder + Path.DirectorySeparatorChar + arrValue[1].Trim() + "." + this.oSportCtrl.Info.FieldExtension;
                             break;
 
                         case "Graphicnr":

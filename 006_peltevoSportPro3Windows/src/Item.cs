@@ -6,7 +6,7 @@ namespace peltevo.SportPro3.Windows {
     /// A leaf entry of a tab. ParentTab must be set before SetSize or OnPaint, since both read
     /// ParentTab.ShowItemTitle.
     /// </summary>
-    internal class Item : IItem {
+    internal class ToolboxItem : IItem {
         private ComponentFactory.Krypton.Toolkit.IPalette _palette;
         private Rectangle _bounds;
         /// <summary>
@@ -15,22 +15,22 @@ namespace peltevo.SportPro3.Windows {
         internal static readonly StringFormat _itemTextFormat;
         internal static readonly Font _itemFont;
 
-        static Item() {
+        static ToolboxItem() {
             _itemTextFormat = new StringFormat();
             _itemTextFormat.LineAlignment = StringAlignment.Center;
             _itemTextFormat.Trimming = StringTrimming.EllipsisWord;
             _itemFont = new Font("Arial", 9, FontStyle.Regular);
         }
 
-        public Item()
+        public ToolboxItem()
             : this("") {
         }
 
-        public Item(string title)
+        public ToolboxItem(string title)
             : this(title, null) {
         }
 
-        public Item(string title, Image image) {
+        public ToolboxItem(string title, Image image) {
             this.Text = title;
             this.Collapsed = false;
             this.ShowTitle = false;

@@ -326,7 +326,7 @@ namespace peltevo.SportPro3.Windows
                 this.timerChecker.Enabled = false;
 
                 //Clear Temporary files
-                string sTemp = System.Environment.GetEnvironmentVariable("TEMP") + @"\spro.tmp\";
+                string sTemp = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "spro.tmp");
                 if (System.IO.Directory.Exists(sTemp))
                 {
                     string[] aFile = System.IO.Directory.GetFiles(sTemp, "*.*");
@@ -341,10 +341,10 @@ namespace peltevo.SportPro3.Windows
 
                 // The drill library is written before the settings file; both go to the user data
                 // path.
-                AppInfo.CategoryLib.ToFile(AppInfo.SportCtrl.UserDataPath + @"\drill_lib.xml");
+                AppInfo.CategoryLib.ToFile(System.IO.Path.Combine(AppInfo.SportCtrl.UserDataPath, "drill_lib.xml"));
 				// The settings file is named after the executable, for example "SportPro.exe.xml"
 				// for "SportPro.exe", and the same name is used by CheckLicense.
-				ApplicationSettings.SaveConfiguration(this.SportCtrl.UserDataPath + "\\" + new System.IO.FileInfo(System.Windows.Forms.Application.ExecutablePath).Name + ".xml");
+				ApplicationSettings.SaveConfiguration(this.SportCtrl.UserDataPath + System.IO.Path.DirectorySeparatorChar + new System.IO.FileInfo(System.Windows.Forms.Application.ExecutablePath).Name + ".xml");
 			}
         }
 
@@ -1250,7 +1250,7 @@ namespace peltevo.SportPro3.Windows
                     {
                         // The settings are saved right after the dialog succeeds so the activation
                         // survives a crash before normal shutdown.
-                        ApplicationSettings.SaveConfiguration(this.SportCtrl.UserDataPath + "\\" + new System.IO.FileInfo(System.Windows.Forms.Application.ExecutablePath).Name + ".xml");
+                        ApplicationSettings.SaveConfiguration(this.SportCtrl.UserDataPath + System.IO.Path.DirectorySeparatorChar + new System.IO.FileInfo(System.Windows.Forms.Application.ExecutablePath).Name + ".xml");
                     }
 
                     // Activation is checked again after the dialog; only when it still fails is
@@ -1277,7 +1277,7 @@ namespace peltevo.SportPro3.Windows
                 }
                 else
                 {
-                    ApplicationSettings.SaveConfiguration(this.SportCtrl.UserDataPath + "\\" + new System.IO.FileInfo(System.Windows.Forms.Application.ExecutablePath).Name + ".xml");
+                    ApplicationSettings.SaveConfiguration(this.SportCtrl.UserDataPath + System.IO.Path.DirectorySeparatorChar + new System.IO.FileInfo(System.Windows.Forms.Application.ExecutablePath).Name + ".xml");
                 }
 
                 // A key may have been entered in the dialog; without one, the evaluation period

@@ -60,7 +60,7 @@ namespace peltevo.SportPro3.Windows {
                         currentLineHeight = 0;
                     }
                     continue;
-                } else if(item is Item) {
+                } else if(item is ToolboxItem) {
                     currentX += itemPadding;
                     if(currentItemCount == 0) {
                         currentY += itemPadding;
@@ -180,7 +180,7 @@ namespace peltevo.SportPro3.Windows {
         /// Text, ignoring case.
         /// </summary>
         public int Compare(IItem x, IItem y) {
-            if((x is Item && y is Item) || (x is Tab && y is Tab)) {
+            if((x is ToolboxItem && y is ToolboxItem) || (x is Tab && y is Tab)) {
                 switch(_sort) {
                     case SortOrder.Ascending:
                         return string.Compare(x.Text, y.Text, System.StringComparison.OrdinalIgnoreCase);

@@ -145,7 +145,7 @@ namespace peltevo.SportPro3.Windows
             // The file name is the typed name plus the field extension. For example, "Warmup" with
             // extension "spf" gives "Warmup.spf". The name is limited to 150 characters by the
             // text box.
-            sPath = System.Environment.GetFolderPath(Environment.SpecialFolder.Templates) +  @"\" + textBoxName.Text  + "." + SportCtrl.Info.FieldExtension;
+            sPath = System.Environment.GetFolderPath(Environment.SpecialFolder.Templates) +  Path.DirectorySeparatorChar + textBoxName.Text  + "." + SportCtrl.Info.FieldExtension;
             oDocument.Data.Save(sPath);
             Close();
         }

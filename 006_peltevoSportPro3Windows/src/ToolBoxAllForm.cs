@@ -154,7 +154,7 @@ namespace peltevo.SportPro3.Windows
 
 			}
             Image oImage16, oImage32;
-            Item oItem;
+            ToolboxItem oItem;
 			int iSection;
 			string[] aSections;
 
@@ -164,10 +164,10 @@ namespace peltevo.SportPro3.Windows
                 // Images that another image has replaced are left out.
                 if (oImageInfo.ReplacedId == -1)
                 {
-                    oImage32 = oImageInfo.GetToolboxImage32();
-                    oImage16 = oImageInfo.GetToolboxImage16();
+                    oImage32 = (Image)oImageInfo.GetToolboxImage32();
+                    oImage16 = (Image)oImageInfo.GetToolboxImage16();
 
-                    oItem = new Item();
+                    oItem = new ToolboxItem();
                     oItem.Text = oImageInfo.Title;
                     oItem.Image = oImage32;
                     // BeforePopup parses this "ImageInfo:<Id>" form back to an id, and a drag
@@ -245,7 +245,7 @@ namespace peltevo.SportPro3.Windows
                 Tab oTab = menuButtonItemAdd.Tag as Tab;
                 if (oTab == null)
                 {
-                    oTab = (menuButtonItemAdd.Tag as Item).ParentTab;
+                    oTab = (menuButtonItemAdd.Tag as ToolboxItem).ParentTab;
                 }
                 oForm.ToolboxSection = oTab.Tag.ToString();
                 if (oForm.ShowDialog(this) == DialogResult.OK)
@@ -275,7 +275,7 @@ namespace peltevo.SportPro3.Windows
             {
                 menuButtonItemAdd.Tag = oTab;
             }
-            Item oItem = toolbox1.SelectedItem as Item;
+            ToolboxItem oItem = toolbox1.SelectedItem as ToolboxItem;
 
             if (oItem != null)
             {

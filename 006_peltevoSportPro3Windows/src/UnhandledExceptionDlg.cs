@@ -111,6 +111,7 @@ namespace peltevo.SportPro3.Windows
             buttonClose.Text = "Close";
 
             oForm.AcceptButton = buttonClose;
+            oForm.CancelButton = buttonClose;
             oForm.ClientSize = new Size(424, 223);
             oForm.Controls.AddRange(new Control[] { labelTitle, labelMessage, linkLabelReport, checkBoxSend, labelEmail, textBoxEmail, buttonClose });
             oForm.FormBorderStyle = FormBorderStyle.FixedDialog;

@@ -168,7 +168,7 @@ namespace peltevo.SportPro3.Windows
             // Filename is used as a folder. Spaces in Title become underscores, so "Corner Drill"
             // gives "Corner_Drill.swf". An older file is deleted first. If that fails, sStatus
             // holds a message rather than sUploadSuccess, so DoWork goes no further.
-            string sSWFFile = Filename + "\\" + Title.Replace(" ", "_") + ".swf";
+            string sSWFFile = Filename + Path.DirectorySeparatorChar + Title.Replace(" ", "_") + ".swf";
 
             if (File.Exists(sSWFFile))
             {
@@ -226,7 +226,7 @@ namespace peltevo.SportPro3.Windows
         private void ProcessSVG()
         {
             bool bCanExport = true;
-            string sSVGFile = Filename + "\\" + Title.Replace(" ", "_") + ".svg";
+            string sSVGFile = Filename + Path.DirectorySeparatorChar + Title.Replace(" ", "_") + ".svg";
 
             if (File.Exists(sSVGFile))
             {
@@ -276,7 +276,7 @@ namespace peltevo.SportPro3.Windows
         private void CreatePNG()
         {
             bool bCanExport = true;
-            string sPNGFile = Filename + "\\" + Title.Replace(" ", "_") + ".png";
+            string sPNGFile = Filename + Path.DirectorySeparatorChar + Title.Replace(" ", "_") + ".png";
 
             if (File.Exists(sPNGFile))
             {

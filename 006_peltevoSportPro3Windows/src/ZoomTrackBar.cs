@@ -39,17 +39,17 @@ namespace peltevo.SportPro3.Windows
 		public event global::System.EventHandler PlusButonClick;
 		public event global::System.EventHandler ValueChanged;
 		/// <summary>
-		/// Thumb images start null and the thumb size is fixed at 20x20. Calculate runs last, so
-		/// the image fields must be set before it.
+		/// The thumb size is fixed at 20x20. Calculate runs last, so the image fields must be set
+		/// before it.
 		/// </summary>
 		public ZoomTrackBar()
 		{
-			this.ms_minus = null;
-			this.ms_minus_hl = null;
-			this.ms_plus = null;
-			this.ms_plus_hl = null;
-			this.ms_thumb = null;
-			this.ms_thumb_hl = null;
+			this.ms_minus = Properties.Resources.minus;
+			this.ms_minus_hl = Properties.Resources.minus;
+			this.ms_plus = Properties.Resources.plus;
+			this.ms_plus_hl = Properties.Resources.plus;
+			this.ms_thumb = Properties.Resources.thumb;
+			this.ms_thumb_hl = Properties.Resources.thumb;
 			this.sizeThumb = new Size(20, 20);
 			int x = (base.ClientRectangle.Width - this.sizeThumb.Width) / 2;
 			this.m_sliderRect = new Rectangle(x, 2, this.sizeThumb.Width, this.sizeThumb.Height);
