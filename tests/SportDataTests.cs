@@ -19,9 +19,11 @@ namespace peltevo.SportPro3.Tests
         [InlineData("IceHockeyPro.exe", "iHockey Pro", "Centre Line")]
         public void SportDataLoadsAndFieldRendersWithMarkings(string sExe, string sSport, string sCentreLine)
         {
-            System.Reflection.Assembly oExe = System.Reflection.Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, sExe));
+            // The program's folder (the test output, where the programs and their Toolbox files are copied).
+            string sExeDataPath = AppDomain.CurrentDomain.BaseDirectory;
+            System.Reflection.Assembly oExe = System.Reflection.Assembly.LoadFrom(Path.Combine(sExeDataPath, sExe));
             SportController oSportCtrl = new SportController();
-            oSportCtrl.ExeDataPath = Path.GetDirectoryName(oExe.Location);
+            oSportCtrl.ExeDataPath = sExeDataPath;
             oSportCtrl.ImageLoader = new ImageLoader();
             oSportCtrl.StyleManager = StyleManager.FromStream(oExe.GetManifestResourceStream("peltevo.SportPro3.Data.FieldStyles.xml"));
 

@@ -73,7 +73,7 @@ namespace peltevo.SportPro3.Tests
                 try
                 {
                     Form[] aForms = new Form[Application.OpenForms.Count];
-                    Application.OpenForms.CopyTo(aForms, 0);
+                    ((System.Collections.ICollection)Application.OpenForms).CopyTo(aForms, 0);
                     return aForms;
                 }
                 catch (Exception)

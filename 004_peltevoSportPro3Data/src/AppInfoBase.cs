@@ -97,7 +97,7 @@ namespace peltevo.SportPro3.Data
 
         public string SportplanServer 
         {
-            get { return sSportplanServer; }
+            get { return ServerURL(sSportplanServer); }
         }
 
         public List<SportDoc> Documents
@@ -156,7 +156,7 @@ namespace peltevo.SportPro3.Data
 
         public string RssFeed
         {
-            get { return sRSSFeed; }
+            get { return ServerURL(sRSSFeed); }
         }
 
         public string Download
@@ -508,7 +508,7 @@ namespace peltevo.SportPro3.Data
                 
            
 
-            System.Net.WebRequest oRequest = System.Net.HttpWebRequest.Create(new System.Uri(sUpdaterFile));
+            System.Net.WebRequest oRequest = System.Net.HttpWebRequest.Create(new System.Uri(ServerURL(sUpdaterFile)));
             
             WebResponse oResponse;
 
@@ -658,6 +658,16 @@ namespace peltevo.SportPro3.Data
         }
 
         #endregion Protected Methods
+        /// <summary>
+        /// The address a server call goes to: sURL itself, or, when the setting ServerBase
+        /// (scheme://host:port) is stored, sURL's path and query on that server.
+        /// </summary>
+        public static string ServerURL(string sURL)
+        {
+            string sBase = ApplicationSettings.GetValue("ServerBase", "");
+            return sBase == string.Empty ? sURL : sBase.TrimEnd('/') + new Uri(sURL).PathAndQuery;
+        }
+
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Globalization", "CA1303:Do not pass literals as localized parameters", MessageId = "System.Text.UTF8Encoding.GetBytes(System.String)")]
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Globalization", "CA1305:SpecifyIFormatProvider", MessageId="System.Convert.ToBase64String(System.Byte[])")]
         public static string EncodeSerial(string sSerial)

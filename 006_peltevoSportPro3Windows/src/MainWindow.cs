@@ -1842,7 +1842,7 @@ namespace peltevo.SportPro3.Windows
 
                         byte[] data = encoding.GetBytes(sErrorReqText);
 
-                        HttpWebRequest request = (HttpWebRequest) WebRequest.Create("http://www.vendor.example/ErrorReport.aspx");
+                        HttpWebRequest request = (HttpWebRequest) WebRequest.Create(AppInfoBase.ServerURL("http://www.vendor.example/ErrorReport.aspx"));
                         request.Method = "POST";
                         request.ContentType = "application/x-www-form-urlencoded";
                         // The content length must match the byte count before the request stream

@@ -296,7 +296,18 @@ namespace TD.SandBar
                     iRow = 0;
                 }
                 Size oSize = oBar.GetPreferredSize(Size.Empty);
-                int iWidth = (oBar is MenuBar) ? Math.Max(ClientSize.Width, oSize.Width) : oSize.Width;
+                int iWidth = oSize.Width;
+                if (oBar is MenuBar)
+                {
+                    // The menu bar spans the row; its height is that of its tallest entry.
+                    iWidth = ClientSize.Width;
+                    oSize.Height = oBar.Font.Height;
+                    foreach (ToolStripItem oView in ((ToolStrip)oBar).Items)
+                    {
+                        oSize.Height = Math.Max(oSize.Height, oView.GetPreferredSize(Size.Empty).Height);
+                    }
+                    oSize.Height += oBar.Padding.Vertical + 4;
+                }
                 oBar.SetBounds(iX, iY, iWidth, oSize.Height);
                 iX += iWidth;
                 iRow = Math.Max(iRow, oSize.Height);

@@ -394,7 +394,7 @@ namespace TD.SandBar
 
         internal override ToolStripItem CreateView()
         {
-            ToolStripMenuItem oView = new ToolStripMenuItem();
+            ToolStripMenuItem oView = new MenuItemView();
             Fill(oView.DropDownItems, oItems);
             oView.DropDownOpening += delegate { OnBeforePopup(); };
             oView.Click += delegate
@@ -405,6 +405,20 @@ namespace TD.SandBar
                 }
             };
             return oView;
+        }
+    }
+
+    /// <summary>A menu view wide enough for its shortcut text (the key itself is handled by MenuBar).</summary>
+    internal class MenuItemView : ToolStripMenuItem
+    {
+        public override Size GetPreferredSize(Size constrainingSize)
+        {
+            Size oSize = base.GetPreferredSize(constrainingSize);
+            if (!string.IsNullOrEmpty(ShortcutKeyDisplayString))
+            {
+                oSize.Width += TextRenderer.MeasureText(ShortcutKeyDisplayString, Font).Width + 16;
+            }
+            return oSize;
         }
     }
 

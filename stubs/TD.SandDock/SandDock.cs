@@ -328,9 +328,13 @@ namespace TD.SandDock
             oDocuments.BringToFront();
 
             oCloseButton = new Button();
-            oCloseButton.Text = "X";
             oCloseButton.FlatStyle = FlatStyle.Flat;
             oCloseButton.Size = new Size(20, 20);
+            oCloseButton.Paint += delegate(object sender, PaintEventArgs e)
+            {
+                e.Graphics.DrawLine(SystemPens.ControlText, 6, 6, 13, 13);
+                e.Graphics.DrawLine(SystemPens.ControlText, 13, 6, 6, 13);
+            };
             oCloseButton.Visible = false;
             oCloseButton.Click += delegate
             {
