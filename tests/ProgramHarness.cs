@@ -35,14 +35,16 @@ namespace peltevo.SportPro3.Tests
                 {
                     MainWindow oMain = null;
                     bool bEvalDone = false;
+                    int iAfterEval = 0;
                     while (true)
                     {
                         Thread.Sleep(100);
+                        bool bEvalOpen = false;
                         foreach (Form oForm in OpenForms())
                         {
                             if (oForm is MainWindow && oForm.Visible)
                                 oMain = (MainWindow)oForm;
-                            else if (oForm is EvaluationForm && oForm.Visible && !bEvalDone)
+                            else if (oForm is EvaluationForm && (bEvalOpen = true) && oForm.Visible && !bEvalDone)
                             {
                                 bEvalDone = true;
                                 oForm.Invoke((MethodInvoker)delegate() { oForm.AcceptButton.PerformClick(); });
@@ -50,7 +52,10 @@ namespace peltevo.SportPro3.Tests
                             else if (Stage == "closing the program" && oForm.Visible && oForm.GetType().Name == "MessageBoxForm")
                                 PressNo(oForm);
                         }
-                        if (oMain == null || !bEvalDone || Stage != "waiting for the main window and the evaluation dialog")
+                        // The test starts a second after the evaluation dialog's modal loop has ended.
+                        if (bEvalDone && !bEvalOpen)
+                            iAfterEval++;
+                        if (oMain == null || iAfterEval < 10 || Stage != "waiting for the main window and the evaluation dialog")
                             continue;
                         Stage = "running " + sMethod;
                         MethodInfo oMethod = Type.GetType(sType, true).GetMethod(sMethod, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
@@ -65,6 +70,14 @@ namespace peltevo.SportPro3.Tests
                 });
                 oThread.IsBackground = true;
                 oThread.Start();
+            }
+
+            public string Forms()
+            {
+                string sForms = ", open forms:";
+                foreach (Form oForm in OpenForms())
+                    sForms += " " + oForm.GetType().Name + (oForm.Visible ? "" : "(hidden)");
+                return sForms;
             }
 
             private static void PressNo(Form oForm)
@@ -131,14 +144,19 @@ namespace peltevo.SportPro3.Tests
                 Runner oRunner = (Runner)oDomain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
                 oRunner.Watch(oTestType.AssemblyQualifiedName, sMethod);
 
-                Thread oThread = new Thread(delegate() { oDomain.ExecuteAssembly(Path.Combine(sBase, sExe)); });
+                string sEnd = "";
+                Thread oThread = new Thread(delegate()
+                {
+                    try { oDomain.ExecuteAssembly(Path.Combine(sBase, sExe)); }
+                    catch (Exception oEx) { sEnd = ", " + oEx; }
+                });
                 oThread.SetApartmentState(ApartmentState.STA);
                 oThread.Start();
                 if (!oThread.Join(120000))
                     throw new TimeoutException(sExe + " did not end in 120 s, stage: " + oRunner.Stage);
                 string sError = oRunner.Error;
                 object oResult = oRunner.Result;
-                Assert.True(oRunner.Stage == "closing the program", sExe + " ended early, stage: " + oRunner.Stage);
+                Assert.True(oRunner.Stage == "closing the program", sExe + " ended early, stage: " + oRunner.Stage + sEnd);
                 AppDomain.Unload(oDomain);
                 if (sError != null)
                     throw new Exception(sMethod + " failed in " + sExe + ": " + sError);

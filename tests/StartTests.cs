@@ -14,19 +14,35 @@ namespace peltevo.SportPro3.Tests
     /// </summary>
     public class StartTests
     {
-        /// <summary>
-        /// Lives in the edition's AppDomain and watches its forms from a second thread.
-        /// </summary>
-        public class Probe : MarshalByRefObject
+        [Serializable]
+        public class Seen
         {
             public string Title;
             public bool StartPage;
             public bool Panels;
             public bool EvalShown;
+            public string Error;
+        }
+
+        /// <summary>
+        /// Lives in the edition's AppDomain and watches its forms from a second thread: reads the
+        /// main window once it is loaded, answers the evaluation dialog (OK or Cancel) and, after
+        /// OK, closes the main window as the user would.
+        /// </summary>
+        public class Probe : MarshalByRefObject
+        {
+            public Seen Result = new Seen();
 
             public void Watch(bool bCancelEval)
             {
-                Thread oThread = new Thread(delegate()
+                Thread oThread = new Thread(delegate() { Watching(bCancelEval); });
+                oThread.IsBackground = true;
+                oThread.Start();
+            }
+
+            private void Watching(bool bCancelEval)
+            {
+                try
                 {
                     MainWindow oMain = null;
                     for (int i = 0; i < 600; i++)
@@ -35,37 +51,39 @@ namespace peltevo.SportPro3.Tests
                         bool bEvalOpen = false;
                         foreach (Form oForm in OpenForms())
                         {
-                            if (oForm is MainWindow && oMain == null && !bCancelEval && oForm.Visible)
+                            MainWindow oWnd = oForm as MainWindow;
+                            if (oWnd != null && oMain == null && oWnd.IsHandleCreated && oWnd.VideoLibrary != null)
                             {
-                                oMain = (MainWindow)oForm;
+                                oMain = oWnd;
                                 oMain.Invoke((MethodInvoker)delegate()
                                 {
-                                    Title = oMain.Text;
-                                    StartPage = oMain.StarterPage != null && oMain.StarterPage.StartForm.IsOpen;
-                                    Panels = oMain.ToolBox.Manager == oMain.DockingPanel && oMain.Comments.Manager == oMain.DockingPanel
+                                    Result.Title = oMain.Visible ? oMain.Text : null;
+                                    Result.StartPage = oMain.StarterPage != null && oMain.StarterPage.StartForm.IsOpen;
+                                    Result.Panels = oMain.ToolBox.Manager == oMain.DockingPanel && oMain.Comments.Manager == oMain.DockingPanel
                                         && oMain.LayersInfo.Manager == oMain.DockingPanel && oMain.VideoLibrary.Manager == oMain.DockingPanel;
                                 });
                             }
                             else if (oForm is EvaluationForm)
                             {
                                 bEvalOpen = true;
-                                if (!EvalShown && oForm.Visible)
+                                if (!Result.EvalShown && oForm.IsHandleCreated && oForm.Visible)
                                 {
-                                    EvalShown = true;
+                                    Result.EvalShown = true;
                                     oForm.Invoke((MethodInvoker)delegate() { (bCancelEval ? oForm.CancelButton : oForm.AcceptButton).PerformClick(); });
                                 }
                             }
                         }
-                        // After OK the program goes on in evaluation; it is then closed as the user would.
-                        if (EvalShown && !bEvalOpen && oMain != null)
+                        if (Result.EvalShown && !bEvalOpen && oMain != null && !bCancelEval)
                         {
                             oMain.Invoke((MethodInvoker)oMain.Close);
                             return;
                         }
                     }
-                });
-                oThread.IsBackground = true;
-                oThread.Start();
+                }
+                catch (Exception ex)
+                {
+                    Result.Error = ex.ToString();
+                }
             }
 
             private static Form[] OpenForms()
@@ -78,15 +96,16 @@ namespace peltevo.SportPro3.Tests
                 }
                 catch (Exception)
                 {
+                    // The collection changed while it was copied: look again next time.
                     return new Form[0];
                 }
             }
         }
 
         /// <summary>
-        /// Runs the edition until it ends; returns the probe, or null when it did not end in time.
+        /// Runs the edition until it ends and returns what the probe saw.
         /// </summary>
-        private static Probe Run(string sExe, bool bCancelEval)
+        private static Seen Run(string sExe, bool bCancelEval)
         {
             string sBase = AppDomain.CurrentDomain.BaseDirectory;
             AppDomain oDomain = AppDomain.CreateDomain(sExe, null, new AppDomainSetup { ApplicationBase = sBase });
@@ -96,10 +115,12 @@ namespace peltevo.SportPro3.Tests
             Thread oThread = new Thread(delegate() { oDomain.ExecuteAssembly(Path.Combine(sBase, sExe)); });
             oThread.SetApartmentState(ApartmentState.STA);
             oThread.Start();
-            if (!oThread.Join(90000))
-                return null;
+            bool bEnded = oThread.Join(90000);
+            Seen oSeen = oProbe.Result;
+            Assert.Null(oSeen.Error);
+            Assert.True(bEnded);
             AppDomain.Unload(oDomain);
-            return oProbe;
+            return oSeen;
         }
 
         [Theory]
@@ -108,22 +129,18 @@ namespace peltevo.SportPro3.Tests
         [InlineData("IceHockeyPro.exe", "Hockey")]
         public void EditionStartsToMainWindow(string sExe, string sSport)
         {
-            Probe oProbe = Run(sExe, false);
+            Seen oSeen = Run(sExe, false);
 
-            Assert.NotNull(oProbe);
-            Assert.Contains(sSport, oProbe.Title);
-            Assert.True(oProbe.StartPage);
-            Assert.True(oProbe.Panels);
-            Assert.True(oProbe.EvalShown);
+            Assert.Contains(sSport, oSeen.Title);
+            Assert.True(oSeen.StartPage);
+            Assert.True(oSeen.Panels);
+            Assert.True(oSeen.EvalShown);
         }
 
         [Fact]
         public void EvaluationCancelEndsProgram()
         {
-            Probe oProbe = Run("SoccerPro.exe", true);
-
-            Assert.NotNull(oProbe);
-            Assert.True(oProbe.EvalShown);
+            Assert.True(Run("SoccerPro.exe", true).EvalShown);
         }
     }
 }

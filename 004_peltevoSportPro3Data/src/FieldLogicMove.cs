@@ -40,6 +40,7 @@ namespace peltevo.SportPro3.Data
             ViewCtrl = oCtrl;
             oFoundPlayer = null;
             bShiftKey = false;
+            hashPointDelta = new Dictionary<int, FieldPoint>();
         }
         
         public override bool MouseUp(FieldPoint e)

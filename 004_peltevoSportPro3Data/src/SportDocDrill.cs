@@ -31,6 +31,7 @@ namespace peltevo.SportPro3.Data
         public FieldData Data
         {
             get { return this.oFieldData; }
+            set { this.oFieldData = value; }
         }
 
         public FieldInfo FieldInfo

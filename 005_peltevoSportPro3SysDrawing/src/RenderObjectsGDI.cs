@@ -547,7 +547,8 @@ namespace peltevo.SportPro3.SysDrawing
           PointF p = P(oSelectedPoint);
           this.g.DrawEllipse(oPen, p.X - r, p.Y - r, 2 * r, 2 * r);
         }
-        if (oSelectedItemStart != null)
+        // A free line's new label (FieldLogicFreeDraw.LineStart) has no point until the line is saved.
+        if (oSelectedItemStart != null && oSelectedItemStart.ItemPoint != null)
         {
           float r = Math.Max(oSelectedItemStart.ItemPoint.PointW, 8f) / 2 + 3;
           PointF p = P(oSelectedItemStart.X, oSelectedItemStart.Y);

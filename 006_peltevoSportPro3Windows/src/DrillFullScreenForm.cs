@@ -56,6 +56,11 @@ namespace peltevo.SportPro3.Windows
 			this.oFieldData=oData;
 
 			oViewCtrl = new FieldViewControllerWin(null);
+			// The form is the view of its own controller, over a drill made of the given copies.
+			oViewCtrl.FullScreenView = this;
+			SportDocDrill oDoc = new SportDocDrill(null, null, oViewCtrl);
+			oDoc.FieldInfo = oInfo;
+			oDoc.Data = oData;
 
 			// ClientSize is read before InitializeComponent has run. Both axes are clamped to zero
 			// or below. For example, an offset of (100, 50) with a 300×200 client gives (−50,
@@ -76,6 +81,7 @@ namespace peltevo.SportPro3.Windows
 		private void DrillFullScreenForm_Load(object sender, System.EventArgs e)
 		{
             oViewCtrl.View_Load(new RenderFieldGDI(), new RenderObjects());
+            colorSliderFrame.Maximum = oFieldData.Items.GetMaxNumberFrames();
 		}
 
 

@@ -712,8 +712,9 @@ namespace peltevo.SportPro3.Windows
         }
 
         /// <summary>
-        /// Flips the checkmark of the menu item with this tag and copies the result to the toolbar
-        /// button with the same tag, if one exists.
+        /// Flips the checkmark of the menu item with this tag, copies the result to the toolbar
+        /// button with the same tag, if one exists, and stores it as the application setting of
+        /// that name (read by playback and as the default of new drills).
         /// </summary>
         public void SetAppSetting(string sTag)
         {
@@ -727,6 +728,7 @@ namespace peltevo.SportPro3.Windows
             {
                 oButton.Checked = oMenuButton.Checked;
             }
+            ApplicationSettings.SetValue(sTag, oMenuButton.Checked);
         }
 
         /// <summary>
@@ -743,6 +745,7 @@ namespace peltevo.SportPro3.Windows
             {
                 oButton.Checked = oMenuButton.Checked;
             }
+            ApplicationSettings.SetValue(sTag, flag);
         }
 
         private void menuButtonItemUpdates_Activate(object sender, System.EventArgs e)

@@ -64,7 +64,7 @@ namespace peltevo.SportPro3.Windows {
             this.Location = new Point();
             this.Size = new Size();
 
-            // Read once, like in Item.
+            // Read once, like in ToolboxItem.
             _palette = ComponentFactory.Krypton.Toolkit.KryptonManager.CurrentGlobalPalette;
         }
 
@@ -201,7 +201,7 @@ namespace peltevo.SportPro3.Windows {
 
 
         /// <summary>
-        /// Edges are inclusive and yOffset is not applied, as in Item.HitTest.
+        /// Edges are inclusive and yOffset is not applied, as in ToolboxItem.HitTest.
         /// </summary>
         public bool HitTest(Point point) {
             Rectangle bounds = new Rectangle(this.Location, this.Size);

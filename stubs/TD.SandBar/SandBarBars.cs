@@ -238,6 +238,11 @@ namespace TD.SandBar
         private readonly Dictionary<Control, int> htOrder = new Dictionary<Control, int>();
         private SandBarManager oManager;
 
+        public ToolBarContainer()
+        {
+            BackColor = SystemColors.Control;
+        }
+
         public Guid Guid { get; set; }
 
         public SandBarManager Manager

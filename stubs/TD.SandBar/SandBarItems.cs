@@ -434,17 +434,19 @@ namespace TD.SandBar
         public MenuButtonItem ShowIndependent(Point oScreenPoint)
         {
             OnBeforePopup();
+            // A modal, borderless 1x1 form runs the message loop (which closes the pop-up on a
+            // click elsewhere) until the pop-up is gone.
             using (IndependentMenu oMenu = new IndependentMenu())
+            using (Form oLoop = new Form())
             {
-                bool bClosed = false;
                 Fill(oMenu.Items, Items);
-                oMenu.Closed += delegate { bClosed = true; };
-                oMenu.Show(oScreenPoint);
-                while (!bClosed)
-                {
-                    Application.DoEvents();
-                    System.Threading.Thread.Sleep(10);
-                }
+                oLoop.FormBorderStyle = FormBorderStyle.None;
+                oLoop.ShowInTaskbar = false;
+                oLoop.StartPosition = FormStartPosition.Manual;
+                oLoop.Bounds = new Rectangle(oScreenPoint, new Size(1, 1));
+                oLoop.Shown += delegate { oMenu.Show(oScreenPoint); };
+                oMenu.Closed += delegate { oLoop.BeginInvoke((MethodInvoker)oLoop.Close); };
+                oLoop.ShowDialog();
                 Drop(oMenu.Items);
                 return oMenu.oChosen;
             }

@@ -517,7 +517,7 @@ namespace TD.SandDock
                 bJustSelected = false;
                 if (iExpanded == 0)
                 {
-                    iExpanded = Math.Max(100, Math.Min(250, bHorizontal ? oControl.oFirstSize.Height : oControl.oFirstSize.Width));
+                    iExpanded = bHorizontal ? Math.Max(100, Math.Min(200, oControl.oFirstSize.Height)) : Math.Max(100, Math.Min(250, oControl.oFirstSize.Width));
                 }
                 UpdateLayout();
             }
