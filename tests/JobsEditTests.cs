@@ -94,14 +94,62 @@ namespace peltevo.SportPro3.Tests
             return oBitmap;
         }
 
-        private static T Find<T>(Control oParent) where T : Control
+        /// <summary>Clicks the toolbar button with the tool tip sTip in oParent (a SandBar toolbar view).</summary>
+        private static void Press(Control oParent, string sTip)
         {
             foreach (Control oChild in oParent.Controls)
             {
-                T oFound = oChild as T ?? Find<T>(oChild);
-                if (oFound != null)
-                    return oFound;
+                if (oChild is ToolStrip)
+                    foreach (ToolStripItem oItem in ((ToolStrip)oChild).Items)
+                        if (oItem.ToolTipText == sTip)
+                            oItem.PerformClick();
+                Press(oChild, sTip);
             }
+        }
+
+        /// <summary>Answers the modal dialog TForm: the text box showing sOld gets sNew, then OK.</summary>
+        private static void AnswerProperties<TForm>(string sOld, string sNew) where TForm : Form
+        {
+            ProgramHarness.WhenShown(delegate(Form oForm)
+            {
+                if (!(oForm is TForm))
+                    return false;
+                SetText(oForm, sOld, sNew);
+                oForm.AcceptButton.PerformClick();
+                return true;
+            });
+        }
+
+        private static void SetText(Control oParent, string sOld, string sNew)
+        {
+            foreach (Control oChild in oParent.Controls)
+            {
+                if (oChild is TextBox && oChild.Text == sOld)
+                    oChild.Text = sNew;
+                SetText(oChild, sOld, sNew);
+            }
+        }
+
+        private static int CountLines(FieldData oData, enAssociationMode iMode)
+        {
+            int iCount = 0;
+            for (int i = 0; i < oData.Associations.Count; i++)
+                if (oData.Associations[i].AssociationMode == iMode)
+                    iCount++;
+            return iCount;
+        }
+
+        private static FieldData.ItemLine LastLine(FieldData oData)
+        {
+            FieldData.ItemList oLines = oData.Items.GetItemsByType(enItemType.Line);
+            return (FieldData.ItemLine)oLines[oLines.Count - 1];
+        }
+
+        private static FieldData.ItemLine LineByType(FieldData oData, string sType)
+        {
+            foreach (FieldData.Item oItem in oData.Items.GetItemsByType(enItemType.Line))
+                if (((FieldData.ItemLine)oItem).LineType.Name == sType)
+                    return (FieldData.ItemLine)oItem;
             return null;
         }
 
@@ -122,7 +170,7 @@ namespace peltevo.SportPro3.Tests
             // A zone switches to Free Drawing (Zone) mode, where owners are drawn faded.
             Bitmap oField = Paint(oView);
             return new string[] { oData.Items.Count.ToString(), oBall.Owner == null ? "" : oBall.Owner.Name,
-                (oZone.ItemPoint.PointW > 0 && oZone.ItemPoint.PointH > 0).ToString() + oZone.ItemPoint.PointW + "/" + oData.Images.GetByName("Rectangle Zone").GetMainSize().Width + "/" + oData.Images.GetByName("Rectangle Zone").PixelScale + "/" + oData.Images.GetByName("Rectangle Zone").GetType().Name + System.Windows.Forms.Application.ExecutablePath, oView.FieldLogic.Mode.ToString(),
+                oZone.ItemPoint.PointX + "," + oZone.ItemPoint.PointY, oView.FieldLogic.Mode.ToString(),
                 (oField.GetPixel(100, 100).A > 0).ToString(), (oField.GetPixel(200, 150).A > 0).ToString() };
         }
 
@@ -131,7 +179,7 @@ namespace peltevo.SportPro3.Tests
         {
             string[] aResult = ProgramHarness.Run<string[]>("SoccerPro.exe", typeof(JobsEditTests), "PlaceItems");
 
-            Assert.Equal(new string[] { "4", "Blue Player", "True", "Zone", "True", "True" }, aResult);
+            Assert.Equal(new string[] { "4", "Blue Player", "300,200", "Zone", "True", "True" }, aResult);
         }
 
         #endregion
@@ -169,6 +217,171 @@ namespace peltevo.SportPro3.Tests
             string[] aResult = ProgramHarness.Run<string[]>("SoccerPro.exe", typeof(JobsEditTests), "SelectMoveDelete");
 
             Assert.Equal(new string[] { "2", "111,120 211,170", "120", "0", "1", "0" }, aResult);
+        }
+
+        #endregion
+
+        #region Job 9: movement, pass and dribble lines
+
+        public static string[] MovementLines(MainWindow oMain)
+        {
+            FieldViewControllerWin oView = NewDrill(oMain);
+            FieldData oData = oView.Document.Data;
+            Place(oView, "Blue Player", 100, 200);
+            Place(oView, "Ball", 100, 200);
+            Place(oView, "Red Player", 300, 200);
+            DrawLine(oView, 100, 200, 300, 200, "Pass");
+            FieldData.ItemLine oPass = LineByType(oData, "Pass");
+            int iLines = oData.Items.GetItemsByType(enItemType.Line).Count;
+            int iFrames = oData.Items.GetMaxNumberFrames();
+            // Convert Line to Curve on the receiver
+            Click(oView, 300, 200);
+            oView.FieldLogic.ProcessToolAction(FieldTools.enButtonType.ToCurve, new FieldPoint(300, 200));
+            string sMode = oPass.LineMode.ToString();
+            // Item menu on the pass line: Insert Line, ending where the line was clicked
+            FieldData.ItemAssociation oAss = oPass.TargetAssociation[0];
+            FieldData.ItemList oItems = new FieldData.ItemList();
+            oItems.Add(oAss.SourceItem);
+            oItems.Add(oAss.TargetItem);
+            oView.FieldLogic.ProcessMenuItem(enFieldItemMenu.InsertLine, oItems, oAss, new FieldPoint(200, 150), 0);
+            return new string[] { oPass.LineType.Name, (iFrames > 0).ToString(), sMode,
+                (oData.Items.GetItemsByType(enItemType.Line).Count - iLines).ToString(), (oData.Items.GetMaxNumberFrames() > iFrames).ToString() };
+        }
+
+        [Fact]
+        public void DrawPassCurveInsertLine()
+        {
+            string[] aResult = ProgramHarness.Run<string[]>("SoccerPro.exe", typeof(JobsEditTests), "MovementLines");
+
+            Assert.Equal(new string[] { "Pass", "True", "Curve", "1", "True" }, aResult);
+        }
+
+        #endregion
+
+        #region Job 10: delay and tag lines
+
+        public static string[] DelayAndTagLines(MainWindow oMain)
+        {
+            FieldViewControllerWin oView = NewDrill(oMain);
+            FieldData oData = oView.Document.Data;
+            Place(oView, "Blue Player", 100, 200);
+            Place(oView, "Ball", 100, 200);
+            Place(oView, "Red Player", 300, 200);
+            Place(oView, "Blue Goalkeeper", 100, 350);
+            DrawLine(oView, 100, 200, 300, 200, "Pass");
+            DrawLine(oView, 100, 350, 300, 350, "Run");
+            int iFrames = oData.Items.GetMaxNumberFrames();
+            // Draw Delay Line from the run's start to the pass's end: the run waits for the pass
+            Click(oView, 100, 350);
+            oView.FieldLogic.ProcessToolAction(FieldTools.enButtonType.DrawDelayLine, new FieldPoint(100, 350));
+            Drag(oView, 100, 350, 300, 200);
+            string sDelayed = (oData.Items.GetMaxNumberFrames() > iFrames).ToString();
+            // Draw Player Tag Line from the goalkeeper to the blue player
+            Click(oView, 100, 350);
+            oView.FieldLogic.ProcessToolAction(FieldTools.enButtonType.DrawTagLine, new FieldPoint(100, 350));
+            Drag(oView, 100, 350, 100, 200);
+            return new string[] { CountLines(oData, enAssociationMode.Delay).ToString(), sDelayed, CountLines(oData, enAssociationMode.Tag).ToString() };
+        }
+
+        [Fact]
+        public void DrawDelayAndTagLines()
+        {
+            string[] aResult = ProgramHarness.Run<string[]>("SoccerPro.exe", typeof(JobsEditTests), "DelayAndTagLines");
+
+            Assert.Equal(new string[] { "1", "True", "1" }, aResult);
+        }
+
+        #endregion
+
+        #region Job 11: free drawing, arrow heads, labels
+
+        public static string[] FreeDrawing(MainWindow oMain)
+        {
+            FieldViewControllerWin oView = NewDrill(oMain);
+            FieldData oData = oView.Document.Data;
+            oView.View_ChangeMode(enControllerMode.Zone);
+            // right-click on empty ground ▸ Draw Line, as ProcessMouseZoneMode hands it on
+            oView.FieldLogic.ProcessMenuItem(enFieldItemMenu.DrawLine, new FieldData.ItemList(), null, new FieldPoint(400, 100), 0);
+            oView.View_MouseMove(At(oView, 500, 250), false, false, false);
+            Paint(oView);
+            oView.View_MouseDown(At(oView, 500, 250), true, false, false);
+            oView.View_MouseUp(At(oView, 500, 250), true, false, false);
+            FieldData.ItemLine oLine = LastLine(oData);
+            string sStart = oLine.ArrowHeadStart.ToString();
+            Click(oView, 500, 250);
+            oView.FieldLogic.ProcessToolAction(FieldTools.enButtonType.ArrowHeadStart, new FieldPoint(500, 250));
+            Place(oView, "Text", 200, 300);
+            return new string[] { oLine.X + "," + oLine.Y, (oLine.ArrowHeadStart.ToString() != sStart).ToString(),
+                oData.Items.GetItemsByType(enItemType.Label).Count.ToString() };
+        }
+
+        [Fact]
+        public void DrawFreeLineArrowHeadLabel()
+        {
+            string[] aResult = ProgramHarness.Run<string[]>("SoccerPro.exe", typeof(JobsEditTests), "FreeDrawing");
+
+            Assert.Equal(new string[] { "500,250", "True", "2" }, aResult);
+        }
+
+        #endregion
+
+        #region Job 12: item properties
+
+        public static string[] ItemPropertyDialogs(MainWindow oMain)
+        {
+            FieldViewControllerWin oView = NewDrill(oMain);
+            FieldData oData = oView.Document.Data;
+            Place(oView, "Blue Player", 100, 100);
+            Place(oView, "Text", 200, 300);
+            FieldData.Item oPlayer = oData.Items.GetItemsByType(enItemType.Player)[0];
+            FieldData.Item oLabel = oData.Items.GetItemsByType(enItemType.Label)[0];
+            AnswerProperties<ItemProperties>(oPlayer.Name, "P9");
+            oView.FieldLogic.ProcessMenuItem(enFieldItemMenu.PlayerProperties, oData.Items.GetItemsByPoint(oPlayer.ItemPoint), oPlayer.ItemPoint, new FieldPoint(100, 100), 0);
+            AnswerProperties<LabelProperties>(oLabel.Name, "Warm up");
+            oView.FieldLogic.ProcessMenuItem(enFieldItemMenu.LabelProperties, oData.Items.GetItemsByPoint(oLabel.ItemPoint), oLabel.ItemPoint, new FieldPoint(200, 300), 0);
+            return new string[] { oPlayer.Name, oLabel.Name };
+        }
+
+        [Fact]
+        public void PlayerAndLabelProperties()
+        {
+            string[] aResult = ProgramHarness.Run<string[]>("SoccerPro.exe", typeof(JobsEditTests), "ItemPropertyDialogs");
+
+            Assert.Equal(new string[] { "P9", "Warm up" }, aResult);
+        }
+
+        #endregion
+
+        #region Job 13: layers
+
+        public static string[] Layers(MainWindow oMain)
+        {
+            FieldViewControllerWin oView = NewDrill(oMain);
+            FieldData oData = oView.Document.Data;
+            LayerInfoForm oPanel = oMain.LayersInfo;
+            ListView oList = null;
+            foreach (Control oChild in oPanel.Controls)
+                if (oChild is ListView)
+                    oList = (ListView)oChild;
+            Press(oPanel, "Add Layer");
+            oList.Items[0].Selected = true;
+            int iLayer = oView.CurrentLayer;
+            Place(oView, "Blue Player", 100, 100);
+            oList.Items[0].Checked = false;
+            string sHidden = oData.Layers[0].IsVisible.ToString();
+            Press(oPanel, "Move Layer Down");
+            string sOrder = oData.Layers[1].LayerId == iLayer ? "moved" : "";
+            oList.Items[1].Selected = true;
+            Press(oPanel, "Delete Layer");
+            return new string[] { (iLayer != 0).ToString(), sHidden, sOrder, oData.Layers.Count.ToString(), oData.Items.Count.ToString() };
+        }
+
+        [Fact]
+        public void AddHideReorderDeleteLayer()
+        {
+            string[] aResult = ProgramHarness.Run<string[]>("SoccerPro.exe", typeof(JobsEditTests), "Layers");
+
+            Assert.Equal(new string[] { "True", "False", "moved", "1", "0" }, aResult);
         }
 
         #endregion

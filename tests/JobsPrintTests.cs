@@ -25,15 +25,21 @@ namespace peltevo.SportPro3.Tests
         /// <summary>
         /// A private CUPS scheduler (needs the cups package) on a socket of its own, with one default
         /// PostScript queue whose device is the file Output; CUPS_SERVER points the program at it.
+        /// Started by the tests that print or lay out pages (the page settings need a printer).
         /// </summary>
         public sealed class Printer : IDisposable
         {
             private readonly string sDir = Path.Combine(Path.GetTempPath(), "sp3-printer-" + Guid.NewGuid().ToString("N"));
-            private readonly Process oCupsd;
-            public readonly string Output;
+            private Process oCupsd;
+            public string Output;
 
-            public Printer()
+            /// <summary>
+            /// Starts the scheduler and the queue, once.
+            /// </summary>
+            public void Start()
             {
+                if (oCupsd != null)
+                    return;
                 Directory.CreateDirectory(sDir);
                 foreach (string sSub in new string[] { "spool", "cache", "state", "tmp", "log", "ppd" })
                     Directory.CreateDirectory(Path.Combine(sDir, sSub));
@@ -68,6 +74,8 @@ namespace peltevo.SportPro3.Tests
 
             public void Dispose()
             {
+                if (oCupsd == null)
+                    return;
                 Environment.SetEnvironmentVariable("CUPS_SERVER", null);
                 oCupsd.Kill();
                 oCupsd.WaitForExit();
@@ -112,11 +120,16 @@ namespace peltevo.SportPro3.Tests
 
         /// <summary>
         /// Clicks a SandBar menu or toolbar item of oOwner (a private field) as the user does, through
-        /// the menu entry that shows it.
+        /// the menu entry that shows it (not an emptied one left from an earlier menu merge).
         /// </summary>
         private static void Click(object oOwner, string sItem)
         {
-            ((ToolStripItem)Views(Field(oOwner, sItem))[0]).PerformClick();
+            foreach (ToolStripItem oView in Views(Field(oOwner, sItem)))
+                if (oView.Text != "")
+                {
+                    oView.PerformClick();
+                    return;
+                }
         }
 
         private static IList Views(object oItem)
@@ -191,9 +204,7 @@ namespace peltevo.SportPro3.Tests
                 if (!(oForm is PrintWithPreview))
                     return false;
                 ClickControl((Control)Field(oForm, "navigationButtonLayout1"));
-                aiResult[2] = 10 + ((PrintWithPreview)oForm).Data.FieldHeader.VertPos;
                 oForm.AcceptButton.PerformClick();
-                aiResult[2] += 100 * (int)oForm.DialogResult;
                 return true;
             });
             Click(oMain, "menuButtonItemPageSetup");
@@ -210,7 +221,7 @@ namespace peltevo.SportPro3.Tests
                 return true;
             });
             Click(oMain, "menuButtonItemPrintPreview");
-            aiResult[2] += 1000 * aiPages[0];
+            aiResult[2] = aiPages[0];
 
             AnswerPrinting(new int[1]);
             Click(oMain, "menuButtonItemPrint");
@@ -221,12 +232,161 @@ namespace peltevo.SportPro3.Tests
         [Fact]
         public void PageSetupPreviewAndPrintDrill()
         {
+            oPrinter.Start();
             int[] aiResult = ProgramHarness.Run<int[]>("SoccerPro.exe", typeof(JobsPrintTests), "PageSetupPreviewPrint");
             string sPrinted = oPrinter.TakePrinted();
 
             Assert.Equal(new int[] { 0, 1, 1 }, aiResult);
             Assert.StartsWith("%!PS", sPrinted);
             Assert.Contains("%%Pages: 1", sPrinted);
+        }
+        #endregion
+
+        #region 19. Print several drills from the start page library
+        /// <summary>
+        /// Two drills opened (so listed under Most Recently Used), both ticked in the start page's
+        /// library, Print under the Print List, Print in the preview, OK. Returns the print list's
+        /// and the preview's counts.
+        /// </summary>
+        public static int[] PrintList(MainWindow oMain)
+        {
+            string[] asFiles = new string[2];
+            for (int i = 0; i < 2; i++)
+            {
+                asFiles[i] = Path.Combine(Path.GetTempPath(), "sp3-list-" + Guid.NewGuid().ToString("N") + ".spf");
+                OpenNewDrill(oMain, asFiles[i]);
+            }
+            StartPageForm oStart = ((SportDocStart)Field(oMain, "oStartPage")).StartForm;
+            oStart.Activate();
+            oStart.UpdateWindow();
+            ListView oLibrary = (ListView)Field(oStart, "listViewOpen");
+            for (int i = 0; i < 300 && (oLibrary.Items.Count < 2 || ((System.ComponentModel.BackgroundWorker)Field(oStart, "backgroundWorkerLibrary")).IsBusy); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            foreach (ListViewItem oItem in oLibrary.Items)
+                oItem.Checked = true;
+
+            int[] aiPages = new int[1];
+            AnswerPrinting(aiPages);
+            ClickControl((Control)Field(oStart, "kryptonButtonPrint"));
+            foreach (string sFile in asFiles)
+                File.Delete(sFile);
+            return new int[] { ((ListView)Field(oStart, "listViewPrint")).Items.Count, aiPages[0] };
+        }
+
+        [Fact]
+        public void PrintListPrintsOnePagePerDrill()
+        {
+            oPrinter.Start();
+            int[] aiResult = ProgramHarness.Run<int[]>("SoccerPro.exe", typeof(JobsPrintTests), "PrintList");
+            string sPrinted = oPrinter.TakePrinted();
+
+            Assert.Equal(new int[] { 2, 2 }, aiResult);
+            Assert.Contains("%%Pages: 2", sPrinted);
+            // The two drills are alike, so the second page is drawn where the first is.
+            string[] asBoxes = Array.FindAll(sPrinted.Split('\n'), s => s.StartsWith("%%PageBoundingBox:"));
+            int iHalf = asBoxes.Length / 2;
+            Assert.True(iHalf > 0);
+            Assert.Equal(string.Join("|", asBoxes, 0, iHalf), string.Join("|", asBoxes, iHalf, iHalf));
+        }
+        #endregion
+
+        #region 20. Export to PDF, HTML and image
+        /// <summary>
+        /// File › Export › PDF, HTML and Image, each with the file name the save dialog gives.
+        /// Returns the PDF, the HTML, the image's size and the field's size.
+        /// </summary>
+        public static string[] ExportDocuments(MainWindow oMain)
+        {
+            string sBase = Path.Combine(Path.GetTempPath(), "sp3-export-" + Guid.NewGuid().ToString("N"));
+            SportDocDrill oDrill = OpenNewDrill(oMain, sBase + ".spf");
+            oDrill.View.Export(sBase + ".pdf", "pdf");
+            oDrill.View.Export(sBase + ".html", "html");
+            oDrill.View.ExportImage(sBase + ".png");
+            string[] asResult = new string[] { File.ReadAllText(sBase + ".pdf", Encoding.ASCII), File.ReadAllText(sBase + ".html"), "", "" };
+            using (System.Drawing.Image oImage = System.Drawing.Image.FromFile(sBase + ".png"))
+                asResult[2] = oImage.Width + "x" + oImage.Height;
+            asResult[3] = Math.Round(3 * oDrill.FieldInfo.FieldSize.Width) + "x" + Math.Round(3 * oDrill.FieldInfo.FieldSize.Height);
+            foreach (string sExt in new string[] { ".spf", ".pdf", ".html", ".png" })
+                File.Delete(sBase + sExt);
+            return asResult;
+        }
+
+        [Fact]
+        public void ExportPdfHtmlAndImage()
+        {
+            oPrinter.Start();
+            string[] asResult = ProgramHarness.Run<string[]>("SoccerPro.exe", typeof(JobsPrintTests), "ExportDocuments");
+
+            Assert.StartsWith("%PDF-", asResult[0]);
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(asResult[0], @"/Type\s*/Page\b"));
+            Assert.Contains("src=\"data:image/png;base64,", asResult[1]);
+            Assert.Contains("Two players", asResult[1]);
+            Assert.Equal(asResult[3], asResult[2]);
+        }
+        #endregion
+
+        #region 21. Export the animation and send it by e-mail
+        /// <summary>
+        /// File › Export › Flash, Export To Email in the export window, OK on the message. Returns
+        /// the .swf's first bytes, the companion page and the e-mail written for the mail program.
+        /// </summary>
+        public static string[] ExportFlashByEmail(MainWindow oMain)
+        {
+            string sBase = Path.Combine(Path.GetTempPath(), "sp3-flash-" + Guid.NewGuid().ToString("N"));
+            SportDocDrill oDrill = OpenNewDrill(oMain, sBase + ".spf");
+            int[] aiStep = new int[1];
+            ProgramHarness.WhenShown(delegate(Form oForm)
+            {
+                if (oForm is ExportAnimationForm && aiStep[0] == 0 && Press(oForm, "Export To Email"))
+                    aiStep[0] = 1;
+                else if (oForm.GetType().Name == "MessageBoxForm" && aiStep[0] == 1 && Press(oForm, "OK"))
+                    aiStep[0] = 2;
+                return false;
+            });
+            Click(((FieldViewControllerWin)oDrill.View).View, "menuButtonItemFlash");
+            string sMail = Path.Combine(oMain.SportCtrl.UserDataPath, Path.GetFileName(sBase) + ".eml");
+            string[] asResult = new string[] { Encoding.ASCII.GetString(File.ReadAllBytes(sBase + ".swf"), 0, 3), File.ReadAllText(sBase + ".html"), File.ReadAllText(sMail) };
+            foreach (string sFile in new string[] { sBase + ".spf", sBase + ".swf", sBase + ".html", sMail })
+                File.Delete(sFile);
+            return asResult;
+        }
+
+        [Fact]
+        public void ExportFlashAndEmailIt()
+        {
+            string[] asResult = ProgramHarness.Run<string[]>("SoccerPro.exe", typeof(JobsPrintTests), "ExportFlashByEmail");
+
+            Assert.Equal("FWS", asResult[0]);
+            Assert.Contains(".swf\"", asResult[1]);
+            Assert.Contains("X-Unsent: 1", asResult[2]);
+            Assert.Contains(".swf\"", asResult[2]);
+            Assert.Contains("Content-Disposition: attachment", asResult[2]);
+        }
+        #endregion
+
+        #region 25. Batch export of the library (Pro licence only)
+        /// <summary>
+        /// Without a licence key: whether the copy is Pro, and File › Export Batch's item and its
+        /// menu entries as shown (nothing is clicked).
+        /// </summary>
+        public static bool[] BatchExportState(MainWindow oMain)
+        {
+            TD.SandBar.ToolbarItemBase oItem = (TD.SandBar.ToolbarItemBase)Field(oMain, "menuButtonItemExportBatch");
+            bool bShown = oItem.Visible;
+            foreach (ToolStripItem oView in Views(oItem))
+                bShown |= oView.Available;
+            return new bool[] { oMain.AppInfo.IsLicenseKeyPro(), bShown };
+        }
+
+        [Fact]
+        public void BatchExportStaysClosedWithoutLicence()
+        {
+            bool[] abResult = ProgramHarness.Run<bool[]>("SoccerPro.exe", typeof(JobsPrintTests), "BatchExportState");
+
+            Assert.Equal(new bool[] { false, false }, abResult);
         }
         #endregion
     }

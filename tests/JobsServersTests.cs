@@ -135,10 +135,10 @@ namespace peltevo.SportPro3.Tests
         }
 
         /// <summary>
-        /// A new drill from the start page's first blank field that is not the plain one, saved as
-        /// sPath under sCategory.
+        /// A new drill from the start page's second blank field (the first with markings), saved
+        /// as sPath under sCategory.
         /// </summary>
-        private static SportDocDrill SavedDrill(MainWindow oMain, string sPath, string sCategory)
+        private static void SavedDrill(MainWindow oMain, string sPath, string sCategory)
         {
             ListView oBlank = Field<ListView>(oMain.StarterPage.StartForm, "listViewNew");
             Pump(delegate() { return oBlank.Items.Count > 1; });
@@ -147,7 +147,6 @@ namespace peltevo.SportPro3.Tests
             oDrill.Data.FieldHeader.Category = sCategory;
             oDrill.FilePath = sPath;
             oDrill.Save(SportDoc.enSaveType.Save, false);
-            return oDrill;
         }
         #endregion
 
@@ -167,7 +166,7 @@ namespace peltevo.SportPro3.Tests
             alResult.Add(oUpdate.Text);
             alResult.Add(Field<ListView>(oStart, "listViewNew").Items[0].Text);
 
-            string sPath = Path.Combine(Path.GetTempPath(), "sp3-servers-" + Guid.NewGuid().ToString("N") + ".spf");
+            string sPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Templates), "Warmup.spf");
             SavedDrill(oMain, sPath, "Passing");
             MainCtrl.Instance.SetMRU(sPath);
             ComboBox oCategories = Field<ComboBox>(oStart, "comboBoxCategories");
@@ -177,16 +176,20 @@ namespace peltevo.SportPro3.Tests
                 foreach (Category oCat in oCategories.Items)
                     if (oCat.Name == sCategory)
                         oCategories.SelectedItem = oCat;
-                BackgroundWorkerPump(oStart);
+                WorkerPump(oStart, "backgroundWorkerLibrary");
                 alResult.Add(sCategory + ":" + (oLibrary.Items.Count == 1 ? (string)oLibrary.Items[0].Tag : oLibrary.Items.Count.ToString()));
             }
-            File.Delete(sPath);
+            // The page reloaded lists the drill, kept in the Templates folder, as a template.
+            oMain.StarterPage.UpdateView();
+            WorkerPump(oStart, "backgroundWorkerBlank");
+            foreach (ListViewItem oItem in Field<ListView>(oStart, "listViewNew").Items)
+                alResult.Add(oItem.Text);
             return alResult.ToArray();
         }
 
-        private static void BackgroundWorkerPump(StartPageForm oStart)
+        private static void WorkerPump(StartPageForm oStart, string sWorker)
         {
-            System.ComponentModel.BackgroundWorker oWorker = Field<System.ComponentModel.BackgroundWorker>(oStart, "backgroundWorkerLibrary");
+            System.ComponentModel.BackgroundWorker oWorker = Field<System.ComponentModel.BackgroundWorker>(oStart, sWorker);
             Thread.Sleep(200);
             Pump(delegate() { return !oWorker.IsBusy; });
             Application.DoEvents();
@@ -205,10 +208,11 @@ namespace peltevo.SportPro3.Tests
                     Assert.Equal("Served news one|Served news two", aResult[0]);
                     Assert.Equal("A new version of Soccer Pro is available. Click Here", aResult[1]);
                     Assert.StartsWith("Blank", aResult[2]);
-                    Assert.EndsWith(".spf", aResult[3]);
-                    Assert.StartsWith("Passing:" + Path.GetTempPath(), aResult[3]);
+                    Assert.Equal("Passing:" + Path.Combine(sDir, "Templates", "Warmup.spf"), aResult[3]);
                     Assert.Equal("Shooting:0", aResult[4]);
-                    Assert.Equal("Most Recently Used:" + aResult[3].Substring("Passing:".Length), aResult[5]);
+                    Assert.Equal("Most Recently Used:" + Path.Combine(sDir, "Templates", "Warmup.spf"), aResult[5]);
+                    Assert.Equal(new string[] { aResult[2], "Full Pitch", "Warmup" }, new string[] { aResult[6], aResult[7], aResult[8] });
+                    Assert.Equal(9, aResult.Length);
                 }
                 finally
                 {
@@ -321,21 +325,23 @@ namespace peltevo.SportPro3.Tests
 
         #region Jobs 2 and 27: licence gate, crash report, written on exit
         /// <summary>
-        /// Lives in the edition's AppDomain: presses Continue on the evaluation dialog (keeping its
-        /// text) and, when asked, raises an exception on the main window and closes the crash
+        /// Lives in the edition's AppDomain: presses Continue on the evaluation dialog, or Cancel when
+        /// Continue is not offered (keeping its text), and, when asked, raises an exception on the main window and closes the crash
         /// dialog and the message after it. It never closes the program itself.
         /// </summary>
         public class Probe : MarshalByRefObject
         {
             private string EvalText;
+            private bool ContinueOffered;
             private bool CrashShown;
 
             /// <summary>
-            /// The evaluation dialog's text and whether the crash dialog was shown.
+            /// The evaluation dialog's text, whether it offered Continue and whether the crash
+            /// dialog was shown.
             /// </summary>
             public string[] Result()
             {
-                return new string[] { EvalText, CrashShown.ToString() };
+                return new string[] { EvalText, ContinueOffered.ToString(), CrashShown.ToString() };
             }
 
             public void Watch(bool bCrash)
@@ -360,8 +366,12 @@ namespace peltevo.SportPro3.Tests
                                 if (oForm is EvaluationForm)
                                 {
                                     alPressed.Add(oForm);
-                                    oForm.Invoke((MethodInvoker)delegate() { EvalText = Field<Label>(oForm, "labelDays").Text; });
-                                    Press(oForm, "Continue");
+                                    oForm.Invoke((MethodInvoker)delegate()
+                                    {
+                                        EvalText = Field<Label>(oForm, "labelDays").Text;
+                                        ContinueOffered = Field<Button>(oForm, "buttonContinue").Enabled;
+                                    });
+                                    Press(oForm, ContinueOffered ? "Continue" : "Cancel");
                                 }
                                 else if (oForm is MainWindow)
                                 {
@@ -444,7 +454,7 @@ namespace peltevo.SportPro3.Tests
                     string[] aProbe = Run(sDir, true);
 
                     Assert.NotNull(aProbe);
-                    Assert.Equal("True", aProbe[1]);
+                    Assert.Equal("True", aProbe[2]);
                     string sReport = null;
                     foreach (string sRequest in oServer.Requests)
                         if (sRequest.StartsWith("POST /ErrorReport.aspx\nReportText="))
@@ -465,7 +475,7 @@ namespace peltevo.SportPro3.Tests
 
         /// <summary>
         /// The evaluation record (first and last use, kept in isolated storage by the evaluation
-        /// monitor) is set 20 days back: after Continue the program ends by itself.
+        /// monitor) is set 20 days back: the evaluation dialog says so and the program ends.
         /// </summary>
         [Fact]
         public void ProgramQuitsAfterEvaluationDays()
@@ -486,7 +496,7 @@ namespace peltevo.SportPro3.Tests
 
                 string[] aProbe = Run(sDir, false);
 
-                Assert.True(aProbe != null, string.Join(",", Directory.GetFiles(sDir, "*", SearchOption.AllDirectories)));
+                Assert.NotNull(aProbe);
                 Assert.Contains("has ended", aProbe[0]);
             }
             finally

@@ -16,7 +16,8 @@ namespace peltevo.SportPro3.Tests
     /// Continue on the evaluation dialog, runs a static test method T Method(MainWindow) on the UI
     /// thread of that domain, then closes the main window answering No to save prompts. Each run gets
     /// fresh user folders (XDG_CONFIG_HOME, XDG_TEMPLATES_DIR: Mono's ApplicationData and Templates)
-    /// unless one is given.
+    /// unless one is given. Under Mono the user's isolated storage lies in that folder too, so the
+    /// evaluation monitor starts counting afresh, as for a new user; the dialog and checks still run.
     /// </summary>
     public static class ProgramHarness
     {

@@ -105,7 +105,8 @@ namespace peltevo.SportPro3.Windows
         /// </summary>
         private void menuBarItemEdit_BeforePopup(object sender, MenuPopupEventArgs e)
         {
-            if (Clipboard.GetDataObject().GetDataPresent(DataFormats.Text) == true)
+            // ContainsText, because Mono's GetDataObject gives null for an empty clipboard.
+            if (Clipboard.ContainsText())
             {
                 menuButtonItemPaste.Enabled = true;
             }

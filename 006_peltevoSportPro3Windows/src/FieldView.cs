@@ -145,6 +145,9 @@ namespace peltevo.SportPro3.Windows
                                      (e.Button == MouseButtons.Left),
                                      (e.Button == MouseButtons.Middle),
                                      (e.Button == MouseButtons.Right));
+                // The click may have changed the selection, which Copy depends on.
+                SetCopyPaste();
+                oViewCtrl.MainWindow.SetCopyPaste(oViewCtrl.Document.Data);
                 this.Focus();
             }
             else

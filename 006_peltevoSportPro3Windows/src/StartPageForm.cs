@@ -183,6 +183,7 @@ namespace peltevo.SportPro3.Windows
                     // saving prompts for a new name instead of writing over the template.
                     oDoc.Open(lvi.Tag.ToString());
                     oDoc.FilePath = "Untitled";
+                    oDoc.IsNew = true;
                     oDoc.IsDirty = true;
                 }
                 MainCtrl.Instance.AppInfo.Documents.Add(oDoc);

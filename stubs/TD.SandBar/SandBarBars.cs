@@ -153,6 +153,9 @@ namespace TD.SandBar
                 e.Cancel = (oStrip.Items.Count == 0);
             };
             oControl.ContextMenuStrip = oStrip;
+            // Mono's TextBox keeps its own default menu, which wins over ContextMenuStrip unless
+            // ContextMenu is set (here to null).
+            oControl.ContextMenu = null;
         }
 
         private void RebuildViews()

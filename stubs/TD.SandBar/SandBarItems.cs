@@ -446,9 +446,27 @@ namespace TD.SandBar
                 oLoop.Bounds = new Rectangle(oScreenPoint, new Size(1, 1));
                 oLoop.Shown += delegate { oMenu.Show(oScreenPoint); };
                 oMenu.Closed += delegate { oLoop.BeginInvoke((MethodInvoker)oLoop.Close); };
+                // Called from a mouse handler, the control under the mouse may still hold the
+                // capture (Mono), which would also send it the clicks on the pop-up.
+                foreach (Form oForm in Application.OpenForms)
+                {
+                    ReleaseCapture(oForm);
+                }
                 oLoop.ShowDialog();
                 Drop(oMenu.Items);
                 return oMenu.oChosen;
+            }
+        }
+
+        private static void ReleaseCapture(Control oControl)
+        {
+            if (oControl.Capture)
+            {
+                oControl.Capture = false;
+            }
+            foreach (Control oChild in oControl.Controls)
+            {
+                ReleaseCapture(oChild);
             }
         }
     }

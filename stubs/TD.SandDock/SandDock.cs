@@ -486,7 +486,6 @@ namespace TD.SandDock
                 bHorizontal = (eWhere == ContainerDockLocation.Top || eWhere == ContainerDockLocation.Bottom);
                 Dock = (DockStyle)Enum.Parse(typeof(DockStyle), eWhere.ToString());
                 oSplitter.Dock = Dock;
-                oTabs.Dock = DockStyle.Fill;
                 Controls.Add(oTabs);
                 oTabs.SelectedIndexChanged += delegate { bJustSelected = true; UpdateLayout(); };
                 oTabs.MouseUp += delegate(object sender, MouseEventArgs e)
@@ -536,8 +535,30 @@ namespace TD.SandDock
                     Width = bExpanded ? iExpanded : StripSize * 2;
                 }
                 bLayingOut = false;
+                FitTabs();
                 Visible = oTabs.TabPages.Count > 0;
                 oSplitter.Visible = Visible && bExpanded;
+            }
+
+            /// <summary>
+            /// The tabs fill the panel, but keep their open size while collapsed (the panel clips
+            /// them to the strip): under Mono a page once shrunk to nothing is not drawn again.
+            /// </summary>
+            private void FitTabs()
+            {
+                Size oSize = ClientSize;
+                if (Selected == null || Selected.bCollapsed)
+                {
+                    if (bHorizontal)
+                    {
+                        oSize.Height = StripSize + iExpanded;
+                    }
+                    else
+                    {
+                        oSize.Width = Math.Max(oSize.Width, iExpanded);
+                    }
+                }
+                oTabs.Bounds = new Rectangle(Point.Empty, oSize);
             }
 
             protected override void OnSizeChanged(EventArgs e)
@@ -547,6 +568,7 @@ namespace TD.SandDock
                 {
                     iExpanded = Math.Max(20, (bHorizontal ? Height - StripSize : Width));
                 }
+                FitTabs();
             }
         }
         #endregion
