@@ -365,13 +365,13 @@ namespace peltevo.SportPro3.Tests
                                     continue;
                                 if (oForm is EvaluationForm)
                                 {
-                                    alPressed.Add(oForm);
                                     oForm.Invoke((MethodInvoker)delegate()
                                     {
                                         EvalText = Field<Label>(oForm, "labelDays").Text;
                                         ContinueOffered = Field<Button>(oForm, "buttonContinue").Enabled;
                                     });
                                     Press(oForm, ContinueOffered ? "Continue" : "Cancel");
+                                    alPressed.Add(oForm);
                                 }
                                 else if (oForm is MainWindow)
                                 {
@@ -391,20 +391,21 @@ namespace peltevo.SportPro3.Tests
                                 }
                                 else if (oForm.GetType().Name == "MessageBoxForm")
                                 {
-                                    alPressed.Add(oForm);
                                     Press(oForm, "OK");
+                                    alPressed.Add(oForm);
                                 }
                                 else if (bThrown && oForm.AcceptButton != null && oForm.AcceptButton is Button && ((Button)oForm.AcceptButton).Text == "Close")
                                 {
+                                    Press(oForm, "Close");
                                     alPressed.Add(oForm);
                                     CrashShown = true;
-                                    Press(oForm, "Close");
                                 }
                             }
                         }
                         catch (Exception)
                         {
-                            // A form closed while it was looked at.
+                            // A form closed, or had no window yet, while it was looked at: the
+                            // next round tries again.
                         }
                     }
                 });

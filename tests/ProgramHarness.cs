@@ -125,6 +125,23 @@ namespace peltevo.SportPro3.Tests
         }
 
         /// <summary>
+        /// For WhenShown: fills in sPath and presses Save/Open when oForm is Mono's Open/Save file
+        /// dialog; false for any other form.
+        /// </summary>
+        public static bool AnswerFileDialog(Form oForm, string sPath)
+        {
+            if (oForm.GetType().FullName != "System.Windows.Forms.CommonDialog+DialogForm")
+                return false;
+            foreach (Control oControl in oForm.Controls)
+                if (oControl is ComboBox && ((ComboBox)oControl).DropDownStyle == ComboBoxStyle.DropDown)
+                    oControl.Text = sPath;
+            foreach (Control oControl in oForm.Controls)
+                if (oControl is Button && (oControl.Text == "Save" || oControl.Text == "Open"))
+                    ((Button)oControl).PerformClick();
+            return true;
+        }
+
+        /// <summary>
         /// Runs sMethod of oTestType (static, taking the MainWindow, returning a serializable T) in
         /// the edition sExe; sUserDir, when given, is used as the user folder and kept.
         /// </summary>

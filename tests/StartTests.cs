@@ -73,9 +73,10 @@ namespace peltevo.SportPro3.Tests
                                 }
                             }
                         }
-                        if (Result.EvalShown && !bEvalOpen && oMain != null && !bCancelEval)
+                        if (Result.EvalShown && !bEvalOpen && (bCancelEval || oMain != null))
                         {
-                            oMain.Invoke((MethodInvoker)oMain.Close);
+                            if (!bCancelEval)
+                                oMain.Invoke((MethodInvoker)oMain.Close);
                             return;
                         }
                     }

@@ -126,7 +126,9 @@ namespace peltevo.SportPro3.SysDrawing
     /// <summary>
     /// Picture and comments in a cell: 0 picture left, comments right; 1 picture above,
     /// comments below; 2 comments left, picture right; 3 picture only; 4 comments above,
-    /// picture below.
+    /// picture below. With one drill, its page position from Page Setup: the picture in the
+    /// first (0) or second (2) half of the page's long side, the comments in the other; 1 the
+    /// whole page, no comments.
     /// </summary>
     public int Layout
     {
@@ -157,6 +159,9 @@ namespace peltevo.SportPro3.SysDrawing
     /// </summary>
     public void CreateReport()
     {
+      // One drill has the page to itself (the preview hides Rows and Cols then).
+      if (listDocs.Count == 1)
+        iRows = iCols = 1;
       float fCellWidth = (sizePage.Width - pointMarginsLT.X - pointMarginsRB.X) / Math.Max(1, iCols);
       float fCellHeight = (sizePage.Height - pointMarginsLT.Y - pointMarginsRB.Y) / Math.Max(1, iRows) - 1;
       RectangleF rectImage, rectText;
@@ -186,6 +191,25 @@ namespace peltevo.SportPro3.SysDrawing
     private void CellLayout(float fWidth, float fHeight, out RectangleF rectImage, out RectangleF rectText)
     {
       float fGap = 10;
+      if (listDocs.Count == 1)
+      {
+        // As PrintWithPreview places them: the field by PrintDrillBase.SetFieldPagePos, the
+        // text by TextPagePos (page units, PageScale 1).
+        PrintDrill oPage = new PrintDrill();
+        oPage.PageScale = 1f;
+        rectImage = new RectangleF(0, 0, fWidth, fHeight);
+        rectText = RectangleF.Empty;
+        if (iLayout == 0 || iLayout == 2)
+        {
+          FieldRectangle rect = oPage.TextPagePos(bLandscape ? 1 : iLayout, bLandscape ? iLayout : 1, new FieldPoint(0, 0), new FieldSize(fWidth, fHeight));
+          rectText = new RectangleF(rect.X, rect.Y, rect.Width, rect.Height);
+          if (bLandscape)
+            rectImage = new RectangleF(iLayout * fWidth / 4, 0, fWidth / 2, fHeight);
+          else
+            rectImage = new RectangleF(0, iLayout * fHeight / 4, fWidth, fHeight / 2);
+        }
+        return;
+      }
       switch (iLayout)
       {
         case 0:
