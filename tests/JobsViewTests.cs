@@ -99,6 +99,16 @@ namespace peltevo.SportPro3.Tests
             return oReceiver;
         }
 
+        private static string Lines(FieldData oData)
+        {
+            string s = "";
+            foreach (FieldData.Item oItem in oData.Items.GetItemsByType(enItemType.Line))
+                s += ((FieldData.ItemLine)oItem).LineType.Name + ";";
+            foreach (FieldData.Item oItem in oData.Items)
+                s += oItem.ItemType + "@" + oItem.ItemPoint.X + "," + oItem.ItemPoint.Y + ";";
+            return s;
+        }
+
         private static float Distance(FieldPoint a, FieldPoint b)
         {
             return (float)Math.Sqrt((a.X - b.X) * (a.X - b.X) + (a.Y - b.Y) * (a.Y - b.Y));
@@ -167,7 +177,7 @@ namespace peltevo.SportPro3.Tests
 
             Call(oView.View, "menuButtonItemVert_Activate", null);
             Bitmap oField = ((RenderFieldGDI)oView.RenderField).FieldBMP;
-            string sRotated = oData.FieldHeader.Rotation + "|" + (oField.Height > oField.Width) + "|" + (Distance(oBefore, oPlayer.ItemPoint) > 10);
+            string sRotated = oData.FieldHeader.Rotation + "|" + oField.Width + "x" + oField.Height + "|" + oView.Document.FieldInfo.FieldSize.Width + "x" + oView.Document.FieldInfo.FieldSize.Height + "|" + (Distance(oBefore, oPlayer.ItemPoint) > 10);
 
             float fScale = oData.FieldHeader.Scale;
             oView.View_KeyUp(enKeys.Add, enKeys.Control);
@@ -233,7 +243,7 @@ namespace peltevo.SportPro3.Tests
             Call(oMain, "buttonItemPause_Activate", null);
             int iPaused = oPlay.Frame;
             Pump(delegate() { return false; }, 300);
-            string sPlayed = (fMoved > 100) + "|" + bWrapped + "|" + (oPlay.Frame == iPaused);
+            string sPlayed = fMoved + "|" + bWrapped + "|" + (oPlay.Frame == iPaused) + "|" + oPlay.MaxFrames + "|" + iLast + "|" + oStart.X + "," + oStart.Y + "|" + Lines(oView.Document.Data);
             Call(oMain, "buttonItemStop_Activate", null);
             string sStopped = oPlay.Frame + "|" + Distance(oStart, oReceiver.ItemPoint);
 
@@ -257,7 +267,7 @@ namespace peltevo.SportPro3.Tests
                 FieldData.Item oCopy = oFull.Data.Items.GetById(oReceiver.ItemId);
                 Call(oFull, "buttonItemPlay_Activate", null);
                 Pump(delegate() { return oSlider.Value == oSlider.Maximum; }, 30000);
-                sFull = (oSlider.Maximum == oView.Document.Data.Items.GetMaxNumberFrames()) + "|" + (Distance(oStart, oCopy.ItemPoint) > 100);
+                sFull = (oSlider.Maximum == oView.Document.Data.Items.GetMaxNumberFrames()) + "|" + (Distance(oStart, oCopy.ItemPoint)) + "|" + oSlider.Value + "|" + oSlider.Maximum;
                 oFull.Close();
                 return true;
             });

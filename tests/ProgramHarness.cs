@@ -73,14 +73,6 @@ namespace peltevo.SportPro3.Tests
                 oThread.Start();
             }
 
-            public string Forms()
-            {
-                string sForms = ", open forms:";
-                foreach (Form oForm in OpenForms())
-                    sForms += " " + oForm.GetType().Name + (oForm.Visible ? "" : "(hidden)");
-                return sForms;
-            }
-
             private static void PressNo(Form oForm)
             {
                 oForm.Invoke((MethodInvoker)delegate()
