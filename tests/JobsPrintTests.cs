@@ -190,9 +190,9 @@ namespace peltevo.SportPro3.Tests
 
         #region 18. Page setup, print preview, print
         /// <summary>
-        /// File › Page Setup: the top layout button, OK; File › Print Preview; File › Print, OK in
-        /// the print dialog. Returns the drill's vertical position, whether it is dirty and the
-        /// preview's page count.
+        /// File › Page Setup: the middle layout button (the drill in the page's second half), OK;
+        /// File › Print Preview; File › Print, OK in the print dialog. Returns the drill's vertical
+        /// position, whether it is dirty and the preview's page count.
         /// </summary>
         public static int[] PageSetupPreviewPrint(MainWindow oMain)
         {
@@ -203,7 +203,7 @@ namespace peltevo.SportPro3.Tests
             {
                 if (!(oForm is PrintWithPreview))
                     return false;
-                ClickControl((Control)Field(oForm, "navigationButtonLayout1"));
+                ClickControl((Control)Field(oForm, "navigationButtonLayout2"));
                 oForm.AcceptButton.PerformClick();
                 return true;
             });
@@ -236,9 +236,15 @@ namespace peltevo.SportPro3.Tests
             int[] aiResult = ProgramHarness.Run<int[]>("SoccerPro.exe", typeof(JobsPrintTests), "PageSetupPreviewPrint");
             string sPrinted = oPrinter.TakePrinted();
 
-            Assert.Equal(new int[] { 0, 1, 1 }, aiResult);
+            Assert.Equal(new int[] { 2, 1, 1 }, aiResult);
             Assert.StartsWith("%!PS", sPrinted);
             Assert.Contains("%%Pages: 1", sPrinted);
+            // Printed where Page Setup put it: the drawing (y from the paper's foot) reaches below
+            // the paper's middle.
+            string[] asLines = sPrinted.Split('\n');
+            string[] asMedia = Array.Find(asLines, s => s.StartsWith("%%DocumentMedia:")).Split(' ');
+            string[] asBox = Array.Find(asLines, s => s.StartsWith("%%PageBoundingBox:")).Split(' ');
+            Assert.True(int.Parse(asBox[2]) < int.Parse(asMedia[3]) / 2, string.Join(" ", asBox));
         }
         #endregion
 

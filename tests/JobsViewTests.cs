@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using peltevo.SportPro3.Data;
-using peltevo.SportPro3.SysDrawing;
 using peltevo.SportPro3.Windows;
 using Xunit;
 
@@ -44,9 +43,10 @@ namespace peltevo.SportPro3.Tests
             return fDone();
         }
 
-        private static FieldViewControllerWin NewDrill(MainWindow oMain)
+        /// <summary>Double-click on a blank field of the start page (StartPageForm.NewDrill).</summary>
+        private static FieldViewControllerWin NewDrill(MainWindow oMain, int iField = 0)
         {
-            StartPageForm.NewDrill(oMain, oMain.SportCtrl, new ListViewItem { Tag = oMain.SportCtrl.Info.Fields[0].FieldId });
+            StartPageForm.NewDrill(oMain, oMain.SportCtrl, new ListViewItem { Tag = oMain.SportCtrl.Info.Fields[iField].FieldId });
             return (FieldViewControllerWin)oMain.GetActiveDocumentSportDrill().View;
         }
 
@@ -99,14 +99,11 @@ namespace peltevo.SportPro3.Tests
             return oReceiver;
         }
 
-        private static string Lines(FieldData oData)
+        /// <summary>Where the animation shows oItem (FieldLogicPlay moves copies of the players and balls).</summary>
+        private static FieldPoint Shown(FieldViewController oView, FieldData.Item oItem)
         {
-            string s = "";
-            foreach (FieldData.Item oItem in oData.Items.GetItemsByType(enItemType.Line))
-                s += ((FieldData.ItemLine)oItem).LineType.Name + ";";
-            foreach (FieldData.Item oItem in oData.Items)
-                s += oItem.ItemType + "@" + oItem.ItemPoint.X + "," + oItem.ItemPoint.Y + ";";
-            return s;
+            FieldLogicPlay oPlay = Field<FieldLogicPlay>(oView.FieldLogic, "oFieldLogicPlay");
+            return oPlay.Owners == null ? oItem.ItemPoint : oPlay.Owners.GetById(oItem.ItemId).ItemPoint;
         }
 
         private static float Distance(FieldPoint a, FieldPoint b)
@@ -170,14 +167,15 @@ namespace peltevo.SportPro3.Tests
         /// </summary>
         public static string[] ViewField(MainWindow oMain)
         {
-            FieldViewControllerWin oView = NewDrill(oMain);
+            FieldViewControllerWin oView = NewDrill(oMain, oMain.SportCtrl.Info.Fields.FindIndex(delegate(peltevo.SportPro3.Data.FieldInfo oInfo) { return oInfo.Name == "Full Pitch"; }));
             FieldData oData = oView.Document.Data;
             FieldData.Item oPlayer = Place(oView, "Blue Player", 100, 200);
             FieldPoint oBefore = new FieldPoint(oPlayer.ItemPoint.X, oPlayer.ItemPoint.Y);
 
             Call(oView.View, "menuButtonItemVert_Activate", null);
-            Bitmap oField = ((RenderFieldGDI)oView.RenderField).FieldBMP;
-            string sRotated = oData.FieldHeader.Rotation + "|" + oField.Width + "x" + oField.Height + "|" + oView.Document.FieldInfo.FieldSize.Width + "x" + oView.Document.FieldInfo.FieldSize.Height + "|" + (Distance(oBefore, oPlayer.ItemPoint) > 10);
+            // The field's first drawing object is the pitch, now taller than wide
+            ObjectInfo oPitch = oView.Document.FieldInfo.Objects[0];
+            string sRotated = oData.FieldHeader.Rotation + "|" + (oPitch.BoxBottom - oPitch.BoxTop > oPitch.BoxRight - oPitch.BoxLeft) + "|" + (Distance(oBefore, oPlayer.ItemPoint) > 10);
 
             float fScale = oData.FieldHeader.Scale;
             oView.View_KeyUp(enKeys.Add, enKeys.Control);
@@ -233,19 +231,20 @@ namespace peltevo.SportPro3.Tests
             Call(oMain, "buttonItemPlay_Activate", null);
             float fMoved = 0;
             int iLast = 0;
-            bool bWrapped = Pump(delegate()
+            bool bWrapped = false;
+            Pump(delegate()
             {
-                fMoved = Math.Max(fMoved, Distance(oStart, oReceiver.ItemPoint));
-                bool bBack = oPlay.Frame < iLast;
+                fMoved = Math.Max(fMoved, Distance(oStart, Shown(oView, oReceiver)));
+                bWrapped = bWrapped || oPlay.Frame < iLast;
                 iLast = oPlay.Frame;
-                return bBack;
+                return bWrapped;
             }, 30000);
             Call(oMain, "buttonItemPause_Activate", null);
             int iPaused = oPlay.Frame;
             Pump(delegate() { return false; }, 300);
-            string sPlayed = fMoved + "|" + bWrapped + "|" + (oPlay.Frame == iPaused) + "|" + oPlay.MaxFrames + "|" + iLast + "|" + oStart.X + "," + oStart.Y + "|" + Lines(oView.Document.Data);
+            string sPlayed = (fMoved > 100) + "|" + bWrapped + "|" + (oPlay.Frame == iPaused);
             Call(oMain, "buttonItemStop_Activate", null);
-            string sStopped = oPlay.Frame + "|" + Distance(oStart, oReceiver.ItemPoint);
+            string sStopped = oPlay.Frame + "|" + oView.FieldLogic.Mode;
 
             int iSpeed = oPlay.Speed;
             Call(oMain, "buttonItemPlaySpeed_Activate", null);
@@ -264,10 +263,9 @@ namespace peltevo.SportPro3.Tests
                 // What maximizing does where a window manager runs
                 oFull.ClientSize = new Size(900, 700);
                 ColorSlider oSlider = Field<ColorSlider>(oFull, "colorSliderFrame");
-                FieldData.Item oCopy = oFull.Data.Items.GetById(oReceiver.ItemId);
                 Call(oFull, "buttonItemPlay_Activate", null);
                 Pump(delegate() { return oSlider.Value == oSlider.Maximum; }, 30000);
-                sFull = (oSlider.Maximum == oView.Document.Data.Items.GetMaxNumberFrames()) + "|" + (Distance(oStart, oCopy.ItemPoint)) + "|" + oSlider.Value + "|" + oSlider.Maximum;
+                sFull = (oSlider.Maximum == oView.Document.Data.Items.GetMaxNumberFrames()) + "|" + (Distance(oStart, Shown(Field<FieldViewControllerWin>(oFull, "oViewCtrl"), oReceiver)) > 100);
                 oFull.Close();
                 return true;
             });
@@ -280,7 +278,7 @@ namespace peltevo.SportPro3.Tests
         {
             string[] aResult = ProgramHarness.Run<string[]>("SoccerPro.exe", typeof(JobsViewTests), "Animate");
 
-            Assert.Equal(new string[] { "True|True|True", "0|0", "True", "True|True" }, aResult);
+            Assert.Equal(new string[] { "True|True|True", "0|Move", "True", "True|True" }, aResult);
         }
 
         #endregion

@@ -505,8 +505,28 @@ namespace ComponentFactory.Krypton.Toolkit
         {
         }
 
+        /// <summary>
+        /// The designer fills Panel before it sizes the group, so the anchors of the children were
+        /// taken against the default size: give Panel its final size and take them again.
+        /// </summary>
         public void EndInit()
         {
+            Control[] aChildren = new Control[oPanel.Controls.Count];
+            oPanel.Controls.CopyTo(aChildren, 0);
+            AnchorStyles[] aAnchor = new AnchorStyles[aChildren.Length];
+            Rectangle[] aBounds = new Rectangle[aChildren.Length];
+            for (int i = 0; i < aChildren.Length; i++)
+            {
+                aAnchor[i] = aChildren[i].Anchor;
+                aBounds[i] = aChildren[i].Bounds;
+                aChildren[i].Anchor = AnchorStyles.Top | AnchorStyles.Left;
+            }
+            oPanel.Bounds = new Rectangle(0, oHeader.Height, ClientSize.Width, Math.Max(0, ClientSize.Height - oHeader.Height));
+            for (int i = 0; i < aChildren.Length; i++)
+            {
+                aChildren[i].Bounds = aBounds[i];
+                aChildren[i].Anchor = aAnchor[i];
+            }
         }
     }
 
