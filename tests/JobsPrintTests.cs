@@ -308,6 +308,9 @@ namespace peltevo.SportPro3.Tests
         {
             string sBase = Path.Combine(Path.GetTempPath(), "sp3-export-" + Guid.NewGuid().ToString("N"));
             SportDocDrill oDrill = OpenNewDrill(oMain, sBase + ".spf");
+            // Page Setup's top position: the picture above the comments (the default, the whole
+            // page, has no comments).
+            oDrill.Data.FieldHeader.VertPos = 0;
             oDrill.View.Export(sBase + ".pdf", "pdf");
             oDrill.View.Export(sBase + ".html", "html");
             oDrill.View.ExportImage(sBase + ".png");

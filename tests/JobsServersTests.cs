@@ -179,8 +179,9 @@ namespace peltevo.SportPro3.Tests
                 WorkerPump(oStart, "backgroundWorkerLibrary");
                 alResult.Add(sCategory + ":" + (oLibrary.Items.Count == 1 ? (string)oLibrary.Items[0].Tag : oLibrary.Items.Count.ToString()));
             }
-            // The page reloaded lists the drill, kept in the Templates folder, as a template.
-            oMain.StarterPage.UpdateView();
+            // The page, brought to the front again as a tab switch does, reloads and lists the
+            // drill, kept in the Templates folder, as a template.
+            oMain.StarterPage.ActivateDocument();
             WorkerPump(oStart, "backgroundWorkerBlank");
             foreach (ListViewItem oItem in Field<ListView>(oStart, "listViewNew").Items)
                 alResult.Add(oItem.Text);

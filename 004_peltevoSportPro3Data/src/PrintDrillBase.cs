@@ -278,7 +278,7 @@ namespace peltevo.SportPro3.Data
 			if (sizeCurrentPage.Width >= sizeCurrentPage.Height)
 			{
 				this.PageScale = (float)sizeCurrentPage.Height / (float)this.FieldDisplay.Height;
-				if (this.oFieldInfo.FieldSize.Width * this.PageScale > sizeCurrentPage.Width)
+				if (this.FieldDisplay.Width * this.PageScale > sizeCurrentPage.Width)
 				{
 					this.PageScale = (float)sizeCurrentPage.Width / (float)this.FieldDisplay.Width;
 				}
@@ -286,7 +286,7 @@ namespace peltevo.SportPro3.Data
 			else
 			{
 				this.PageScale = (float)sizeCurrentPage.Width / (float)this.FieldDisplay.Width;
-				if (this.oFieldInfo.FieldSize.Height * this.PageScale > sizeCurrentPage.Height)
+				if (this.FieldDisplay.Height * this.PageScale > sizeCurrentPage.Height)
 				{
 					this.PageScale = (float)sizeCurrentPage.Height / (float)this.FieldDisplay.Height;
 				}

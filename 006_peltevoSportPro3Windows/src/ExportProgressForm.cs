@@ -546,6 +546,8 @@ namespace peltevo.SportPro3.Windows
             // 
             this.AutoScaleDimensions = new SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;
+            // Text before ClientSize: Mono sizes a form without control box and caption text as having no title bar.
+            this.Text = "Exporting";
             this.ClientSize = new Size(439, 116);
             this.ControlBox = false;
             this.Controls.Add(this.loadingCircle1);
@@ -558,7 +560,6 @@ namespace peltevo.SportPro3.Windows
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterParent;
-            this.Text = "Exporting";
             this.Load += new EventHandler(this.ExportProgressForm_Load);
             this.ResumeLayout(false);
         }

@@ -234,6 +234,8 @@ namespace peltevo.SportPro3.Windows
 			// 
 			this.AcceptButton = this.buttonOK;
 			this.CancelButton = this.buttonCancel;
+			// Text before ClientSize: Mono sizes a form without control box and caption text as having no title bar.
+			this.Text = "Line Properties";
 			this.ClientSize = new System.Drawing.Size(280, 202);
 			this.ControlBox = false;
 			this.Controls.Add(this.comboBoxArrowEnd);
@@ -255,7 +257,6 @@ namespace peltevo.SportPro3.Windows
 			this.Name = "FreeLineProperties";
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			this.Text = "Line Properties";
 			this.Load += new System.EventHandler(this.FreeLineProperties_Load);
 			((System.ComponentModel.ISupportInitialize)(this.pictureBoxColour)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.numericUpDownWidth)).EndInit();

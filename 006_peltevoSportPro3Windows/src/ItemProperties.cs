@@ -152,6 +152,8 @@ namespace peltevo.SportPro3.Windows
 			// 
 			this.AcceptButton = this.buttonOK;
 			this.CancelButton = this.buttonCancel;
+			// Text before ClientSize: Mono sizes a form without control box and caption text as having no title bar.
+			this.Text = "Properties";
 			this.ClientSize = new System.Drawing.Size(330, 254);
 			this.ControlBox = false;
 			this.Controls.Add(this.listViewImages);
@@ -166,7 +168,6 @@ namespace peltevo.SportPro3.Windows
 			this.Name = "ItemProperties";
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			this.Text = "Properties";
 			this.Load += new System.EventHandler(this.ItemProperties_Load);
 			this.ResumeLayout(false);
 			this.PerformLayout();

@@ -274,6 +274,8 @@ namespace peltevo.SportPro3.Windows
 			// 
 			this.AcceptButton = this.buttonOK;
 			this.CancelButton = this.buttonCancel;
+			// Text before ClientSize: Mono sizes a form without control box and caption text as having no title bar.
+			this.Text = "Label Properties";
 			this.ClientSize = new System.Drawing.Size(330, 207);
 			this.ControlBox = false;
 			this.Controls.Add(this.numericUpDownAlpha);
@@ -296,7 +298,6 @@ namespace peltevo.SportPro3.Windows
 			this.Name = "LabelProperties";
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			this.Text = "Label Properties";
 			this.Load += new System.EventHandler(this.LabelProperties_Load);
 			((System.ComponentModel.ISupportInitialize)(this.pictureBoxFore)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.pictureBoxBG)).EndInit();

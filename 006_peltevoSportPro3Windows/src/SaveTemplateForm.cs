@@ -79,6 +79,8 @@ namespace peltevo.SportPro3.Windows
             // SaveTemplateForm
             // 
             this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+            // Text before ClientSize: Mono sizes a form without control box and caption text as having no title bar.
+            this.Text = "Save Template";
             this.ClientSize = new System.Drawing.Size(330, 80);
             this.ControlBox = false;
             this.Controls.Add(this.textBoxName);
@@ -92,7 +94,6 @@ namespace peltevo.SportPro3.Windows
             this.Name = "SaveTemplateForm";
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-            this.Text = "Save Template";
             this.Load += new System.EventHandler(this.SaveTemplateForm_Load);
             this.ResumeLayout(false);
         }

@@ -43,9 +43,18 @@ namespace peltevo.SportPro3.Windows
             return true;
         }
 
+        /// <summary>
+        /// Reloads the page each time its tab comes to the front, so that drills saved or opened
+        /// meanwhile show in the library (Most Recently Used). Before the form's Load there is
+        /// nothing to reload.
+        /// </summary>
         public override void ActivateDocument()
         {
             IsActive = true;
+            if (oStartForm.Created)
+            {
+                UpdateView();
+            }
         }
 
         public override void DeactivateDocument(bool bClose)

@@ -191,6 +191,8 @@ namespace peltevo.SportPro3.Windows
 			// 
 			this.AcceptButton = this.buttonOK;
 			this.CancelButton = this.buttonCancel;
+			// Text before ClientSize: Mono sizes a form without control box and caption text as having no title bar.
+			this.Text = "Add Toolbox Picture";
 			this.ClientSize = new System.Drawing.Size(330, 178);
 			this.ControlBox = false;
 			this.Controls.Add(this.pictureBoxPreview);
@@ -207,7 +209,6 @@ namespace peltevo.SportPro3.Windows
 			this.Name = "ToolboxImageForm";
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			this.Text = "Add Toolbox Picture";
 			((System.ComponentModel.ISupportInitialize)(this.pictureBoxPreview)).EndInit();
 			this.ResumeLayout(false);
 			this.PerformLayout();

@@ -531,6 +531,8 @@ namespace peltevo.SportPro3.Windows
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            // Text before ClientSize: Mono sizes a form without control box and caption text as having no title bar.
+            this.Text = "Exporting";
             this.ClientSize = new System.Drawing.Size(435, 112);
             this.ControlBox = false;
             this.Controls.Add(this.loadingCircle1);
@@ -543,7 +545,6 @@ namespace peltevo.SportPro3.Windows
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-            this.Text = "Exporting";
             this.Load += new System.EventHandler(this.ExportProgressForm_Load);
             this.ResumeLayout(false);
 

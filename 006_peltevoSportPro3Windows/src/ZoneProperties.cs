@@ -480,6 +480,8 @@ namespace peltevo.SportPro3.Windows
 			this.AcceptButton = this.buttonOK;
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.CancelButton = this.buttonCancel;
+			// Text before ClientSize: Mono sizes a form without control box and caption text as having no title bar.
+			this.Text = "Properties";
 			this.ClientSize = new System.Drawing.Size(330, 287);
 			this.ControlBox = false;
 			this.Controls.Add(this.imageComboMarkers);
@@ -503,7 +505,6 @@ namespace peltevo.SportPro3.Windows
 			this.Name = "ZoneProperties";
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			this.Text = "Properties";
 			this.Load += new System.EventHandler(this.ItemProperties_Load);
 			((System.ComponentModel.ISupportInitialize)(this.pictureBoxBG)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.pictureBoxFore)).EndInit();

@@ -497,10 +497,12 @@ namespace fyiReporting.RDL
 
 		#region "drawing"
 		/// <summary>
-		/// Draws a page on a Graphics whose world unit is one point, from the page's top left.
+		/// Draws a page on a Graphics whose world unit is one point, from the page's top left: a
+		/// Point page unit (fonts in points), or a Pixel page scaled to points (fonts in pixels).
 		/// </summary>
 		internal void DrawPage(Graphics g, int iPageIndex)
 		{
+			GraphicsUnit unitFont = g.PageUnit == GraphicsUnit.Point ? GraphicsUnit.Point : GraphicsUnit.Pixel;
 			g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 			g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
 			foreach (PageItem oItem in alPages[iPageIndex])
@@ -527,7 +529,7 @@ namespace fyiReporting.RDL
 				else if (oItem.oNode.LocalName == "Textbox")
 				{
 					RectangleF rcText = TextRect(oItem);
-					using (Font oFont = MakeFont(oItem.oNode, oItem.oRow))
+					using (Font oFont = MakeFont(oItem.oNode, oItem.oRow, unitFont))
 					using (Brush br = new SolidBrush(ParseColor(StyleValue(oItem.oNode, "Color", oItem.oRow), Color.Black)))
 					using (StringFormat sf = new StringFormat())
 					{
@@ -592,10 +594,10 @@ namespace fyiReporting.RDL
 		}
 
 		/// <summary>
-		/// The text box's font; its size is in pixels, which the page's point scale turns into
-		/// points.
+		/// The text box's font, its size in the given unit (pixels where the page's scale turns
+		/// pixels into points).
 		/// </summary>
-		internal Font MakeFont(XmlNode oItem, object oRow)
+		internal Font MakeFont(XmlNode oItem, object oRow, GraphicsUnit unitFont = GraphicsUnit.Pixel)
 		{
 			FontStyle fs = FontStyle.Regular;
 			string sWeight = StyleValue(oItem, "FontWeight", oRow) ?? "";
@@ -612,7 +614,7 @@ namespace fyiReporting.RDL
 			{
 				fs |= FontStyle.Underline;
 			}
-			return new Font(StyleValue(oItem, "FontFamily", oRow) ?? "Arial", Size(StyleValue(oItem, "FontSize", oRow), 10f), fs, GraphicsUnit.Pixel);
+			return new Font(StyleValue(oItem, "FontFamily", oRow) ?? "Arial", Size(StyleValue(oItem, "FontSize", oRow), 10f), fs, unitFont);
 		}
 
 		internal float Padding(XmlNode oItem, string sSide, object oRow)
