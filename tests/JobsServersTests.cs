@@ -327,7 +327,7 @@ namespace peltevo.SportPro3.Tests
         #region Jobs 2 and 27: licence gate, crash report, written on exit
         /// <summary>
         /// Lives in the edition's AppDomain: presses Continue on the evaluation dialog, or Cancel when
-        /// Continue is not offered (keeping its text), and, when asked, raises an exception on the main window and closes the crash
+        /// asked or when Continue is not offered (keeping its text), and, when asked, raises an exception on the main window and closes the crash
         /// dialog and the message after it. It never closes the program itself.
         /// </summary>
         public class Probe : MarshalByRefObject
@@ -345,7 +345,7 @@ namespace peltevo.SportPro3.Tests
                 return new string[] { EvalText, ContinueOffered.ToString(), CrashShown.ToString() };
             }
 
-            public void Watch(bool bCrash)
+            public void Watch(bool bCrash, bool bCancel)
             {
                 Thread oThread = new Thread(delegate()
                 {
@@ -371,7 +371,7 @@ namespace peltevo.SportPro3.Tests
                                         EvalText = Field<Label>(oForm, "labelDays").Text;
                                         ContinueOffered = Field<Button>(oForm, "buttonContinue").Enabled;
                                     });
-                                    Press(oForm, ContinueOffered ? "Continue" : "Cancel");
+                                    Press(oForm, ContinueOffered && !bCancel ? "Continue" : "Cancel");
                                     alPressed.Add(oForm);
                                 }
                                 else if (oForm is MainWindow)
@@ -420,7 +420,7 @@ namespace peltevo.SportPro3.Tests
         /// dialog's text and whether the crash dialog was shown, or null when it did not end
         /// within 60 s.
         /// </summary>
-        private static string[] Run(string sDir, bool bCrash)
+        internal static string[] Run(string sDir, bool bCrash, bool bCancel = false)
         {
             string sOldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", sDir);
@@ -429,7 +429,7 @@ namespace peltevo.SportPro3.Tests
                 string sBase = AppDomain.CurrentDomain.BaseDirectory;
                 AppDomain oDomain = AppDomain.CreateDomain("SoccerPro.exe", null, new AppDomainSetup { ApplicationBase = sBase });
                 Probe oProbe = (Probe)oDomain.CreateInstanceAndUnwrap(typeof(Probe).Assembly.FullName, typeof(Probe).FullName);
-                oProbe.Watch(bCrash);
+                oProbe.Watch(bCrash, bCancel);
                 Thread oThread = new Thread(delegate() { oDomain.ExecuteAssembly(Path.Combine(sBase, "SoccerPro.exe")); });
                 oThread.SetApartmentState(ApartmentState.STA);
                 oThread.Start();
