@@ -41,6 +41,7 @@ namespace peltevo.SportPro3.Tests
         {
             string sDir = Path.Combine(Path.GetTempPath(), "sp3-cancel-" + Guid.NewGuid().ToString("N"));
             string[] aResult = JobsServersTests.Run(sDir, false, true);
+            try { Directory.Delete(sDir, true); } catch (IOException) { }
 
             // The program ended by itself, although Continue was offered.
             Assert.NotNull(aResult);
