@@ -40,10 +40,10 @@ namespace peltevo.SportPro3.Tests
             return oMain.GetActiveDocumentSportDrill();
         }
 
-        /// <summary>Double-click on the start page's first blank field (StartPageForm.NewDrill).</summary>
-        private static FieldViewControllerWin NewDrill(MainWindow oMain)
+        /// <summary>Double-click on a blank field of the start page (StartPageForm.NewDrill).</summary>
+        private static FieldViewControllerWin NewDrill(MainWindow oMain, int iField = 0)
         {
-            StartPageForm.NewDrill(oMain, oMain.SportCtrl, new ListViewItem { Tag = oMain.SportCtrl.Info.Fields[0].FieldId });
+            StartPageForm.NewDrill(oMain, oMain.SportCtrl, new ListViewItem { Tag = oMain.SportCtrl.Info.Fields[iField].FieldId });
             return (FieldViewControllerWin)ActiveDrill(oMain).View;
         }
 
@@ -105,19 +105,26 @@ namespace peltevo.SportPro3.Tests
 
         #region Job 4: new drill
 
-        /// <summary>File › New, OK on the first blank field: an untitled drill tab on that field.</summary>
+        /// <summary>
+        /// File › New, OK on the first blank field, twice (the second from the first drill's tab):
+        /// an untitled drill tab on that field, which takes a placed player.
+        /// </summary>
         public static string[] NewDrillFromMenu(MainWindow oMain)
         {
-            ProgramHarness.WhenShown(delegate(Form oForm)
+            for (int i = 0; i < 2; i++)
             {
-                if (!(oForm is NewForm))
-                    return false;
-                oForm.AcceptButton.PerformClick();
-                return true;
-            });
-            oMain.New();
+                ProgramHarness.WhenShown(delegate(Form oForm)
+                {
+                    if (!(oForm is NewForm))
+                        return false;
+                    oForm.AcceptButton.PerformClick();
+                    return true;
+                });
+                oMain.New();
+            }
             SportDocDrill oDrill = ActiveDrill(oMain);
-            return new string[] { oDrill.FileName, oDrill.FieldInfo.Name, oDrill.Data.Layers.Count.ToString(), oDrill.IsNew.ToString() };
+            Place((FieldViewControllerWin)oDrill.View, enItemType.Player, 100, 100);
+            return new string[] { oDrill.FileName, oDrill.FieldInfo.Name, oDrill.Data.Layers.Count.ToString(), oDrill.IsNew.ToString(), Items(oDrill) };
         }
 
         [Fact]
@@ -125,7 +132,7 @@ namespace peltevo.SportPro3.Tests
         {
             string[] aResult = ProgramHarness.Run<string[]>("SoccerPro.exe", typeof(JobsDocsTests), "NewDrillFromMenu");
 
-            Assert.Equal(new string[] { "Untitled*", "Blank Pitch", "1", "True" }, aResult);
+            Assert.Equal(new string[] { "Untitled*", "Blank Pitch", "1", "True", "Player@100,100" }, aResult);
         }
 
         #endregion
@@ -217,18 +224,20 @@ namespace peltevo.SportPro3.Tests
         #region Job 15: copy and paste between drills
 
         /// <summary>
-        /// Two markers selected with a rubber band on the field, Edit › Copy, then Edit › Paste in a
-        /// second drill.
+        /// Two markers and a player with his run selected with a rubber band on a Full Pitch, Edit ›
+        /// Copy, then Edit › Paste in a second drill on a Blank Pitch.
         /// </summary>
         public static string[] CopyPasteBetweenDrills(MainWindow oMain)
         {
-            FieldViewControllerWin oFrom = NewDrill(oMain);
+            FieldViewControllerWin oFrom = NewDrill(oMain, 1);
             Place(oFrom, enItemType.Marker, 100, 100);
             Place(oFrom, enItemType.Marker, 160, 120);
+            Place(oFrom, enItemType.Player, 200, 150);
+            JobsEditTests.DrawLine(oFrom, 200, 150, 260, 170, "Run");
             Mouse(oFrom, "fieldArea_MouseDown", 50, 50);
             Mouse(oFrom, "fieldArea_MouseMove", 120, 110);
-            Mouse(oFrom, "fieldArea_MouseMove", 220, 180);
-            Mouse(oFrom, "fieldArea_MouseUp", 220, 180);
+            Mouse(oFrom, "fieldArea_MouseMove", 300, 200);
+            Mouse(oFrom, "fieldArea_MouseUp", 300, 200);
             bool bCopy = Field<TD.SandBar.MenuButtonItem>(oFrom.View, "menuButtonItemCopy").Enabled;
             Call(oFrom.View, "menuButtonItemCopy_Activate", null, EventArgs.Empty);
 
@@ -239,14 +248,13 @@ namespace peltevo.SportPro3.Tests
         }
 
         [Fact]
-        public void CopiedMarkersPasteIntoAnotherDrill()
+        public void CopiedMarkersAndPlayerWithRunPasteIntoAnotherField()
         {
             string[] aResult = ProgramHarness.Run<string[]>("SoccerPro.exe", typeof(JobsDocsTests), "CopyPasteBetweenDrills");
 
             Assert.Equal("True|True", aResult[0]);
-            Assert.Equal("2", aResult[1]);
-            Assert.Equal(2, aResult[2].Split(';').Length);
-            Assert.StartsWith("Marker@", aResult[2]);
+            Assert.Equal("4", aResult[1]);
+            Assert.StartsWith("Marker@100,100;Marker@160,120;Player@200,150", aResult[2]);
         }
 
         #endregion

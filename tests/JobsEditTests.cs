@@ -1,5 +1,7 @@
 using System;
 using System.Drawing;
+using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using peltevo.SportPro3.Data;
 using peltevo.SportPro3.SysDrawing;
@@ -59,7 +61,7 @@ namespace peltevo.SportPro3.Tests
         }
 
         /// <summary>Draw Line tool on the item at x1,y1, then a click at x2,y2 picking sType in the line popup.</summary>
-        private static void DrawLine(FieldViewControllerWin oView, float x1, float y1, float x2, float y2, string sType)
+        internal static void DrawLine(FieldViewControllerWin oView, float x1, float y1, float x2, float y2, string sType)
         {
             Click(oView, x1, y1);
             oView.FieldLogic.ProcessToolAction(FieldTools.enButtonType.DrawLine, new FieldPoint(x1, y1));
@@ -77,6 +79,14 @@ namespace peltevo.SportPro3.Tests
             oView.View_MouseMove(At(oView, x2, y2), false, false, false);
             oView.View_MouseDown(At(oView, x2, y2), true, false, false);
             oView.View_MouseUp(At(oView, x2, y2), true, false, false);
+        }
+
+        /// <summary>A key pressed and let go on the field area, whose key events FieldView joins.</summary>
+        private static void PressKey(FieldViewControllerWin oView, Keys eKey)
+        {
+            Control oArea = (Control)typeof(FieldView).GetField("fieldArea", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oView.View);
+            foreach (string sEvent in new string[] { "OnKeyDown", "OnKeyUp" })
+                typeof(Control).GetMethod(sEvent, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oArea, new object[] { new KeyEventArgs(eKey) });
         }
 
         /// <summary>The field's objects as FieldView.fieldArea_Paint draws them, on a clear bitmap at offset 0.</summary>
@@ -203,7 +213,7 @@ namespace peltevo.SportPro3.Tests
             string sMoved = oBlue.X + "," + oBlue.Y + " " + oRed.X + "," + oRed.Y;
             oView.FieldLogic.ProcessMenuItem(enFieldItemMenu.AlignTop, oData.Items.GetItemsByPoint(oBlue.ItemPoint), oBlue.ItemPoint, At(oView, 111, 120), 0);
             string sAligned = oRed.Y.ToString();
-            oView.View_KeyUp(enKeys.Delete, (enKeys)0);
+            PressKey(oView, Keys.Delete);
             string sDeleted = oData.Items.Count.ToString();
             oView.View_Undo();
             string sUndone = oData.Items.Count.ToString();
@@ -339,15 +349,45 @@ namespace peltevo.SportPro3.Tests
             oView.FieldLogic.ProcessMenuItem(enFieldItemMenu.PlayerProperties, oData.Items.GetItemsByPoint(oPlayer.ItemPoint), oPlayer.ItemPoint, new FieldPoint(100, 100), 0);
             AnswerProperties<LabelProperties>(oLabel.Name, "Warm up");
             oView.FieldLogic.ProcessMenuItem(enFieldItemMenu.LabelProperties, oData.Items.GetItemsByPoint(oLabel.ItemPoint), oLabel.ItemPoint, new FieldPoint(200, 300), 0);
-            return new string[] { oPlayer.Name, oLabel.Name };
+
+            // Zone properties: Border Colour ticked and OK, then OK again with no change; the
+            // drill saved and read back. The dialog lists the zone and marker pictures, which the
+            // program finds beside its executable: here the test host, so they are loaded here.
+            for (int i = 0; i < oData.Images.Count; i++)
+                if (oData.Images[i].ItemType == enItemType.Zone || oData.Images[i].ItemType == enItemType.Marker)
+                    oData.Images[i] = new ImageLoader().LoadImage(AppDomain.CurrentDomain.BaseDirectory, oData.Images[i]);
+            Place(oView, "Rectangle Zone", 300, 200);
+            FieldData.ItemZone oZone = (FieldData.ItemZone)oData.Items.GetItemsByType(enItemType.Zone)[0];
+            foreach (bool bTick in new bool[] { true, false })
+            {
+                ProgramHarness.WhenShown(delegate(Form oForm)
+                {
+                    if (!(oForm is ZoneProperties))
+                        return false;
+                    foreach (Control oChild in oForm.Controls)
+                        if (bTick && oChild.Text == "Border Colour")
+                            ((CheckBox)oChild).Checked = true;
+                    oForm.AcceptButton.PerformClick();
+                    return true;
+                });
+                oView.FieldLogic.ProcessMenuItem(enFieldItemMenu.ZoneProperties, oData.Items.GetItemsByPoint(oZone.ItemPoint), oZone.ItemPoint, new FieldPoint(300, 200), 0);
+            }
+            string sPath = Path.Combine(oMain.SportCtrl.UserDataPath, "Zone." + oMain.SportCtrl.Info.FieldExtension);
+            oView.Document.FilePath = sPath;
+            oView.Document.Save(SportDoc.enSaveType.Save, false);
+            SportDocDrill oBack = new SportDocDrill(oMain.AppInfo, oMain.SportCtrl, null);
+            oBack.Open(sPath);
+            FieldData.ItemZone oBackZone = (FieldData.ItemZone)oBack.Data.Items.GetItemsByType(enItemType.Zone)[0];
+            return new string[] { oPlayer.Name, oLabel.Name, oZone.ShowFill + "|" + oZone.ShowBorder + "|" + oZone.ZoneColour,
+                oBackZone.ShowFill + "|" + oBackZone.ShowBorder + "|" + oBackZone.ZoneColour };
         }
 
         [Fact]
-        public void PlayerAndLabelProperties()
+        public void PlayerLabelAndZoneProperties()
         {
             string[] aResult = ProgramHarness.Run<string[]>("SoccerPro.exe", typeof(JobsEditTests), "ItemPropertyDialogs");
 
-            Assert.Equal(new string[] { "P9", "Warm up" }, aResult);
+            Assert.Equal(new string[] { "P9", "Warm up", "True|True|" + 0xFF0000, "True|True|" + 0xFF0000 }, aResult);
         }
 
         #endregion

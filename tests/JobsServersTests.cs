@@ -56,7 +56,7 @@ namespace peltevo.SportPro3.Tests
                     try { oContext = oListener.GetContext(); }
                     catch (Exception) { return; }
                     string sPath = oContext.Request.Url.AbsolutePath;
-                    string sBody = new StreamReader(oContext.Request.InputStream, Encoding.UTF8).ReadToEnd();
+                    string sBody = new StreamReader(oContext.Request.InputStream, Encoding.GetEncoding(28591)).ReadToEnd();
                     lock (alRequests)
                         alRequests.Add(oContext.Request.HttpMethod + " " + sPath + "\n" + sBody);
                     byte[] aReply = Encoding.UTF8.GetBytes(sPath.EndsWith("feed.xml") ? sFeed : sPath.EndsWith(".txt") ? "99.0.0.0" : "success");
@@ -152,8 +152,10 @@ namespace peltevo.SportPro3.Tests
 
         #region Job 3: start page
         /// <summary>
-        /// Served news and version on the start page; a drill saved under a category is listed in
-        /// that category and, once in the recent files, under Most Recently Used.
+        /// Served news and version on the start page; a click on the update label and Help ›
+        /// Check for Updates (its message answered OK) each open the download address. A drill
+        /// saved under a category is listed in that category and, once in the recent files, under
+        /// Most Recently Used.
         /// </summary>
         public static string[] StartPage(MainWindow oMain)
         {
@@ -164,6 +166,26 @@ namespace peltevo.SportPro3.Tests
             List<string> alResult = new List<string>();
             alResult.Add(oNews.Items[0].Text + "|" + oNews.Items[1].Text);
             alResult.Add(oUpdate.Text);
+
+            List<Form> alSeen = new List<Form>();
+            ProgramHarness.WhenShown(delegate(Form oForm)
+            {
+                if (alSeen.Contains(oForm))
+                    return false;
+                if (oForm is ShowURLForm)
+                {
+                    alResult.Add(((ShowURLForm)oForm).URL);
+                    oForm.BeginInvoke((MethodInvoker)oForm.AcceptButton.PerformClick);
+                }
+                else if (oForm.GetType().Name == "MessageBoxForm")
+                    Press(oForm, "OK");
+                else
+                    return false;
+                alSeen.Add(oForm);
+                return alSeen.Count == 3;
+            });
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oUpdate, new object[] { EventArgs.Empty });
+            Call(oMain, "menuButtonItemUpdates_Activate");
             alResult.Add(Field<ListView>(oStart, "listViewNew").Items[0].Text);
 
             string sPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Templates), "Warmup.spf");
@@ -208,12 +230,14 @@ namespace peltevo.SportPro3.Tests
 
                     Assert.Equal("Served news one|Served news two", aResult[0]);
                     Assert.Equal("A new version of Soccer Pro is available. Click Here", aResult[1]);
-                    Assert.StartsWith("Blank", aResult[2]);
-                    Assert.Equal("Passing:" + Path.Combine(sDir, "Templates", "Warmup.spf"), aResult[3]);
-                    Assert.Equal("Shooting:0", aResult[4]);
-                    Assert.Equal("Most Recently Used:" + Path.Combine(sDir, "Templates", "Warmup.spf"), aResult[5]);
-                    Assert.Equal(new string[] { aResult[2], "Full Pitch", "Warmup" }, new string[] { aResult[6], aResult[7], aResult[8] });
-                    Assert.Equal(9, aResult.Length);
+                    Assert.Equal("http://www.drillsite.example/drills/Soccer/animator/downloadProduct.jsp", aResult[2]);
+                    Assert.Equal(aResult[2], aResult[3]);
+                    Assert.StartsWith("Blank", aResult[4]);
+                    Assert.Equal("Passing:" + Path.Combine(sDir, "Templates", "Warmup.spf"), aResult[5]);
+                    Assert.Equal("Shooting:0", aResult[6]);
+                    Assert.Equal("Most Recently Used:" + Path.Combine(sDir, "Templates", "Warmup.spf"), aResult[7]);
+                    Assert.Equal(new string[] { aResult[4], "Full Pitch", "Warmup" }, new string[] { aResult[8], aResult[9], aResult[10] });
+                    Assert.Equal(11, aResult.Length);
                 }
                 finally
                 {
@@ -225,12 +249,14 @@ namespace peltevo.SportPro3.Tests
 
         #region Job 23: upload
         /// <summary>
-        /// Uploads a saved drill from the drill toolbar's Upload, pressing Upload and then OK.
+        /// Uploads a saved drill from the drill toolbar's Upload, pressing Upload and then OK; the
+        /// forms seen, the field's size and the drill's name.
         /// </summary>
         public static string Upload(MainWindow oMain)
         {
             string sPath = Path.Combine(Path.GetTempPath(), "sp3-servers-" + Guid.NewGuid().ToString("N") + ".spf");
             SavedDrill(oMain, sPath, "Passing");
+            FieldSize oSize = oMain.GetActiveDocumentSportDrill().FieldInfo.FieldSize;
             List<string> alSeen = new List<string>();
             ProgramHarness.WhenShown(delegate(Form oForm)
             {
@@ -247,7 +273,18 @@ namespace peltevo.SportPro3.Tests
             });
             oMain.UploadToSportplan();
             File.Delete(sPath);
-            return string.Join("|", alSeen.ToArray());
+            return string.Join("|", alSeen.ToArray()) + "|" + oSize.Width + "x" + oSize.Height + "|" + oMain.GetActiveDocumentSportDrill().FileName;
+        }
+
+        /// <summary>
+        /// The bytes (one a char) of the file sName in the multipart upload posts.
+        /// </summary>
+        private static string UploadedFile(List<string> alUploads, string sName)
+        {
+            string sHead = "filename=\"" + sName + "\"";
+            string sPost = alUploads.Find(delegate(string s) { return s.Contains(sHead); });
+            int iStart = sPost.IndexOf("\r\n\r\n", sPost.IndexOf(sHead)) + 4;
+            return sPost.Substring(iStart, sPost.IndexOf("\r\n--", iStart) - iStart);
         }
 
         [Fact]
@@ -260,7 +297,8 @@ namespace peltevo.SportPro3.Tests
                 {
                     string sSeen = ProgramHarness.Run<string>("SoccerPro.exe", typeof(JobsServersTests), "Upload", sDir);
 
-                    Assert.Equal("SportPlanUploadForm|MessageBoxForm", sSeen);
+                    string[] aSeen = sSeen.Split('|');
+                    Assert.Equal("SportPlanUploadForm|MessageBoxForm", aSeen[0] + "|" + aSeen[1]);
                     string[] aRequests = oServer.Requests;
                     List<string> alUploads = new List<string>();
                     foreach (string sRequest in aRequests)
@@ -268,6 +306,19 @@ namespace peltevo.SportPro3.Tests
                             alUploads.Add(sRequest);
                     Assert.Equal(5, alUploads.Count);
                     Assert.Contains(alUploads, delegate(string s) { return s.Contains(".spf\"\r\nContent-Type: text/xml") && s.Contains("<SportProDB>") && s.Contains("name=\"demo\"\r\n\r\ntrue"); });
+                    Assert.NotEqual(UploadedFile(alUploads, aSeen[3] + ".png"), UploadedFile(alUploads, aSeen[3] + "_bw.png"));
+                    // The movie's frame (a RECT of twips after the 8-byte header) and the SVG's size.
+                    string sSwf = UploadedFile(alUploads, aSeen[3] + ".swf");
+                    int iBits = sSwf[8] >> 3;
+                    Func<int, int> fRect = delegate(int iFrom)
+                    {
+                        int iValue = 0;
+                        for (int i = 5 + iFrom; i < 5 + iFrom + iBits; i++)
+                            iValue = (iValue << 1) | ((sSwf[8 + i / 8] >> (7 - i % 8)) & 1);
+                        return iValue / 20;
+                    };
+                    Assert.Equal(aSeen[2], fRect(iBits) + "x" + fRect(3 * iBits));
+                    Assert.Contains("width=\"" + aSeen[2].Replace("x", "\" height=\"") + "\"", UploadedFile(alUploads, aSeen[3] + ".svg"));
                 }
                 finally
                 {
@@ -317,7 +368,7 @@ namespace peltevo.SportPro3.Tests
 
             Assert.Equal(4, aResult.Length);
             Assert.Equal("http://www.drillsite.example/drills/Soccer/animator/tutorials.jsp", aResult[0]);
-            Assert.Contains("Soccer Pro", aResult[1]);
+            Assert.StartsWith("Soccer Pro\nVersion 3.0.0.0|", aResult[1]);
             Assert.Contains("Evaluation", aResult[1]);
             Assert.Equal("http://www.drillsite.example/drills/Soccer/animator/buyNow.jsp", aResult[2]);
             Assert.Equal("True", aResult[3]);

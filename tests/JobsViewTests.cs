@@ -162,14 +162,23 @@ namespace peltevo.SportPro3.Tests
         #region Job 16: view
 
         /// <summary>
-        /// View › Vertical, Ctrl + '+', Space held while dragging, Options › Show Lines and Options ›
-        /// Icon Size 150%.
+        /// A player holding the ball, saved, closed and opened again (File › Open's join); then View
+        /// › Vertical, Ctrl + '+', Space held while dragging, Options › Show Lines and Options › Icon
+        /// Size 150%.
         /// </summary>
         public static string[] ViewField(MainWindow oMain)
         {
             FieldViewControllerWin oView = NewDrill(oMain, oMain.SportCtrl.Info.Fields.FindIndex(delegate(peltevo.SportPro3.Data.FieldInfo oInfo) { return oInfo.Name == "Full Pitch"; }));
+            Place(oView, "Blue Player", 100, 200);
+            Place(oView, "Ball", 100, 200);
+            string sPath = Path.Combine(oMain.SportCtrl.UserDataPath, "Held." + oMain.SportCtrl.Info.FieldExtension);
+            oView.Document.FilePath = sPath;
+            oView.Document.Save(SportDoc.enSaveType.Save, false);
+            oMain.MenuItemHandler(Field<object>(oMain, "menuButtonItemClose"), EventArgs.Empty);
+            oMain.ProcessFileOpen(sPath);
+            oView = (FieldViewControllerWin)oMain.GetActiveDocumentSportDrill().View;
             FieldData oData = oView.Document.Data;
-            FieldData.Item oPlayer = Place(oView, "Blue Player", 100, 200);
+            FieldData.Item oPlayer = oData.Items.GetItemsByType(enItemType.Player)[0];
             FieldPoint oBefore = new FieldPoint(oPlayer.ItemPoint.X, oPlayer.ItemPoint.Y);
 
             Call(oView.View, "menuButtonItemVert_Activate", null);
@@ -178,8 +187,9 @@ namespace peltevo.SportPro3.Tests
             string sRotated = oData.FieldHeader.Rotation + "|" + (oPitch.BoxBottom - oPitch.BoxTop > oPitch.BoxRight - oPitch.BoxLeft) + "|" + (Distance(oBefore, oPlayer.ItemPoint) > 10);
 
             float fScale = oData.FieldHeader.Scale;
+            float fX = oPlayer.ItemPoint.X / fScale;
             oView.View_KeyUp(enKeys.Add, enKeys.Control);
-            string sZoom = (oData.FieldHeader.Scale > fScale).ToString();
+            string sZoom = (oData.FieldHeader.Scale > fScale) + "|" + (Math.Abs(oPlayer.ItemPoint.X / oData.FieldHeader.Scale - fX) < 1);
 
             FieldPoint oOffset = new FieldPoint(oView.RenderField.FieldOffset.X, oView.RenderField.FieldOffset.Y);
             oView.View_KeyDown(enKeys.Space, (enKeys)Keys.None);
@@ -204,11 +214,11 @@ namespace peltevo.SportPro3.Tests
         }
 
         [Fact]
-        public void RotateZoomPanOptionsIconSize()
+        public void ReopenedHeldBallRotateZoomPanOptionsIconSize()
         {
             string[] aResult = ProgramHarness.Run<string[]>("SoccerPro.exe", typeof(JobsViewTests), "ViewField");
 
-            Assert.Equal(new string[] { "Vertical|True|True", "True", "True", "False", "1.5" }, aResult);
+            Assert.Equal(new string[] { "Vertical|True|True", "True|True", "True", "False", "1.5" }, aResult);
         }
 
         #endregion

@@ -233,6 +233,9 @@ namespace peltevo.SportPro3.Data
                             tempRow["ImageData"] = "";
                         }
                         tempRow["ZoneNumMarkers"] = ((ItemZone)oItem).NumMarkers.ToString();
+                        tempRow["ZoneShowBorder"] = ((ItemZone)oItem).ShowBorder.ToString();
+                        tempRow["ZoneShowFill"] = ((ItemZone)oItem).ShowFill.ToString();
+                        tempRow["ZoneMarkerImageId"] = ((ItemZone)oItem).MarkerId.ToString();
                         oTempPoint = new FieldPoint();
                         // The zone's far corner is not held as a point in memory, so a point row
                         // is made for it here from the item's position plus its width and height,

@@ -59,11 +59,14 @@ namespace peltevo.SportPro3.Data {
           bool bStatus = true;
 
           // Replaces any earlier buffer. The header's scale, rotation and field id are kept so
-          // Paste can rescale and rotate, and CanPaste can compare line types.
+          // Paste can rescale and rotate, and CanPaste can compare line types; the images and
+          // ball position are kept for the buffer's own Scale.
           oData = new FieldData();
           oData.FieldHeader.Scale = oCurrentData.FieldHeader.Scale;
           oData.FieldHeader.Rotation = oCurrentData.FieldHeader.Rotation;
           oData.FieldHeader.FieldId = oCurrentData.FieldHeader.FieldId;
+          oData.Images = oCurrentData.Images.Copy();
+          oData.BallPosition = oCurrentData.BallPosition;
           FieldData.ItemList oList = oCurrentData.Items.GetItemsByNoLinesSelected();
           // Returns false when nothing qualifies, but the header is still written into the new
           // buffer.
@@ -257,9 +260,8 @@ namespace peltevo.SportPro3.Data {
           // Within one field type a paste is always allowed. Across types, the line types must
           // match pairwise.
           if (oData.FieldHeader.FieldId != oCurrentData.FieldHeader.FieldId) {
-            // Throws if either field id is not in Info.Fields.
-            bStatus = CompareLineInfo(oSportCtrl.Info.Fields[oData.FieldHeader.FieldId].LineTypes,
-                                      oSportCtrl.Info.Fields[oCurrentData.FieldHeader.FieldId].LineTypes);
+            bStatus = CompareLineInfo(oSportCtrl.Info.GetFieldByFieldId(oData.FieldHeader.FieldId).LineTypes,
+                                      oSportCtrl.Info.GetFieldByFieldId(oCurrentData.FieldHeader.FieldId).LineTypes);
           }
 
         return bStatus;

@@ -48,10 +48,15 @@ namespace peltevo.SportPro3.Data
         /// <summary>
         /// With bIncId set, assigns the next id starting at 1. Otherwise the point keeps its own
         /// id and the counter only moves up, so later generated ids never collide with it.
-        /// Returns the new index.
+        /// Returns the point's index.
         /// </summary>
         public int Add(FieldPoint obj, bool bIncId)
         {
+            // A point already held (the player's and the ball's he holds) is not added again.
+            int iHeld = IndexOf(obj.PointId);
+            if (!bIncId && iHeld != -1)
+                return iHeld;
+
             if (bIncId)
             {
                 iCurrentId++;

@@ -185,12 +185,14 @@ namespace peltevo.SportPro3.Data
           this.RenderOwner(oOwner);
         }
         
-        // The ball pass reads balls by type and does not check layer visibility, unlike the owner
-        // pass. Every item returned must really be an ItemBall, or the cast throws.
+        // The ball pass reads balls by type and checks layer visibility as the owner pass does.
+        // Every item returned must really be an ItemBall, or the cast throws.
         oOwnerList = oFieldData.Items.GetItemsByType(enItemType.Ball);
         for (int i = 0; i < oOwnerList.Count; i++)
         {
           FieldData.ItemBall oOwner = (FieldData.ItemBall)oOwnerList[i];
+          if(!oFieldData.Layers.IsVisible(oOwner.ItemPoint.LayerId))
+            continue;
           this.RenderBall(oOwner);
         }
       }      

@@ -480,9 +480,18 @@ namespace peltevo.SportPro3.SysDrawing
         Math.Max(1, oLine.LineWidth) * this.GetLineWidth(), oLine.ArrowHeadStart, oLine.ArrowHeadEnd);
     }
 
+    /// <summary>
+    /// Drawn where the data library's hit test finds it: from the previous line's midpoint, when
+    /// there is one, to the target item.
+    /// </summary>
     protected override void RenderDelayLine(FieldData.ItemAssociation oAss)
     {
-      DrawLink(oAss, Color.FromArgb(this.Config.Alpha, Color.DimGray), 1f, DashStyle.Dot, enLineCap.None);
+      FieldPoint pSource = oAss.PrevAssociation != null ? oAss.PrevAssociation.GetMidPoint() : oAss.SourceItem.ItemPoint;
+      using (Pen oPen = new Pen(Color.FromArgb(this.Config.Alpha, Color.DimGray), 1f))
+      {
+        oPen.DashStyle = DashStyle.Dot;
+        this.g.DrawLine(oPen, P(pSource), P(oAss.TargetItem.ItemPoint));
+      }
     }
 
     protected override void RenderTagLine(FieldData.ItemAssociation oAss)

@@ -132,6 +132,8 @@ namespace peltevo.SportPro3.Windows
             this.fieldArea.MouseLeave += new System.EventHandler( this.fieldArea_MouseLeave );
             this.fieldArea.MouseMove += new System.Windows.Forms.MouseEventHandler( this.fieldArea_MouseMove );
             this.fieldArea.MouseUp += new System.Windows.Forms.MouseEventHandler( this.fieldArea_MouseUp );
+            this.fieldArea.KeyDown += new System.Windows.Forms.KeyEventHandler( this.FieldView_KeyDown );
+            this.fieldArea.KeyUp += new System.Windows.Forms.KeyEventHandler( this.FieldView_KeyUp );
             //
             // vScrollBar
             //

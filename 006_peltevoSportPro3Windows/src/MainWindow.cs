@@ -750,6 +750,11 @@ namespace peltevo.SportPro3.Windows
 
         private void menuButtonItemUpdates_Activate(object sender, System.EventArgs e)
         {
+            // The same check as the start page; a new version goes on to its download page.
+            string sAnswer = AppInfo.CheckForUpdates();
+            MessageBox.Show(this, sAnswer, AppInfo.SportCtrl.Info.Name);
+            if (sAnswer.StartsWith("A new version"))
+                ProcessURL.OpenURL(AppInfo.Download);
         }
 
         private void menuButtonItemImport_Activate(object sender, System.EventArgs e)
@@ -1710,6 +1715,10 @@ namespace peltevo.SportPro3.Windows
             // Hidden here and shown again below only when no licence key is stored.
             this.buttonItemBuyNow.Visible = false;
 
+            // Document commands start disabled; a file opened from the command line below enables
+            // them.
+            EnableMenuItems(false);
+
             if (aArgs.Length > 1)
             {
                 string sFile = aArgs[1];
@@ -1731,10 +1740,6 @@ namespace peltevo.SportPro3.Windows
 
             this.buttonItemBuyNow.Visible = ApplicationSettings.GetValue("License-Key", "") == "";
             this.menuButtonItemLineMode.Visible = SportCtrl.Info.HasAdvanceMode;
-
-            // Document commands start disabled; a file opened from the command line above is reset
-            // too, until its tab is activated.
-            EnableMenuItems(false);
         }
 
         #endregion

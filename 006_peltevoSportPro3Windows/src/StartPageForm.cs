@@ -637,9 +637,9 @@ namespace peltevo.SportPro3.Windows
             this.loadingCircleUpdate.StylePreset = MRG.Controls.UI.LoadingCircle.StylePresets.IE7;
             this.loadingCircleUpdate.TabIndex = 1;
             this.loadingCircleUpdate.Text = "loadingCircle1";
-            this.loadingCircleUpdate.Click += new System.EventHandler(this.labelUpdate_Click);
-            this.loadingCircleUpdate.MouseEnter += new System.EventHandler(this.labelUpdate_MouseEnter);
-            this.loadingCircleUpdate.MouseLeave += new System.EventHandler(this.labelUpdate_MouseLeave);
+            this.labelUpdate.Click += new System.EventHandler(this.labelUpdate_Click);
+            this.labelUpdate.MouseEnter += new System.EventHandler(this.labelUpdate_MouseEnter);
+            this.labelUpdate.MouseLeave += new System.EventHandler(this.labelUpdate_MouseLeave);
             // 
             // labelUpdate
             // 

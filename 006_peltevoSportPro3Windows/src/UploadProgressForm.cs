@@ -134,6 +134,8 @@ namespace peltevo.SportPro3.Windows
         {
             oPrintDrill.Data = this.Data;
             oPrintDrill.Field = this.Info;
+            // The animation and SVG show the whole field.
+            oPrintDrill.FieldDisplay = this.Info.FieldSize;
 
             if (MainCtrl.Instance.AppInfo.IsEval())
                 oPrintDrill.WaterMark = MainCtrl.Instance.AppInfo.GetWaterMarkStream();
@@ -330,7 +332,7 @@ namespace peltevo.SportPro3.Windows
                         Logging.WriteToLog(sStatus);
                         ShowProgress(5, 2);
 
-                        sStatus = UploadFile(3, sPNGFile, Title.Replace(" ", "_") + "_bw.png", "image/png");
+                        sStatus = UploadFile(3, sPNGFile.Replace(".png", "_bw.png"), Title.Replace(" ", "_") + "_bw.png", "image/png");
                         Logging.WriteToLog(sStatus);
                     }
                 }

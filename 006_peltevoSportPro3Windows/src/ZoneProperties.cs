@@ -61,6 +61,13 @@ namespace peltevo.SportPro3.Windows
 		private void ItemProperties_Load(object sender, System.EventArgs e)
 		{
 			pictureBoxBG.BackColor = System.Drawing.Color.FromArgb(((ItemZone)Item).ZoneColour);
+			pictureBoxFore.BackColor = System.Drawing.Color.FromArgb(((ItemZone)Item).ForeColour);
+			checkBoxBG.Checked = ((ItemZone)Item).ShowFill;
+			checkBoxBorder.Checked = ((ItemZone)Item).ShowBorder;
+			buttonBGColour.Enabled = checkBoxBG.Checked;
+			buttonForeColour.Enabled = checkBoxBorder.Checked;
+			// A zone without markers holds 0, below the smallest count offered.
+			numericUpDownMarkers.Value = Math.Max(((ItemZone)Item).NumMarkers, numericUpDownMarkers.Minimum);
 
 			SetupImages();
 			SetupMarkersImages();

@@ -369,7 +369,6 @@ namespace TD.SandDock
                 oControl.oFirstSize = oControl.Size;
                 oControl.oPage = new TabPage(oControl.Text);
                 oControl.oPage.Tag = oControl;
-                oControl.Dock = DockStyle.Fill;
                 oControl.oPage.Controls.Add(oControl);
             }
             TabControl oOldTabs = oControl.oPage.Parent as TabControl;
@@ -392,6 +391,9 @@ namespace TD.SandDock
             }
             oControl.Visible = true;
             oTabs.SelectedTab = oControl.oPage;
+            // Filled only once selected, so a new window has loaded (Load) before it takes the
+            // page's size and sees its Resize, as when a later tab switch resizes it.
+            oControl.Dock = DockStyle.Fill;
             if (eWhere == ContainerDockLocation.Centre)
             {
                 UpdateActive();
