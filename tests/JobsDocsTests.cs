@@ -123,8 +123,11 @@ namespace peltevo.SportPro3.Tests
                 oMain.New();
             }
             SportDocDrill oDrill = ActiveDrill(oMain);
-            Place((FieldViewControllerWin)oDrill.View, enItemType.Player, 100, 100);
-            return new string[] { oDrill.FileName, oDrill.FieldInfo.Name, oDrill.Data.Layers.Count.ToString(), oDrill.IsNew.ToString(), Items(oDrill) };
+            FieldViewControllerWin oView = (FieldViewControllerWin)oDrill.View;
+            Place(oView, enItemType.Player, 100, 100);
+            // Laid out: the field area shows the field picture rendered for it, at its size.
+            Size oArea = Field<Control>(oView.View, "fieldArea").Size;
+            return new string[] { oDrill.FileName, oDrill.FieldInfo.Name, oDrill.Data.Layers.Count.ToString(), oDrill.IsNew.ToString(), Items(oDrill), (oArea == oView.View.RenderField.FieldBMP.Size).ToString() };
         }
 
         [Fact]
@@ -132,7 +135,7 @@ namespace peltevo.SportPro3.Tests
         {
             string[] aResult = ProgramHarness.Run<string[]>("SoccerPro.exe", typeof(JobsDocsTests), "NewDrillFromMenu");
 
-            Assert.Equal(new string[] { "Untitled*", "Blank Pitch", "1", "True", "Player@100,100" }, aResult);
+            Assert.Equal(new string[] { "Untitled*", "Blank Pitch", "1", "True", "Player@100,100", "True" }, aResult);
         }
 
         #endregion
