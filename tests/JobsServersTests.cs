@@ -319,6 +319,7 @@ namespace peltevo.SportPro3.Tests
                     };
                     Assert.Equal(aSeen[2], fRect(iBits) + "x" + fRect(3 * iBits));
                     Assert.Contains("width=\"" + aSeen[2].Replace("x", "\" height=\"") + "\"", UploadedFile(alUploads, aSeen[3] + ".svg"));
+                    Assert.Contains("name=\"width\"\r\n\r\n" + aSeen[2].Split('x')[0] + "\r\n", alUploads.Find(delegate(string s) { return s.Contains(aSeen[3] + ".swf\""); }));
                 }
                 finally
                 {

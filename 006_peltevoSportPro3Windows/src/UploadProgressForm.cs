@@ -134,8 +134,10 @@ namespace peltevo.SportPro3.Windows
         {
             oPrintDrill.Data = this.Data;
             oPrintDrill.Field = this.Info;
-            // The animation and SVG show the whole field.
+            // The animation and SVG show the whole field, on a page of that size (the size sent
+            // with each file), as the export dialog sets them.
             oPrintDrill.FieldDisplay = this.Info.FieldSize;
+            oPrintDrill.PageSize = oPrintDrill.FieldDisplay;
 
             if (MainCtrl.Instance.AppInfo.IsEval())
                 oPrintDrill.WaterMark = MainCtrl.Instance.AppInfo.GetWaterMarkStream();
