@@ -111,17 +111,8 @@ namespace peltevo.SportPro3.Tests
         /// </summary>
         public static string[] NewDrillFromMenu(MainWindow oMain)
         {
-            for (int i = 0; i < 2; i++)
-            {
-                ProgramHarness.WhenShown(delegate(Form oForm)
-                {
-                    if (!(oForm is NewForm))
-                        return false;
-                    oForm.AcceptButton.PerformClick();
-                    return true;
-                });
-                oMain.New();
-            }
+            JobsEditTests.NewDrill(oMain);
+            JobsEditTests.NewDrill(oMain);
             SportDocDrill oDrill = ActiveDrill(oMain);
             FieldViewControllerWin oView = (FieldViewControllerWin)oDrill.View;
             Place(oView, enItemType.Player, 100, 100);

@@ -21,7 +21,8 @@ namespace peltevo.SportPro3.Tests
     {
         #region Helpers
 
-        private static FieldViewControllerWin NewDrill(MainWindow oMain)
+        /// <summary>File › New, OK on the first blank field.</summary>
+        internal static FieldViewControllerWin NewDrill(MainWindow oMain)
         {
             ProgramHarness.WhenShown(delegate(Form oForm)
             {
