@@ -297,7 +297,12 @@ namespace peltevo.SportPro3.SysDrawing
 
     protected void DrawLink(FieldData.ItemAssociation oAss, Color colLine, float fWidth, DashStyle iDash, enLineCap iEnd)
     {
-      PointF[] aPoints = { P(oAss.SourceX, oAss.SourceY), P(oAss.TargetX, oAss.TargetY) };
+      DrawLink(P(oAss.SourceX, oAss.SourceY), P(oAss.TargetX, oAss.TargetY), colLine, fWidth, iDash, iEnd);
+    }
+
+    protected void DrawLink(PointF pFrom, PointF pTo, Color colLine, float fWidth, DashStyle iDash, enLineCap iEnd)
+    {
+      PointF[] aPoints = { pFrom, pTo };
       using (Pen oPen = new Pen(colLine, fWidth))
       {
         oPen.DashStyle = iDash;
@@ -487,11 +492,7 @@ namespace peltevo.SportPro3.SysDrawing
     protected override void RenderDelayLine(FieldData.ItemAssociation oAss)
     {
       FieldPoint pSource = oAss.PrevAssociation != null ? oAss.PrevAssociation.GetMidPoint() : oAss.SourceItem.ItemPoint;
-      using (Pen oPen = new Pen(Color.FromArgb(this.Config.Alpha, Color.DimGray), 1f))
-      {
-        oPen.DashStyle = DashStyle.Dot;
-        this.g.DrawLine(oPen, P(pSource), P(oAss.TargetItem.ItemPoint));
-      }
+      DrawLink(P(pSource), P(oAss.TargetItem.ItemPoint), Color.FromArgb(this.Config.Alpha, Color.DimGray), 1f, DashStyle.Dot, enLineCap.None);
     }
 
     protected override void RenderTagLine(FieldData.ItemAssociation oAss)
