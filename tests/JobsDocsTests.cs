@@ -218,16 +218,20 @@ namespace peltevo.SportPro3.Tests
         #region Job 15: copy and paste between drills
 
         /// <summary>
-        /// Two markers and a player with his run selected with a rubber band on a Full Pitch, Edit ›
-        /// Copy, then Edit › Paste in a second drill on a Blank Pitch.
+        /// Two markers, a player with his run and a player holding the ball selected with a rubber band
+        /// on a Full Pitch at 100%, Edit › Copy, then Edit › Paste in a second drill on a Blank
+        /// Pitch at 50%, saved and opened again.
         /// </summary>
         public static string[] CopyPasteBetweenDrills(MainWindow oMain)
         {
             FieldViewControllerWin oFrom = NewDrill(oMain, 1);
+            oFrom.View_ScaleCombo("100%");
             Place(oFrom, enItemType.Marker, 100, 100);
             Place(oFrom, enItemType.Marker, 160, 120);
             Place(oFrom, enItemType.Player, 200, 150);
             JobsEditTests.DrawLine(oFrom, 200, 150, 260, 170, "Run");
+            Place(oFrom, enItemType.Player, 120, 180);
+            Place(oFrom, enItemType.Ball, 120, 180);
             Mouse(oFrom, "fieldArea_MouseDown", 50, 50);
             Mouse(oFrom, "fieldArea_MouseMove", 120, 110);
             Mouse(oFrom, "fieldArea_MouseMove", 300, 200);
@@ -236,9 +240,15 @@ namespace peltevo.SportPro3.Tests
             Call(oFrom.View, "menuButtonItemCopy_Activate", null, EventArgs.Empty);
 
             FieldViewControllerWin oTo = NewDrill(oMain);
+            oTo.View_ScaleCombo("50%");
             bool bPaste = Field<TD.SandBar.MenuButtonItem>(oTo.View, "menuButtonItemPaste").Enabled;
             Call(oTo.View, "menuButtonItemPaste_Activate", null, EventArgs.Empty);
-            return new string[] { bCopy + "|" + bPaste, oFrom.Document.Data.Items.Count.ToString(), Items((SportDocDrill)oTo.Document) };
+            FieldData.Item oBall = oTo.Document.Data.Items.GetItemsByType(enItemType.Ball)[0];
+            string sOwner = (oBall.OwnerId != 0 && oBall.Owner == oTo.Document.Data.Items.GetById(oBall.OwnerId)).ToString();
+            oTo.Document.FilePath = Path.Combine(oMain.SportCtrl.UserDataPath, "Pasted." + oMain.SportCtrl.Info.FieldExtension);
+            oTo.Document.Save(SportDoc.enSaveType.Save, false);
+            string sReopened = new SportDocDrill(oMain.AppInfo, oMain.SportCtrl, null).Open(oTo.Document.FilePath).ToString();
+            return new string[] { bCopy + "|" + bPaste, oFrom.Document.Data.Items.Count.ToString(), Items((SportDocDrill)oTo.Document), sOwner + "|" + sReopened };
         }
 
         [Fact]
@@ -247,8 +257,9 @@ namespace peltevo.SportPro3.Tests
             string[] aResult = ProgramHarness.Run<string[]>("SoccerPro.exe", typeof(JobsDocsTests), "CopyPasteBetweenDrills");
 
             Assert.Equal("True|True", aResult[0]);
-            Assert.Equal("4", aResult[1]);
-            Assert.StartsWith("Marker@100,100;Marker@160,120;Player@200,150", aResult[2]);
+            Assert.Equal("6", aResult[1]);
+            Assert.StartsWith("Marker@50,50;Marker@80,60;Player@100,75;Player@60,90;Ball@60,90", aResult[2]);
+            Assert.Equal("True|True", aResult[3]);
         }
 
         #endregion

@@ -82,12 +82,21 @@ namespace peltevo.SportPro3.Tests
             oView.View_MouseUp(At(oView, x2, y2), true, false, false);
         }
 
-        /// <summary>A key pressed and let go on the field area, whose key events FieldView joins.</summary>
+        /// <summary>
+        /// A key pressed and let go on the focused field area, whose key events FieldView joins, as
+        /// the message loop hands it on: the form's key handling first (which moves the focus on
+        /// with a key the control does not claim), then the control's own window procedure.
+        /// </summary>
         private static void PressKey(FieldViewControllerWin oView, Keys eKey)
         {
             Control oArea = (Control)typeof(FieldView).GetField("fieldArea", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oView.View);
-            foreach (string sEvent in new string[] { "OnKeyDown", "OnKeyUp" })
-                typeof(Control).GetMethod(sEvent, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oArea, new object[] { new KeyEventArgs(eKey) });
+            oArea.Focus();
+            foreach (int iMessage in new int[] { 0x100, 0x101 })
+            {
+                Message oMessage = Message.Create(oArea.Handle, iMessage, (IntPtr)eKey, IntPtr.Zero);
+                if (oArea.PreProcessControlMessage(ref oMessage) != PreProcessControlState.MessageProcessed)
+                    typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oArea, new object[] { oMessage });
+            }
         }
 
         /// <summary>The field's objects as FieldView.fieldArea_Paint draws them, on a clear bitmap at offset 0.</summary>
@@ -210,7 +219,7 @@ namespace peltevo.SportPro3.Tests
             // Arrows move only points taken at the last mouse-down on an item.
             oView.View_KeyDown(enKeys.Down, (enKeys)0);
             Drag(oView, 100, 100, 110, 120);
-            oView.View_KeyDown(enKeys.Right, (enKeys)0);
+            PressKey(oView, Keys.Right);
             string sMoved = oBlue.X + "," + oBlue.Y + " " + oRed.X + "," + oRed.Y;
             oView.FieldLogic.ProcessMenuItem(enFieldItemMenu.AlignTop, oData.Items.GetItemsByPoint(oBlue.ItemPoint), oBlue.ItemPoint, At(oView, 111, 120), 0);
             string sAligned = oRed.Y.ToString();

@@ -74,12 +74,13 @@ namespace peltevo.SportPro3.Data {
           FieldData.Item      oItemCopyDone = null;
           foreach ( FieldData.Item oItem in oList ) {
             oItemCopyDone = oItem.Copy();
-            // The copy added to Items is a second, separate copy; oItemCopyDone is used only for
-            // its point, so the item stored and the point stored come from different copies.
-            oData.Items.Add(oItem.Copy(), false);
-            // Several items can share one point; a point id is stored only once.
+            // The item stored holds the point stored, so the buffer's Scale and Rotate move both.
+            // Several items can share one point; a point id is stored only once and shared.
             if (oData.Points.IndexOf(oItemCopyDone.ItemPoint.PointId) == -1)
               oData.Points.Add(oItemCopyDone.ItemPoint, false);
+            else
+              oItemCopyDone.ItemPoint = oData.Points.GetById(oItemCopyDone.ItemPoint.PointId);
+            oData.Items.Add(oItemCopyDone, false);
             // Balls carry no outgoing lines of their own, so only non-ball items have their
             // associations followed.
             if (oItem.ItemType != enItemType.Ball)
@@ -166,6 +167,10 @@ namespace peltevo.SportPro3.Data {
           FieldData.Item oItemNew1;
           foreach ( FieldData.Item oItem in oData.Items ) {
             oItemNew1 = (FieldData.Item)hashItemList[oItem.ItemId];
+            // A pasted item is owned by the pasted copy of its owner, or by none when the owner
+            // was not copied.
+            if (oItem.OwnerId != 0)
+              oItemNew1.Owner = (FieldData.Item)hashItemList[oItem.OwnerId];
             if (oItem.ItemType != enItemType.Ball)
               PasteAssociations(oItem, oItemNew1, oCurrentData, iLayerId);
           }

@@ -491,8 +491,13 @@ namespace peltevo.SportPro3.SysDrawing
     /// </summary>
     protected override void RenderDelayLine(FieldData.ItemAssociation oAss)
     {
+      DrawDelayLink(oAss, Color.FromArgb(this.Config.Alpha, Color.DimGray), 1f, DashStyle.Dot);
+    }
+
+    protected void DrawDelayLink(FieldData.ItemAssociation oAss, Color colLine, float fWidth, DashStyle iDash)
+    {
       FieldPoint pSource = oAss.PrevAssociation != null ? oAss.PrevAssociation.GetMidPoint() : oAss.SourceItem.ItemPoint;
-      DrawLink(P(pSource), P(oAss.TargetItem.ItemPoint), Color.FromArgb(this.Config.Alpha, Color.DimGray), 1f, DashStyle.Dot, enLineCap.None);
+      DrawLink(P(pSource), P(oAss.TargetItem.ItemPoint), colLine, fWidth, iDash, enLineCap.None);
     }
 
     protected override void RenderTagLine(FieldData.ItemAssociation oAss)
@@ -507,7 +512,10 @@ namespace peltevo.SportPro3.SysDrawing
 
     protected override void RenderAssociationSelection(FieldData.ItemAssociation oAss)
     {
-      DrawLink(oAss, Color.FromArgb(100, this.SelectColour), this.GetLineWidth() * 5f, DashStyle.Solid, enLineCap.None);
+      if (oAss.AssociationMode == enAssociationMode.Delay)
+        DrawDelayLink(oAss, Color.FromArgb(100, this.SelectColour), this.GetLineWidth() * 5f, DashStyle.Solid);
+      else
+        DrawLink(oAss, Color.FromArgb(100, this.SelectColour), this.GetLineWidth() * 5f, DashStyle.Solid, enLineCap.None);
     }
 
     protected override void RenderLineSelection(FieldData.ItemAssociation oAss)

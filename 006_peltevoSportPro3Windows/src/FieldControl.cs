@@ -49,8 +49,8 @@ namespace peltevo.SportPro3.Windows
 			InitializeComponent();
 
 			// User painted - this will disregard most of the WM_PAINT processing in the framework
-			// Selectable - the control will be selectable, since no WM_GETDLGCODE handling has been
-			//		provided, the control will not be a tabstop
+			// Selectable - the control will be selectable; IsInputKey claims the arrow keys, so
+			//		they reach the KeyDown handlers instead of moving the focus on
 			// AllPaintingInWmPaint - the framework will call OnPaintBackground and OnPaint, 
 			//		WM_ERASEBKGND will be ignored
 			// DoubleBuffer - painting will go to a buffer and then be drawn to screen
@@ -59,6 +59,20 @@ namespace peltevo.SportPro3.Windows
 
 			// Tell the base class to update
 			UpdateStyles();
+		}
+
+		protected override bool IsInputKey(Keys keyData)
+		{
+			// Ctrl+arrows too: the field view nudges by ten with them (FieldLogicMove.KeyDown).
+			switch (keyData & Keys.KeyCode)
+			{
+				case Keys.Left:
+				case Keys.Right:
+				case Keys.Up:
+				case Keys.Down:
+					return true;
+			}
+			return base.IsInputKey(keyData);
 		}
 	}
 }
