@@ -75,11 +75,9 @@ namespace peltevo.SportPro3.Data {
           foreach ( FieldData.Item oItem in oList ) {
             oItemCopyDone = oItem.Copy();
             // The item stored holds the point stored, so the buffer's Scale and Rotate move both.
-            // Several items can share one point; a point id is stored only once and shared.
-            if (oData.Points.IndexOf(oItemCopyDone.ItemPoint.PointId) == -1)
-              oData.Points.Add(oItemCopyDone.ItemPoint, false);
-            else
-              oItemCopyDone.ItemPoint = oData.Points.GetById(oItemCopyDone.ItemPoint.PointId);
+            // Several items can share one point; Add stores a point id only once and returns the
+            // index of the point held.
+            oItemCopyDone.ItemPoint = oData.Points[oData.Points.Add(oItemCopyDone.ItemPoint, false)];
             oData.Items.Add(oItemCopyDone, false);
             // Balls carry no outgoing lines of their own, so only non-ball items have their
             // associations followed.

@@ -63,16 +63,7 @@ namespace peltevo.SportPro3.Windows
 
 		protected override bool IsInputKey(Keys keyData)
 		{
-			// Ctrl+arrows too: the field view nudges by ten with them (FieldLogicMove.KeyDown).
-			switch (keyData & Keys.KeyCode)
-			{
-				case Keys.Left:
-				case Keys.Right:
-				case Keys.Up:
-				case Keys.Down:
-					return true;
-			}
-			return base.IsInputKey(keyData);
+			return ColorSlider.IsArrowKey(keyData) || base.IsInputKey(keyData);
 		}
 	}
 }
