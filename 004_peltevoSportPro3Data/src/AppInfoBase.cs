@@ -553,6 +553,21 @@ namespace peltevo.SportPro3.Data
                 Logging.WriteToLog(w.Message);
                 sUpdaterFile = "Could not contact server.";
             }
+            catch (FormatException f)
+            {
+                Logging.WriteToLog(f.Message);
+                sUpdaterFile = "Could not contact server.";
+            }
+            catch (ArgumentException a)
+            {
+                Logging.WriteToLog(a.Message);
+                sUpdaterFile = "Could not contact server.";
+            }
+            catch (OverflowException o)
+            {
+                Logging.WriteToLog(o.Message);
+                sUpdaterFile = "Could not contact server.";
+            }
             return sUpdaterFile;
         }
 
