@@ -72,9 +72,8 @@ namespace peltevo.SportPro3.Data
 
 		public void SaveImageData(string sFile)
 		{
-			System.IO.FileStream fs = System.IO.File.OpenRead(sFile);
-			byteImageData = new byte[fs.Length];
-			fs.Read(byteImageData, 0, byteImageData.Length);
+			System.IO.FileStream fs = System.IO.File.Create(sFile);
+			fs.Write(byteImageData, 0, byteImageData.Length);
 			fs.Close();
 		}
 	
