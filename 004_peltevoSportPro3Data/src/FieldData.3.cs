@@ -233,7 +233,10 @@ namespace peltevo.SportPro3.Data
             FieldData.Item source = ass.SourceItem;
             FieldData.Item target = ass.TargetItem;
             if (source.LineLevel >= target.LineLevel)
+            {
                 target.LineLevel = source.LineLevel + 1;
+                changed = true;
+            }
             if (ass.RefAssociation != null)
             {
                 FieldData.ItemLine refLine = ass.RefAssociation.TargetItem as FieldData.ItemLine;
@@ -242,12 +245,14 @@ namespace peltevo.SportPro3.Data
                 if (refLine.LineLevel < target.LineLevel)
                 {
                     refLine.LineLevel = target.LineLevel;
+                    changed = true;
                     if (ass.RefAssociation.NextAssociationId != -1 && SetAssociationLevel(ass.RefAssociation.NextAssociation))
                         changed = true;
                 }
                 else if (refLine.LineLevel > target.LineLevel)
                 {
                     target.LineLevel = refLine.LineLevel;
+                    changed = true;
                 }
             }
             // The walk follows NextAssociation but stops at a Delay-mode link. Delayed chains
