@@ -758,7 +758,7 @@ namespace peltevo.SportPro3.Data {
             public SelectableList GetAllByIsSelected(enAssociationMode iMode, int iLayerId) {
                 SelectableList list = new SelectableList();
                 foreach (ItemAssociation oAss in this) {
-                    if (oAss.IsSelected) {
+                    if (oAss.IsSelected && oAss.SourceItem.ItemPoint.LayerId == iLayerId) {
                         if (oAss.AssociationMode == iMode || iMode == enAssociationMode.All || (iMode == enAssociationMode.NoLabels && oAss.AssociationMode != enAssociationMode.Label)) {
                             list.Add(oAss);
                         }
