@@ -33,7 +33,7 @@ namespace peltevo.SportPro3.Data
 				{
 					if(x.ItemId != y.ItemId)
 					{
-						if (x.TargetItem.OwnerId != y.TargetItem.OwnerId)
+						if (x.TargetItem.OwnerId != y.TargetItem.OwnerId || x.TargetItem.OwnerId == 0)
 						{
 							if (x.TargetItem.IsBaseLineType(enBaseLineType.Hit))
 								iResult = -1;
