@@ -61,8 +61,7 @@ namespace peltevo.SportPro3.Data
 
             /// <summary>
             /// Returns a copy whose Config is a separate object from Copy(), so changing the copy's
-            /// config leaves this header alone. Title, Objective and category are not copied and
-            /// keep the constructor values.
+            /// config leaves this header alone. Title, Objective and category are copied as well.
             /// </summary>
             public FieldData.Header Copy()
             {
@@ -78,6 +77,9 @@ namespace peltevo.SportPro3.Data
                 newCopy.HorizPos = this.HorizPos;
                 newCopy.Coloured = this.Coloured;
                 newCopy.Comments = this.Comments;
+                newCopy.Title = this.Title;
+                newCopy.Objective = this.Objective;
+                newCopy.sCategory = this.sCategory;
                 newCopy.SectionLeft = this.SectionLeft;
                 newCopy.SectionTop = this.SectionTop;
                 newCopy.SectionWidth = this.SectionWidth;
