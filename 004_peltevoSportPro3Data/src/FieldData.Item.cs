@@ -497,9 +497,9 @@ public void SetPassFromPosition(ImageInfo oImgInfo) {
 
 	public FieldPoint GetLinePoint(int iFrames) {
 		FieldPoint oResult = this.SourceItem.ItemPoint.Copy();
-		// The distance is computed by casting TargetItem to ItemLine before the Line type check
-		// below, so a non-line target fails here rather than returning the source point.
-		int distDone = iFrames * ((ItemLine)this.TargetItem).Speed;
+		// The distance uses the line speed only when TargetItem is a line. A non-line target
+		// returns the source point.
+		int distDone = this.TargetItem.ItemType == enItemType.Line ? iFrames * ((ItemLine)this.TargetItem).Speed : 0;
 		if (this.TargetItem.ItemType == enItemType.Line) {
 			if (((ItemLine)this.TargetItem).LineMode == enLineMode.Normal) {
 				oResult.FromFieldPoint(LineUtils.MoveLine(this.SourceXi, this.SourceYi, this.TargetXi, this.TargetYi, distDone));
