@@ -600,12 +600,14 @@ namespace peltevo.SportPro3.Data
             // Match ref association for selected association 
             foreach (int gg in refAssocationMap.Keys)
             {
-                ItemAssociation rr = this.Associations[this.Associations.IndexOf(gg)];
+                int iRr = this.Associations.IndexOf(gg);
+                int iRef = this.Associations.IndexOf(refAssocationMap[gg]);
+                if (iRr < 0 || iRef < 0) { continue; }
+                ItemAssociation rr = this.Associations[iRr];
                 if (refAssocationMap[gg] != 0)
                 {
-                    // Throws if either id was not loaded, since IndexOf then gives -1; the
-                    // remaining map entries are then not processed.
-                    rr.RefAssociation = this.Associations[this.Associations.IndexOf(refAssocationMap[gg])];
+                    // Entries whose ids were not loaded are skipped above.
+                    rr.RefAssociation = this.Associations[iRef];
                 }
             }
 
@@ -713,6 +715,7 @@ namespace peltevo.SportPro3.Data
                     case enItemType.Line:
                         {
                             oItem = new ItemLine();
+                            float fDefaultSpeedMod = 1;
                             if (int.Parse(oRowTemp["LineTypeId"].ToString()) != -1)
                             {
                                 //Get the type of line
@@ -724,7 +727,7 @@ namespace peltevo.SportPro3.Data
                                 {
                                     int orgSpeed = ((ItemLine)oItem).LineType.Speed;
                                     ((ItemLine)oItem).LineType = oLineTypeList.GetById(((ItemLine)oItem).LineType.ReplacedId);
-                                    ((ItemLine)oItem).SpeedMod = (float)orgSpeed / ((ItemLine)oItem).LineType.Speed;
+                                    ((ItemLine)oItem).SpeedMod = fDefaultSpeedMod = (float)orgSpeed / ((ItemLine)oItem).LineType.Speed;
 
                                 }
                                 ((ItemLine)oItem).ArrowHeadStart = ((ItemLine)oItem).LineType.StartLineCap;
@@ -888,7 +891,7 @@ namespace peltevo.SportPro3.Data
                             }
                             else
                             {
-                                ((ItemLine)oItem).SpeedMod = 1;//default
+                                ((ItemLine)oItem).SpeedMod = fDefaultSpeedMod;//default
                             }
 
                         }
