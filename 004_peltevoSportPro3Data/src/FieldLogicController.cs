@@ -1748,10 +1748,16 @@ namespace peltevo.SportPro3.Data
                 {
                     //Set the mode back and remove the point
                     oItem.LineMode = enLineMode.Normal;
-                    // Toggling back removes only CurvePoint from the point list. The line returns
-                    // to Normal mode.
+                    // Toggling back removes CurvePoint and any CurvePoint2 from the point list. The
+                    // line returns to Normal mode.
                     this.Data.Points.Remove(oItem.CurvePoint);
                     oItem.CurvePoint = null;
+                    if (oItem.CurvePoint2 != null)
+                    {
+                        ((FieldData.ItemLine)oUndo.Item).CurvePoint2 = oItem.CurvePoint2;
+                        this.Data.Points.Remove(oItem.CurvePoint2);
+                        oItem.CurvePoint2 = null;
+                    }
                 }
 
                 this.Data.UndoList.Add(oUndo);
