@@ -70,8 +70,10 @@ namespace peltevo.SportPro3.Data {
             return b;
         }
         public override void OnPaint(RenderObjectsBase oRender)  {
-            // Assumes oStartAss is set; LineStart sets it before DrawingLine begins, but this is
-            // called regardless of MouseState.
+            // Nothing is drawn until LineStart has set oStartAss, since this is called regardless
+            // of MouseState.
+            if (this.oStartAss == null)
+                return;
             oRender.RenderLineDraw(this.MouseState, this.oStartAss.GetMidPoint(), this.oPointNewLineEnd, this.oStartAss.SourceItem.ItemPoint, null);
         }
 
