@@ -84,6 +84,7 @@ namespace peltevo.SportPro3.Data
                     this.Data.Points.ClearSelected();
                     if (oSelectedPoint != null)
                     {
+                        oSelectedPoint.IsSelected = true;
                         if (LineStart())
                         {
                             oSelectedPoint.IsSelected = true;
