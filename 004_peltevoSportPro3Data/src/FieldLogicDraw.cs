@@ -67,6 +67,7 @@ namespace peltevo.SportPro3.Data
                     this.oSelectedPoint = this.Data.Points.GetPointByXY(e.X, e.Y, ViewCtrl.CurrentLayer);
                     this.Data.Points.ClearSelected();
                     if (this.oSelectedPoint != null) {
+                        this.oSelectedPoint.IsSelected = true;
                         if (this.LineStart()) {
                             oSelectedPoint.IsSelected = true;
                         }
@@ -315,6 +316,14 @@ namespace peltevo.SportPro3.Data
                     oPoint = null;
                     this.o2ndAssociation = null;
                 }
+                LineTypeInfo oLineTypeR = null;
+                if (this.o2ndAssociation != null && this.o2ndAssociation.TargetItem.ItemType == enItemType.Line
+                    && ((FieldData.ItemLine)this.o2ndAssociation.TargetItem).LineType.BaseType == enBaseLineType.Move) {
+                    oLineTypeR = this.ViewCtrl.ShowLineTypeSelectionForm(e, enBaseLineType.ReceiveBall);
+                    if (oLineTypeR == null) {
+                        return false;
+                    }
+                }
                 if (oPoint == null) {
                     this.oItemLine = (FieldData.ItemLine)this.Data.AddItem(enItemType.Line, "Line", oLineType.Id, e.X, e.Y, ViewCtrl.CurrentLayer);
                     oLog.Item = this.oItemLine;
@@ -353,7 +362,6 @@ namespace peltevo.SportPro3.Data
                                 // type and id are stored in the undo entry so undo can restore it.
                                 case enBaseLineType.Move:
                                     //LineType convert to Receive, Player and Ball must be bewteen
-                                    LineTypeInfo oLineTypeR = this.ViewCtrl.ShowLineTypeSelectionForm(e, enBaseLineType.ReceiveBall);
                                     if (oLineTypeR != null) { //Line Type by UserDialg
                                         oLog.LineType = ((FieldData.ItemLine)o2ndAssociation.TargetItem).LineType.Copy(); //Alten Typ speichern!
                                         oLog.ConvertedLineId = o2ndAssociation.TargetItem.ItemId;
@@ -365,8 +373,8 @@ namespace peltevo.SportPro3.Data
                                             this.oItemLine.LineLevel = ((FieldData.ItemLine)this.o2ndAssociation.TargetItem).LineLevel;
                                         }
                                     } else {
-                                        // Cancelling the receive dialog aborts the save, but the
-                                        // line item already added stays in place.
+                                        // Cancelling the receive dialog aborts the save before the
+                                        // line item is added.
                                         bOk = false;
                                     }
                                     break;
