@@ -104,6 +104,7 @@ namespace peltevo.SportPro3.Data
                             ViewCtrl.View_UpdatePlayMaxFrames();
                             ViewCtrl.DocumentDirty();
                         }
+                        oFoundPlayer = null;
                     }
                     else
                     {
@@ -301,6 +302,8 @@ namespace peltevo.SportPro3.Data
 
             if (returnValue)
             {
+                UndoPoint oUndo = new UndoPoint();
+                bool bMoved = false;
                 SelectableList oList = Data.GetAllByIsSelected(enPointMode.Normal, enAssociationMode.Normal, ViewCtrl.CurrentLayer);
                 foreach (ISelectable oSelectable in oList)
                 {
@@ -312,10 +315,20 @@ namespace peltevo.SportPro3.Data
                         if (hashPointDelta.ContainsKey(oPoint.PointId))
                         {
                             FieldPoint oPointDelta = hashPointDelta[oPoint.PointId];
+                            oUndo.Action = enUndoAction.Change;
+                            oUndo.Points.Add(oPoint.Copy());
+                            bMoved = true;
                             oPoint.PointX += fShiftX;
                             oPoint.PointY += fShiftY;
                         }
                     }
+                }
+                if (bMoved)
+                {
+                    Data.UndoList.Add(oUndo);
+                    Data.RefreshFrames();
+                    ViewCtrl.View_UpdatePlayMaxFrames();
+                    ViewCtrl.DocumentDirty();
                 }
             }
             return returnValue;
