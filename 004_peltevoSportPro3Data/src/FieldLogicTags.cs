@@ -73,11 +73,15 @@ namespace peltevo.SportPro3.Data
                     // nothing.
                     oSelectedPoint = Data.Points.GetPointByXY(e.X, e.Y, ViewCtrl.CurrentLayer);
                     Data.Points.ClearSelected();
+                    if (oSelectedPoint != null)
+                        oSelectedPoint.IsSelected = true;
                     if ((oSelectedPoint != null) && (LineStart()))
                     {
                         oSelectedPoint.IsSelected = true;
                         bReturn = true;
                     }
+                    else
+                        Data.Points.ClearSelected();
                     break;
                 case enMouseState.DrawingLine:
                     // While the pointer is still inside the start point, the preview end is not
