@@ -161,6 +161,7 @@ namespace peltevo.SportPro3.Data
                 // A freshly selected zone starts moving on the first drag, using the pointDelta
                 // set at selection.
                 case enMouseState.ZoneMoving:
+                    MouseState = enMouseState.ZoneMoving;
                     ZoneMove(e);
                     bHandled = true;
                     break;
@@ -394,6 +395,10 @@ namespace peltevo.SportPro3.Data
                         MouseState = enMouseState.ZoneSelected;
                         bReturn = true;
                         pointDelta = new FieldPoint((int)Math.Round(e.X - oPoint.PointX), (int)Math.Round(e.Y - oPoint.PointY));
+                        UndoPoint oUndoPoint = new UndoPoint();
+                        oUndoPoint.Action = enUndoAction.Change;
+                        oUndoPoint.Points.Add(oPoint.Copy());
+                        oCurrentUndo = oUndoPoint;
                     }
                 }
             }
