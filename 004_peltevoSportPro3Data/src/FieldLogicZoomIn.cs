@@ -37,16 +37,10 @@ namespace peltevo.SportPro3.Data
                 if (fScale > 16)
                     fScale = 16;
 
-                FieldPoint oCurrentScroll = ViewCtrl.View_GetScrollBarValues();
-                // Scroll values are negated, then taken as magnitudes, so the offset counts from
-                // the field origin either way.
-                oCurrentScroll.X = 0f - oCurrentScroll.X;
-                oCurrentScroll.Y = 0f - oCurrentScroll.Y;
-
                 // Selection corner in field units (divide by old scale) times new scale gives the
                 // pixel offset of the new view's top left.
-                int iOffsetX = (int)Math.Round((Math.Abs(oCurrentScroll.X) + Selection.Left) / Data.FieldHeader.Scale * fScale);
-                int iOffsetY = (int)Math.Round((Math.Abs(oCurrentScroll.Y) + Selection.Top) / Data.FieldHeader.Scale * fScale);
+                int iOffsetX = (int)Math.Round(Selection.Left / Data.FieldHeader.Scale * fScale);
+                int iOffsetY = (int)Math.Round(Selection.Top / Data.FieldHeader.Scale * fScale);
 
                 ViewCtrl.View_UpdateOffset(0 - iOffsetX, 0 - iOffsetY);
                 ViewCtrl.View_ScaleField(fScale);
