@@ -318,7 +318,7 @@ namespace peltevo.SportPro3.Data
         /// </summary>
         public FieldPoint()
         {
-            // Every constructor starts a figure at 12 x 12, unselected, in Normal mode.
+            // Every constructor without a size starts a figure at 12 x 12, unselected, in Normal mode.
             this.iPointId = 0;
             this.iPointX = 0;
             this.iPointY = 0;
@@ -377,11 +377,11 @@ namespace peltevo.SportPro3.Data
         public FieldPoint( float   iX, float iY, 
                            float iW, float iH, Int32 iLayer )
         {
-            // Size is always set to 12 x 12 here; iW and iH do not reach the fields.
+            // Size is taken from iW and iH.
             this.iPointX = iX;
             this.iPointY = iY;
-            this.iPointW = 12;
-            this.iPointH = 12;
+            this.iPointW = iW;
+            this.iPointH = iH;
 			this.bIsSelected = false;
             this.Mode = enPointMode.Normal;
             this.iLayerId = iLayer;
@@ -556,11 +556,12 @@ namespace peltevo.SportPro3.Data
                 }
                 else
                 {
-                    // Zones pass their full size, so the tested range reaches W on both sides of
-                    // the anchor.
+                    // Zones pass their full size, and only points right of and below the anchor
+                    // count, so the tested range reaches W to the right of the anchor.
                     iW = (Int32) Math.Round( this.PointW );
                     iH = (Int32) Math.Round( this.PointH );
-                    bResult = IsOnPoint( X, Y, this.PointX, this.PointY, 
+                    bResult = ( X >= this.PointX ) && ( Y >= this.PointY )
+                              && IsOnPoint( X, Y, this.PointX, this.PointY, 
                                          iW, iH );
                 }
             }
@@ -594,7 +595,8 @@ namespace peltevo.SportPro3.Data
             {
                 iW = (Int32) Math.Round( this.PointW );
                 iH = (Int32) Math.Round( this.PointH );
-                bResult = IsOnPoint( X, Y, this.PointX, this.PointY,
+                bResult = ( X >= this.PointX ) && ( Y >= this.PointY )
+                          && IsOnPoint( X, Y, this.PointX, this.PointY,
                                      iW, iH );
             }
         
