@@ -175,8 +175,15 @@ namespace peltevo.SportPro3.Data {
           UndoPaste         oUndoItem;
           oUndoItem        = new UndoPaste();
           oUndoItem.Action  = enUndoAction.Add;
-          // The undo entry keeps this snippet, and AddedItems lists what to remove.
-          oUndoItem.Snippet = this;
+          // The undo entry keeps its own snippet holding this paste's state, and AddedItems lists what to remove.
+          FieldSnippet oUndoSnippet = new FieldSnippet();
+          oUndoSnippet.oData         = oData;
+          oUndoSnippet.oSportCtrl    = oSportCtrl;
+          oUndoSnippet.fieldSize     = fieldSize;
+          oUndoSnippet.hashItemList  = hashItemList;
+          oUndoSnippet.hashPointList = hashPointList;
+          oUndoSnippet.alNewItems    = alNewItems;
+          oUndoItem.Snippet = oUndoSnippet;
           oUndoItem.LayerId = iLayerId;
           oCurrentData.UndoList.Add(oUndoItem);
           oCurrentData.RebuildItemAssociations();
