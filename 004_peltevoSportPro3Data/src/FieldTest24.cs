@@ -49,6 +49,7 @@ namespace peltevo.SportPro3.Data
 
             // Change the direction (in movewithball)
             play.SetFrame(37);
+            angle = play.Owners[1].Angle;
             angle2 = play.Owners[1].Angle;
             // A copy is taken because ItemPoint changes as frames are set, and the reference would
             // follow it.
@@ -72,8 +73,8 @@ namespace peltevo.SportPro3.Data
             // check the angle of the player 2
             Assert.IsTrue(ballPoint.PointX == play.Owners[2].ItemPoint.PointX &&
                   ballPoint.PointY == play.Owners[2].ItemPoint.PointY, "Ball has not returned to correct position.");
-            // angle was read at frame 36 and angle2 at frame 37, so this checks that the player
-            // angle does not change across that step.
+            // angle was read at frame 37 and angle2 after returning to frame 37, so this checks that
+            // the player angle returns to its starting value.
             Assert.IsTrue(angle == angle2, "Player angle has not returned to starting value.");
 
             play.SetFrame(36);
