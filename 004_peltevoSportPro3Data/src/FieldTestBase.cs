@@ -105,9 +105,9 @@ namespace peltevo.SportPro3.Data
         {
             if (SaveDrill && oDoc.Data != null)
             {
-                // The path and name are joined without a separator, so the file lands beside the
-                // folder with the folder name as a prefix unless sPath ends in a separator.
-                oDoc.Data.Save(this.sPath + sName.Replace(" ", "") + "." + oSportCtrl.Info.FieldExtension);
+                // The path and name are joined with a separator, so the file lands inside the
+                // folder.
+                oDoc.Data.Save(System.IO.Path.Combine(this.sPath, sName.Replace(" ", "") + "." + oSportCtrl.Info.FieldExtension));
                 return sName.Replace(" ", "");
             }
             else
