@@ -290,9 +290,9 @@ namespace peltevo.SportPro3.Data
     public enButtonType  MouseUp( FieldPoint e )
     {
         enButtonType bStatus = enButtonType.None;
-        // The release must be inside the tool. A drag released outside clears nothing here, and
-        // bMoveSlider stays set.
-        if ( iState == enState.Active && rectTool.IntersectsWith(new FieldRectangle(e,new FieldSize(1, 1))) ) {
+        // The release must be inside the tool, unless a slider drag is in progress; a drag
+        // released outside still ends the drag and reports the change.
+        if ( iState == enState.Active && ( rectTool.IntersectsWith(new FieldRectangle(e,new FieldSize(1, 1))) || bMoveSlider ) ) {
           if ( Mode == enMode.Buttons ) {
             foreach ( FieldToolsButton oButton in listButtons ) {
               if (oButton.HitTest(e) && oButton.Visible)
