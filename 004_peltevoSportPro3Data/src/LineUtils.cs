@@ -784,12 +784,12 @@ namespace peltevo.SportPro3.Data
 				double x = sourcePoint.X + (basePoint.X * - 1.0f);
 				double y = sourcePoint.Y + (basePoint.Y * - 1.0f);
 
-				// Abs on x folds points left of the base onto the right-hand side before the angle
-				// is measured. Atan alone cannot tell the two sides apart.
-				x = System.Math.Abs(x * 0.017453292519943295);
+				// Atan2 keeps the signs of both offsets, so points left of the base keep their
+				// side when the angle is measured.
+				x = x * 0.017453292519943295;
 				y = y * 0.017453292519943295;
 				hyp = System.Math.Sqrt(System.Math.Pow(x, 2) + System.Math.Pow(y, 2));
-				angle = System.Math.Atan(y / x);
+				angle = System.Math.Atan2(y, x);
 				double rotAngle = rotationAngle * 0.017453292519943295;
 				double angleX = angle + rotAngle;
 				double x2 = hyp * System.Math.Cos(angleX);
