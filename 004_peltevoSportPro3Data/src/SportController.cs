@@ -200,11 +200,13 @@ namespace peltevo.SportPro3.Data
         }
 
         /// <summary>
-        /// Always returns true, even when the schema is missing or writing fails. Failures are only
-        /// logged.
+        /// Returns false when the schema is missing, filling the rows fails or writing fails.
+        /// Failures are logged.
         /// </summary>
         public bool Save(string sFilename)
         {
+            bool bSaved = true;
+
             try
             {
                 oDataSet = new DataSet();
@@ -216,17 +218,25 @@ namespace peltevo.SportPro3.Data
                     oDataSet.ReadXmlSchema(xsdStream);
                     // Rows have to be added after ReadXmlSchema, because UpdateData fills the
                     // tables by position and needs the schema's columns to exist.
-                    UpdateData();
-                    oDataSet.WriteXml(sFilename);
+                    bSaved = UpdateData();
+                    if (bSaved)
+                    {
+                        oDataSet.WriteXml(sFilename);
+                    }
                     oDataSet.Dispose();
+                }
+                else
+                {
+                    bSaved = false;
                 }
             }
             catch (Exception objException)
             {
+                bSaved = false;
                 Logging.ProcessExpetion(objException);
             }
 
-            return true;
+            return bSaved;
         }
 
         //**********************************************************
@@ -377,8 +387,8 @@ namespace peltevo.SportPro3.Data
                             ObjectInfo objObject = new ObjectInfo();
 
                             // A DataRow indexer never returns null, so these checks always pass. A
-                            // DBNull column becomes an empty string, and for Alpha int.Parse then
-                            // throws.
+                            // DBNull column becomes an empty string, so Alpha is also checked for
+                            // DBNull before int.Parse.
                             if (drObject["Text"] != null)
                             {
                                 objObject.Text = drObject["Text"].ToString();
@@ -389,7 +399,7 @@ namespace peltevo.SportPro3.Data
                                 objObject.FontName = drObject["FontName"].ToString();
                             }
 
-                            if (drObject["Alpha"] != null)
+                            if (drObject["Alpha"] != null && drObject["Alpha"] != System.DBNull.Value)
                             {
                                 objObject.Alpha = int.Parse(drObject["Alpha"].ToString());
                             }
@@ -631,7 +641,7 @@ namespace peltevo.SportPro3.Data
                 DataRow dr = oDataSet.Tables["SPORT"].NewRow();
 
                 // Values are placed by position and must match the SPORT column order in the
-                // schema. FieldStyle is not written, so a reloaded file falls back to "Fenbetro".
+                // schema. FieldStyle is set by name after the array is assigned.
                 object[] values = new object[13];
                 values[0] = oSportInfo.Name;
                 values[1] = oSportInfo.FieldExtension;
@@ -650,6 +660,7 @@ namespace peltevo.SportPro3.Data
                 values[12] = oSportInfo.PlayerRotationSpeed;
 
                 dr.ItemArray = values;
+                dr["FieldStyle"] = oSportInfo.DefaultFieldStyle;
                 oDataSet.Tables["SPORT"].Rows.Add(dr);
 
                 //
