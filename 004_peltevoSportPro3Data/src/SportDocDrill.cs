@@ -219,15 +219,19 @@ namespace peltevo.SportPro3.Data
                 {
                     case enSaveType.Save:
                         bRet = this.Data.Save(this.FilePath);
-                        this.IsDirty = false;
+                        if (bRet)
+                            this.IsDirty = false;
                         break;
                     case enSaveType.SaveAs:
                         string sFilename = this.View.ShowSaveAs();
                         if (!String.IsNullOrEmpty(sFilename))
                         {
                             bRet = this.Data.Save(sFilename);
-                            this.FilePath = sFilename;
-                            this.IsDirty = false;
+                            if (bRet)
+                            {
+                                this.FilePath = sFilename;
+                                this.IsDirty = false;
+                            }
                         }
                         else
                         {
