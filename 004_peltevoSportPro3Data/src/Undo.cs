@@ -640,6 +640,8 @@ namespace peltevo.SportPro3.Data
 							// After the update the live curve point has to be listed among the
 							// field points again.
 							oData.Points.Add(((FieldData.ItemLine)oCurrent).CurvePoint, false);
+							if (((FieldData.ItemLine)oCurrent).CurvePoint2 != null)
+								oData.Points.Add(((FieldData.ItemLine)oCurrent).CurvePoint2, false);
 						}
 
 						oItem.Update(oOld);
@@ -693,11 +695,13 @@ namespace peltevo.SportPro3.Data
 						oCurrent.Update(oItem);
 
 						//Restore curve control point as a point and update association links
-						if (oCurrent.ItemType == enItemType.Line && ((FieldData.ItemLine)oCurrent).CurvePoint == null)
+						if (oCurrent.ItemType == enItemType.Line && ((FieldData.ItemLine)oCurrent).CurvePoint == null && ((FieldData.ItemLine)oOld).CurvePoint != null)
 						{
 							// The line lost its curve, so its old control point is taken out of
 							// the point list.
 							oData.Points.RemoveAt(oData.Points.IndexOf(((FieldData.ItemLine)oOld).CurvePoint.PointId));
+							if (((FieldData.ItemLine)oOld).CurvePoint2 != null)
+								oData.Points.RemoveAt(oData.Points.IndexOf(((FieldData.ItemLine)oOld).CurvePoint2.PointId));
 						}
 
 						oItem.Update(oOld);
@@ -711,7 +715,7 @@ namespace peltevo.SportPro3.Data
 						//Swap points, for redo of change:
 						FieldPoint pTemp = oCurrent.ItemPoint;
 						oCurrent.ItemPoint = oPoint;
-						oCurrent.Owner = oItem;
+						oCurrent.Owner = oItem.Owner;
 						oPoint = pTemp;
 
 						//Add new links:
@@ -868,7 +872,7 @@ namespace peltevo.SportPro3.Data
 						pCurrent.CurrentScale = pPoint.CurrentScale;
 
 						//Only change W and H for resizable points
-						if (pPoint.Mode != enPointMode.Zone)
+						if (pPoint.Mode == enPointMode.Zone)
 						{
 							pCurrent.SetXYWH(pPoint.PointX, pPoint.PointY, pPoint.PointW, pPoint.PointH);
 						}
