@@ -172,15 +172,15 @@ namespace peltevo.SportPro3.Data
 					case enZoneType.EllipseMarkers:
 						if (iNumMarkers > 0)
 						{
-							// This is integer division before the float conversion, so the step is
-							// truncated to whole degrees. With 4 markers the step is 90 and the
+							// This is float division, so the step is not truncated to whole
+							// degrees. With 4 markers the step is 90 and the
 							// angles are -90, 0, 90 and 180, so the first marker sits at the top
 							// of the ellipse.
-							fAngleInc = 360 / iNumMarkers;
+							fAngleInc = 360f / iNumMarkers;
 							fAngle = -90;
-							// Angles run over one full turn starting at -90. The loop stops before
-							// 270, so a step landing on 270 adds no point there.
-							while (fAngle < 270)
+							// Angles run over one full turn starting at -90. The loop adds one
+							// point per marker, so no point lands on 270.
+							for (int iMarker = 0; iMarker < iNumMarkers; iMarker++)
 							{
 								listPoints.Add(LineUtils.PointFromEllipse(new FieldRectangle(0, 0, ItemPoint.Wi, ItemPoint.Hi), fAngle));
 								fAngle += fAngleInc;
@@ -199,14 +199,12 @@ namespace peltevo.SportPro3.Data
 							if (iNumMarkers > 4)
 							{
 								// The markers beyond the four corners are shared among the four
-								// edges. Each edge gets at least one, and the first (extra % 4)
+								// edges. Each edge gets (extra / 4), and the first (extra % 4)
 								// edges get one more. For example, 10 markers leave 6 extra: iRow
 								// is 1 and the remainder is 2, so edges 0 and 1 get 2 points each
 								// and edges 2 and 3 get 1.
 								int iRow = (iNumMarkers - 4) / 4;
 								int iRemainder = 0;
-
-								iRow = iRow <= 0 ? 1 : iRow;
 								
 								for (int iLine = 0; iLine < 4; iLine++)
 								{
@@ -232,39 +230,40 @@ namespace peltevo.SportPro3.Data
 										// Edge 0 is the top edge, edge 1 the right, edge 2 the
 										// bottom and edge 3 the left. Each starts at the corner
 										// given here and steps by the item size divided by its
-										// point count. A zero size gives a zero step.
+										// point count plus one, so no point lands on a corner. A
+										// zero size gives a zero step.
 										case 0:
 											iTempX = 0;
 											iTempY = 0;
-											iIncX = ItemPoint.Wi > 0 ? ItemPoint.Wi / iPoints : 0;
+											iIncX = ItemPoint.Wi > 0 ? ItemPoint.Wi / (iPoints + 1) : 0;
 											iIncY = 0;
 											break;
 										case 1:
 											iTempX = ItemPoint.Wi;
 											iTempY = 0;
 											iIncX = 0;
-											iIncY = ItemPoint.Hi > 0 ? ItemPoint.Hi / iPoints : 0;
+											iIncY = ItemPoint.Hi > 0 ? ItemPoint.Hi / (iPoints + 1) : 0;
 											break;
 										case 2:
 											iTempX = 0;
 											iTempY = ItemPoint.Hi;
-											iIncX = ItemPoint.Wi > 0 ? ItemPoint.Wi / iPoints : 0;
+											iIncX = ItemPoint.Wi > 0 ? ItemPoint.Wi / (iPoints + 1) : 0;
 											iIncY = 0;
 											break;
 										case 3:
 											iTempX = 0;
 											iTempY = 0;
 											iIncX = 0;
-											iIncY = ItemPoint.Hi > 0 ? ItemPoint.Hi / iPoints : 0;
+											iIncY = ItemPoint.Hi > 0 ? ItemPoint.Hi / (iPoints + 1) : 0;
 											break;
 									}
-									if (iPoints > 0 && iIncX > 0 && iIncY > 0)
+									if (iPoints > 0 && (iIncX > 0 || iIncY > 0))
 									{
 										for (int iAdd = 0; iAdd < iPoints; iAdd++)
 										{
-											listPoints.Add(new FieldPoint(iTempX, iTempY));
 											iTempX += iIncX;
 											iTempY += iIncY;
+											listPoints.Add(new FieldPoint(iTempX, iTempY));
 										}
 									}
 								}
@@ -520,6 +519,9 @@ namespace peltevo.SportPro3.Data
 			
 				lineNext.LineType = this.LineType;
 				lineNext.LineMode = this.LineMode;
+				lineNext.CurvePoint = this.CurvePoint;
+				lineNext.CurvePoint2 = this.CurvePoint2;
+				lineNext.LineStyleId = this.LineStyleId;
 				lineNext.PassReceiveMode = this.PassReceiveMode;
 				lineNext.SpeedMod = this.SpeedMod;
                 lineNext.RotationSpeed = this.RotationSpeed;
@@ -785,6 +787,9 @@ namespace peltevo.SportPro3.Data
 			public override Item Copy()
 			{
 				ItemBall ballNext = new ItemBall();
+
+				ballNext.PlayImageIndex = this.PlayImageIndex;
+				ballNext.PlayPassMode = this.PlayPassMode;
 
 				// copy the base
 				base.Copy(ballNext);
@@ -1690,6 +1695,7 @@ namespace peltevo.SportPro3.Data
 			public LayerList Copy()
 			{
 				LayerList layerCopy = new LayerList();
+				layerCopy.iCurrentId = iCurrentId;
 				foreach (LayerItem layerItem in this)
 				{
 					// This is List's own single-argument Add, so each copied layer keeps its id.
