@@ -31,6 +31,7 @@ namespace peltevo.SportPro3.Windows
         private void CommentsForm_Load(object sender, EventArgs e)
         {
             isLoading = true;
+            DocumentChanged();
         }
         /// <summary>
         /// Reloads the panel from the current record. Call this after setting Document.
@@ -79,7 +80,10 @@ namespace peltevo.SportPro3.Windows
         /// </summary>
         public void InsertAutoComments()
         {
-            textBoxComments.Text = textBoxComments.Text.Insert(textBoxComments.SelectionStart, oDocument.Data.GetAutoComments());
+            if (oDocument != null)
+            {
+                textBoxComments.Text = textBoxComments.Text.Insert(textBoxComments.SelectionStart, oDocument.Data.GetAutoComments());
+            }
         }
         private void menuButtonItemAuto_Activate(object sender, EventArgs e)
         {
@@ -88,7 +92,10 @@ namespace peltevo.SportPro3.Windows
 
         private void textBoxComments_Enter(object sender, EventArgs e)
         {
-            oDocument.SetTabbedViewMenu(false);
+            if (oDocument != null)
+            {
+                oDocument.SetTabbedViewMenu(false);
+            }
         }
         private void textBoxComments_KeyUp(object sender, KeyEventArgs e)
         {
