@@ -145,7 +145,10 @@ namespace peltevo.SportPro3.Windows
 			{
 				this.backgroundWorker1.CancelAsync();
 			}
-			Close();
+			else
+			{
+				Close();
+			}
 		}
 
 		private void CompleteExport()
@@ -185,7 +188,7 @@ namespace peltevo.SportPro3.Windows
             this.ShowProgress(iFrames, 0);
 
             // NextScreen returns false while screens remain, so the loop ends on the first true.
-            while (false == oFieldPlayer.NextScreen())
+            while (!this.backgroundWorker1.CancellationPending && false == oFieldPlayer.NextScreen())
             {
                 listFrames.Add(RenderFrame(oFieldPlayer));
 
@@ -278,7 +281,7 @@ namespace peltevo.SportPro3.Windows
                 }
                 this.ShowProgress(-1, -1);
 
-                if (this.HTML)
+                if (this.HTML && !this.backgroundWorker1.CancellationPending)
                 {
                     FileInfo oFile = new FileInfo(this.Filename);
 
@@ -390,6 +393,7 @@ namespace peltevo.SportPro3.Windows
             {
                 this.ProcessSwf();
             }
+            e.Cancel = this.backgroundWorker1.CancellationPending;
         }
 
         private void backgroundWorker1_ProgressChanged(object sender, ProgressChangedEventArgs e)
@@ -398,12 +402,17 @@ namespace peltevo.SportPro3.Windows
         }
 
         /// <summary>
-        /// This runs on the UI thread. Every type but Flash reaches WriteAVI, and for SVG the frame
+        /// This runs on the UI thread. Every type but Flash reaches WriteAVI unless the export failed
+        /// or was cancelled, and for SVG the frame
         /// list is empty, so nothing is written.
         /// </summary>
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (this.ExportType != enExport.Flash)
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, "Export");
+            }
+            else if (!e.Cancelled && this.ExportType != enExport.Flash)
             {
                 this.WriteAVI();
             }
