@@ -333,9 +333,17 @@ namespace peltevo.SportPro3.Windows
                     foreach (string sFile in aFile)
                     {
                         // Only files are deleted; subfolders and the folder itself are left in
-                        // place. A locked file throws here and stops the remaining cleanup and
-                        // saves.
-                        System.IO.File.Delete(sFile);
+                        // place. A locked file is skipped so the remaining cleanup and saves run.
+                        try
+                        {
+                            System.IO.File.Delete(sFile);
+                        }
+                        catch (System.IO.IOException)
+                        {
+                        }
+                        catch (System.UnauthorizedAccessException)
+                        {
+                        }
                     }
                 }
 
@@ -408,6 +416,10 @@ namespace peltevo.SportPro3.Windows
                         if (DockingPanel.ActiveTabbedDocument.GetType().BaseType == typeof(DockDocument))
                         {
                             oDockDoc = (DockDocument)DockingPanel.ActiveTabbedDocument;
+                            // This call runs before the per-document settings below and sets
+                            // Enabled on save and print items to true; the settings below then
+                            // apply what the document supports.
+                            EnableMenuItems(true);
                             if (oDockDoc.Document != null)
                             {
                                 oDockDoc.Document.ActivateDocument();
@@ -452,10 +464,6 @@ namespace peltevo.SportPro3.Windows
                                     this.toolBarButtonSave.Visible = false;
                                 }
                             }
-                            // This call runs after the per-document settings above and sets
-                            // Enabled on save and print items to true; it does not touch Visible,
-                            // so items hidden above stay hidden.
-                            EnableMenuItems(true);
                         }
                     }
                     else
