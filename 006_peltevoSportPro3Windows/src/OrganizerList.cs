@@ -57,6 +57,7 @@ namespace peltevo.SportPro3.Windows {
                         totalHeight += childHeight;
                         // The child block's height is already counted, so no row height may carry
                         // over past it.
+                        totalHeight += currentLineHeight;
                         currentLineHeight = 0;
                     }
                     continue;
