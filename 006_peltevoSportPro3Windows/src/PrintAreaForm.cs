@@ -110,7 +110,7 @@ namespace peltevo.SportPro3.Windows
 
 		/// <summary>
 		/// The selection is read from the control before closing, so Selection returns the adjusted
-		/// area. On Cancel, Selection keeps the value last set by the caller or by Auto Size.
+		/// area. On Cancel, Selection keeps the value last set by the caller, Auto Size or Full Field.
 		/// </summary>
 		private void buttonOK_Click(object sender, System.EventArgs e)
 		{
@@ -124,6 +124,7 @@ namespace peltevo.SportPro3.Windows
             // Covers the whole scaled field in display coordinates, starting at FieldPos, which
             // Load set to (0,0).
             fieldPreviewControl1.FieldSelection=new RectangleF(fieldPreviewControl1.PrintDrill.FieldPos.X,fieldPreviewControl1.PrintDrill.FieldPos.Y,fieldPreviewControl1.PrintDrill.FieldDisplayScaled.Width,fieldPreviewControl1.PrintDrill.FieldDisplayScaled.Height);
+            rectSelectedPercentage = new RectangleF(0, 0, 1, 1);
             fieldPreviewControl1.FieldSelectionPercentage = rectSelectedPercentage;
             // Invalidate followed by Update repaints at once, not at the next idle paint.
             fieldPreviewControl1.Invalidate();
