@@ -136,6 +136,12 @@ namespace peltevo.SportPro3.Windows
 
         private void buttonOK_Click(object sender, System.EventArgs e)
         {
+            if (textBoxName.Text.Trim().Length == 0 || textBoxName.Text.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
+            {
+                MessageBox.Show(this, "Please enter a valid template name.", Text);
+                return;
+            }
+
             DialogResult = DialogResult.OK;
 
             string sPath = System.Environment.GetFolderPath(Environment.SpecialFolder.Templates);
