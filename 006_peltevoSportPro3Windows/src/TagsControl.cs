@@ -40,13 +40,13 @@ namespace peltevo.SportPro3.Windows
         }
 
         /// <summary>
-        /// Runs once when the control first loads and replaces any list assigned to Tags before
-        /// then.
+        /// Runs once when the control first loads and starts an empty list if none was assigned
+        /// to Tags before then.
         /// </summary>
         private void TagsControl_Load(object sender, EventArgs e)
         {
-            listTags = new List<string>();
-            listTags.Add("Test");
+            if (listTags == null)
+                listTags = new List<string>();
             UpdateTags();
         }
 
@@ -128,6 +128,11 @@ namespace peltevo.SportPro3.Windows
 
         private void oItem_OnTagRemoved(object sender, EventArgs e)
         {
+            // Tag items sit in the panel in the same order as the Tags list.
+            int index = flowLayoutPanel1.Controls.IndexOf((Control)sender);
+            if (listTags != null && index >= 0 && index < listTags.Count)
+                listTags.RemoveAt(index);
+
             flowLayoutPanel1.SuspendLayout();
             flowLayoutPanel1.Controls.Remove((Control)sender);
             flowLayoutPanel1.ResumeLayout(true);
