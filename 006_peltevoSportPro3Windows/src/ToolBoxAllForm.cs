@@ -211,6 +211,7 @@ namespace peltevo.SportPro3.Windows
 						if (oTab2==null)
 						{
 							oTab2=new Tab(aSections[aSections.Length-1],true);
+							oTab2.Tag=oTabCurrent.Tag;
 							oTabCurrent.Items.Add(oTab2);
 						}
 						oTabCurrent=oTab2;
