@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 using TD.SandBar;
@@ -184,16 +185,19 @@ namespace peltevo.SportPro3.Windows
             this.basicAudio = this.graphBuilder as IBasicAudio;
 
             // Place the video window inside the panel
-            hr = this.videoWindow.put_Owner(panel1.Handle);
-            DsError.ThrowExceptionForHR(hr);
+            hr = (this.videoWindow != null) ? this.videoWindow.put_Owner(panel1.Handle) : E_NOINTERFACE;
+            if (hr != E_NOINTERFACE)
+            {
+                DsError.ThrowExceptionForHR(hr);
 
-            // 0x40000000 WS_CHILD   
-            // 0x04000000 WS_CLIPSIBLINGS
-            // 0x02000000 WS_CLIPCHILDREN
-            hr = this.videoWindow.put_WindowStyle(
-                (WindowStyle)(WindowStyle.Child | WindowStyle.ClipSiblings
-                | WindowStyle.ClipChildren));
-            DsError.ThrowExceptionForHR(hr);
+                // 0x40000000 WS_CHILD   
+                // 0x04000000 WS_CLIPSIBLINGS
+                // 0x02000000 WS_CLIPCHILDREN
+                hr = this.videoWindow.put_WindowStyle(
+                    (WindowStyle)(WindowStyle.Child | WindowStyle.ClipSiblings
+                    | WindowStyle.ClipChildren));
+                DsError.ThrowExceptionForHR(hr);
+            }
 
             // The position is computed from this view's ClientSize although the owner is panel1.
             hr = this.InitVideoWindow(1, 1);
@@ -302,6 +306,27 @@ namespace peltevo.SportPro3.Windows
 		{
 			if( disposing )
 			{
+				if (this.mediaControl != null)
+				{
+					this.mediaControl.Stop();
+				}
+				if (this.videoWindow != null)
+				{
+					this.videoWindow.put_Visible(OABool.False);
+					this.videoWindow.put_Owner(IntPtr.Zero);
+				}
+				if (this.graphBuilder != null && Marshal.IsComObject(this.graphBuilder))
+				{
+					Marshal.ReleaseComObject(this.graphBuilder);
+				}
+				this.graphBuilder = null;
+				this.mediaControl = null;
+				this.mediaEventEx = null;
+				this.videoWindow = null;
+				this.basicAudio = null;
+				this.basicVideo = null;
+				this.mediaSeeking = null;
+				this.mediaPosition = null;
 				if(components != null)
 				{
 					components.Dispose();

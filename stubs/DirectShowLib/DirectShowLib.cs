@@ -35,6 +35,12 @@ namespace DirectShowLib
 		Child = 0x40000000
 	}
 
+	public enum OABool
+	{
+		False = 0,
+		True = -1
+	}
+
 	public struct FilterInfo
 	{
 		public string achName;
@@ -121,6 +127,7 @@ namespace DirectShowLib
 	{
 		int put_Owner(IntPtr hwnd);
 		int put_WindowStyle(WindowStyle WindowStyle);
+		int put_Visible(OABool Visible);
 		int SetWindowPosition(int Left, int Top, int Width, int Height);
 	}
 
@@ -274,6 +281,11 @@ namespace DirectShowLib
 		}
 
 		public int put_WindowStyle(WindowStyle WindowStyle)
+		{
+			return 0;
+		}
+
+		public int put_Visible(OABool Visible)
 		{
 			return 0;
 		}
