@@ -564,7 +564,10 @@ namespace peltevo.SportPro3.Windows
                     }
                     else
                     {
-                        Document.Save(SportDoc.enSaveType.Save);
+                        if (Document.Save(SportDoc.enSaveType.Save) == false)
+                        {
+                            e.Cancel = true;
+                        }
                         return;
                     }
                 }
