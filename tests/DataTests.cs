@@ -115,6 +115,20 @@ namespace peltevo.SportPro3.Tests
             Assert.Equal(p2.X, oPass.ItemPoint.X);
             Assert.Equal(oDoc.Data.Associations.Count, oOpened.Data.Associations.Count);
             Assert.Equal("Pass to the right", oOpened.Data.FieldHeader.Comments);
+
+            // A drill holding the pass line's link to the receive line, with a ref, still opens.
+            File.WriteAllText(sFile, File.ReadAllText(sFile).Replace("<LayerInfo>", "<ItemAssociation><AssociationId>4</AssociationId>"
+                + "<SourceItemId>4</SourceItemId><TargetItemId>5</TargetItemId><NotRendered>True</NotRendered><Mode>0</Mode><Delay>false</Delay>"
+                + "<DelayPercent>1</DelayPercent><BallId>3</BallId><RefAssId>3</RefAssId><NextAssociationId>-1</NextAssociationId>"
+                + "<PrevAssociationId>-1</PrevAssociationId><PassFrom>3</PassFrom><PassTo>3</PassTo></ItemAssociation><LayerInfo>"));
+            Assert.True(new SportDocDrill(oApp, oCtrl, new TesterViewController()).Open(sFile));
+
+            // A save that fails leaves the drill marked as changed.
+            oDoc.Data.FieldHeader.Comments = "Changed";
+            oDoc.IsDirty = true;
+            oDoc.FilePath = Path.Combine(Path.GetTempPath(), "sp3_missing_folder", "drill.tpf");
+            Assert.False(oDoc.Save(SportDoc.enSaveType.Save, false));
+            Assert.True(oDoc.IsDirty);
         }
 
         [Fact]

@@ -220,7 +220,7 @@ namespace peltevo.SportPro3.Tests
         /// <summary>
         /// Two markers, a player with his run and a player holding the ball selected with a rubber band
         /// on a Full Pitch at 100%, Edit › Copy, then Edit › Paste in a second drill on a Blank
-        /// Pitch at 50%, saved and opened again.
+        /// Pitch at 50%, saved and opened again; then pasted again and both pastes undone.
         /// </summary>
         public static string[] CopyPasteBetweenDrills(MainWindow oMain)
         {
@@ -248,7 +248,12 @@ namespace peltevo.SportPro3.Tests
             oTo.Document.FilePath = Path.Combine(oMain.SportCtrl.UserDataPath, "Pasted." + oMain.SportCtrl.Info.FieldExtension);
             oTo.Document.Save(SportDoc.enSaveType.Save, false);
             string sReopened = new SportDocDrill(oMain.AppInfo, oMain.SportCtrl, null).Open(oTo.Document.FilePath).ToString();
-            return new string[] { bCopy + "|" + bPaste, oFrom.Document.Data.Items.Count.ToString(), Items((SportDocDrill)oTo.Document), sOwner + "|" + sReopened };
+            string sItems = Items((SportDocDrill)oTo.Document);
+            // A second paste, then both undone in turn.
+            Call(oTo.View, "menuButtonItemPaste_Activate", null, EventArgs.Empty);
+            oTo.View_Undo();
+            oTo.View_Undo();
+            return new string[] { bCopy + "|" + bPaste, oFrom.Document.Data.Items.Count.ToString(), sItems, sOwner + "|" + sReopened, oTo.Document.Data.Items.Count.ToString() };
         }
 
         [Fact]
@@ -260,6 +265,7 @@ namespace peltevo.SportPro3.Tests
             Assert.Equal("6", aResult[1]);
             Assert.StartsWith("Marker@50,50;Marker@80,60;Player@100,75;Player@60,90;Ball@60,90", aResult[2]);
             Assert.Equal("True|True", aResult[3]);
+            Assert.Equal("0", aResult[4]);
         }
 
         #endregion

@@ -189,9 +189,18 @@ namespace peltevo.SportPro3.Tests
             FieldData.Item oZone = oData.Items.GetItemsByType(enItemType.Zone)[0];
             // A zone switches to Free Drawing (Zone) mode, where owners are drawn faded.
             Bitmap oField = Paint(oView);
+            string sZone = oZone.ItemPoint.PointX + "," + oZone.ItemPoint.PointY;
+            // The zone, sized 100 x 60 and not selected, dragged at once, then the drag undone.
+            oZone.ItemPoint.PointW = 100;
+            oZone.ItemPoint.PointH = 60;
+            Click(oView, 500, 400);
+            Drag(oView, 330, 230, 380, 280);
+            string sDragged = oZone.ItemPoint.PointX + "," + oZone.ItemPoint.PointY;
+            oView.View_Undo();
             return new string[] { oData.Items.Count.ToString(), oBall.Owner == null ? "" : oBall.Owner.Name,
-                oZone.ItemPoint.PointX + "," + oZone.ItemPoint.PointY, oView.FieldLogic.Mode.ToString(),
-                (oField.GetPixel(100, 100).A > 0).ToString(), (oField.GetPixel(200, 150).A > 0).ToString() };
+                sZone, oView.FieldLogic.Mode.ToString(),
+                (oField.GetPixel(100, 100).A > 0).ToString(), (oField.GetPixel(200, 150).A > 0).ToString(),
+                sDragged + " " + oZone.ItemPoint.PointX + "," + oZone.ItemPoint.PointY };
         }
 
         [Fact]
@@ -199,7 +208,7 @@ namespace peltevo.SportPro3.Tests
         {
             string[] aResult = ProgramHarness.Run<string[]>("SoccerPro.exe", typeof(JobsEditTests), "PlaceItems");
 
-            Assert.Equal(new string[] { "4", "Blue Player", "300,200", "Zone", "True", "True" }, aResult);
+            Assert.Equal(new string[] { "4", "Blue Player", "300,200", "Zone", "True", "True", "350,250 300,200" }, aResult);
         }
 
         #endregion

@@ -34,6 +34,7 @@ namespace peltevo.SportPro3.Tests
             private HttpListener oListener = new HttpListener();
             private List<string> alRequests = new List<string>();
             public string Base;
+            public string Latest = "99.0.0.0";
 
             public Server()
             {
@@ -59,7 +60,7 @@ namespace peltevo.SportPro3.Tests
                     string sBody = new StreamReader(oContext.Request.InputStream, Encoding.GetEncoding(28591)).ReadToEnd();
                     lock (alRequests)
                         alRequests.Add(oContext.Request.HttpMethod + " " + sPath + "\n" + sBody);
-                    byte[] aReply = Encoding.UTF8.GetBytes(sPath.EndsWith("feed.xml") ? sFeed : sPath.EndsWith(".txt") ? "99.0.0.0" : "success");
+                    byte[] aReply = Encoding.UTF8.GetBytes(sPath.EndsWith("feed.xml") ? sFeed : sPath.EndsWith(".txt") ? Latest : "success");
                     oContext.Response.ContentLength64 = aReply.Length;
                     oContext.Response.OutputStream.Write(aReply, 0, aReply.Length);
                     oContext.Response.Close();
@@ -331,8 +332,8 @@ namespace peltevo.SportPro3.Tests
 
         #region Job 26: help, about, buy now, preferences
         /// <summary>
-        /// Help, About, Buy Now and Preferences in turn; the address dialog (no browser here) and
-        /// the About text are recorded, Preferences turns the animation loop on.
+        /// Help, About, Buy Now, Preferences and Check for Updates in turn; the address dialog (no
+        /// browser here) and the About text are recorded, Preferences turns the animation loop on.
         /// </summary>
         public static string[] HelpAboutBuyPreferences(MainWindow oMain)
         {
@@ -359,13 +360,36 @@ namespace peltevo.SportPro3.Tests
             Call(oMain, "buttonItemBuyNow_Activate");
             Call(oMain, "menuButtonItemPreferences_Activate");
             alSeen.Add(ApplicationSettings.GetValue("PlayLoop"));
+            // Check for Updates, its message answered OK.
+            ProgramHarness.WhenShown(delegate(Form oForm)
+            {
+                if (oForm.GetType().Name != "MessageBoxForm")
+                    return false;
+                Press(oForm, "OK");
+                return true;
+            });
+            Call(oMain, "menuButtonItemUpdates_Activate");
             return alSeen.ToArray();
         }
 
         [Fact]
         public void HelpAboutBuyNowAndPreferences()
         {
-            string[] aResult = ProgramHarness.Run<string[]>("SoccerPro.exe", typeof(JobsServersTests), "HelpAboutBuyPreferences");
+            string[] aResult;
+            // The update server answers with no version number.
+            using (Server oServer = new Server())
+            {
+                oServer.Latest = "not found";
+                string sDir = UserDir(oServer);
+                try
+                {
+                    aResult = ProgramHarness.Run<string[]>("SoccerPro.exe", typeof(JobsServersTests), "HelpAboutBuyPreferences", sDir);
+                }
+                finally
+                {
+                    Directory.Delete(sDir, true);
+                }
+            }
 
             Assert.Equal(4, aResult.Length);
             Assert.Equal("http://www.drillsite.example/drills/Soccer/animator/tutorials.jsp", aResult[0]);

@@ -296,8 +296,8 @@ namespace peltevo.SportPro3.Tests
         #region Job 24: video library
 
         /// <summary>
-        /// Video Library panel: Add (file dialog), Play Video opens it in its own tab and Play runs
-        /// it; the drill saved and read back keeps the video.
+        /// Video Library panel: Add (file dialog), Play Video opens it in its own tab, without Print,
+        /// and Play runs it; the drill saved and read back keeps the video.
         /// </summary>
         public static string[] VideoLibrary(MainWindow oMain)
         {
@@ -315,7 +315,8 @@ namespace peltevo.SportPro3.Tests
             Call(oMain.VideoLibrary, "buttonItemPlay_Activate", null);
             VideoView oTab = (VideoView)oMain.DockingPanel.ActiveTabbedDocument;
             Call(oTab, "buttonItemPlay_Activate", null);
-            string sTab = oTab.Text + "|" + ((SportDocVideo)oTab.Document).VideoItem.Filename + "|" + oDrill.VideoDocs.Count;
+            string sTab = oTab.Text + "|" + ((SportDocVideo)oTab.Document).VideoItem.Filename + "|" + oDrill.VideoDocs.Count
+                + "|" + Field<TD.SandBar.MenuButtonItem>(oMain, "menuButtonItemPrint").Enabled;
 
             string sPath = Path.Combine(oMain.SportCtrl.UserDataPath, "Video." + oMain.SportCtrl.Info.FieldExtension);
             oDrill.FilePath = sPath;
@@ -331,7 +332,8 @@ namespace peltevo.SportPro3.Tests
             string[] aResult = ProgramHarness.Run<string[]>("SoccerPro.exe", typeof(JobsViewTests), "VideoLibrary");
 
             Assert.Equal("1|clip.avi", aResult[0]);
-            Assert.Equal("clip.avi|" + aResult[3] + "|1", aResult[1]);
+            // A video tab cannot be printed.
+            Assert.Equal("clip.avi|" + aResult[3] + "|1|False", aResult[1]);
             Assert.Equal("1|" + aResult[3], aResult[2]);
         }
 
