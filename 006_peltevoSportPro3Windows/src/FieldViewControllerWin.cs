@@ -336,7 +336,6 @@ namespace peltevo.SportPro3.Windows
 
 			MainWindow.ShowDrillToolbars(true);
 
-			//#5634 OK
 			MainWindow.SetToolbar();
 			oFieldView.SetToolbar();
 			oFieldView.ViewActive();
@@ -803,8 +802,7 @@ namespace peltevo.SportPro3.Windows
 				Document.FieldInfo.Rotate();
 				Document.Data.Rotate(Document.FieldInfo.FieldSize);
 
-				//#5634 OK
-				//to fix bug #5617 SDT18 field toolbar shows wrong rotate option
+				//the rotate buttons show the new orientation;
 				//however this will mean that when severy documents are open only one 
 				//menu will change - the current activated menu - not the deactivated menu
 				//even if the document is the deactivated one.
@@ -833,8 +831,7 @@ namespace peltevo.SportPro3.Windows
 				Document.FieldInfo.Rotate();
 				Document.Data.Rotate(Document.FieldInfo.FieldSize);
 
-				//#5634 OK
-				//to fix bug #5617 SDT18 field toolbar shows wrong rotate option
+				//the rotate buttons show the new orientation;
 				//however this will mean that when severy documents are open only one 
 				//menu will change - the current activated menu - not the deactivated menu
 				//even if the document is the deactivated one.
@@ -922,7 +919,6 @@ namespace peltevo.SportPro3.Windows
 		/// </summary>
 		public override void View_SetToolbarPlaying(bool flagEnable)
 		{
-			//#5634 OK
 			oFieldView.SetMenuWhenPlaying(flagEnable);
 			MainWindow.SetMenuWhenPlaying(flagEnable, Document.Data);
 		}
@@ -969,7 +965,6 @@ namespace peltevo.SportPro3.Windows
 		/// </summary>
 		public override void ShowUploadToSportplanReminder()
 		{
-			//#5634 OK
 			if (ApplicationSettings.GetValue("ShowUploadToSportplanMessage", true))
 			{
 				ReminderUploadForm oReminder = new ReminderUploadForm();
