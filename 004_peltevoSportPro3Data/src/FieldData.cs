@@ -598,16 +598,16 @@ namespace peltevo.SportPro3.Data
 
 
             // Match ref association for selected association 
-            foreach (int gg in refAssocationMap.Keys)
+            foreach (int iAssociationId in refAssocationMap.Keys)
             {
-                int iRr = this.Associations.IndexOf(gg);
-                int iRef = this.Associations.IndexOf(refAssocationMap[gg]);
-                if (iRr < 0 || iRef < 0) { continue; }
-                ItemAssociation rr = this.Associations[iRr];
-                if (refAssocationMap[gg] != 0)
+                int iAssociation = this.Associations.IndexOf(iAssociationId);
+                int iRef = this.Associations.IndexOf(refAssocationMap[iAssociationId]);
+                if (iAssociation < 0 || iRef < 0) { continue; }
+                ItemAssociation oRefSource = this.Associations[iAssociation];
+                if (refAssocationMap[iAssociationId] != 0)
                 {
                     // Entries whose ids were not loaded are skipped above.
-                    rr.RefAssociation = this.Associations[iRef];
+                    oRefSource.RefAssociation = this.Associations[iRef];
                 }
             }
 
