@@ -548,24 +548,10 @@ namespace peltevo.SportPro3.Data
                 oResponse.Close();
 
             }
-            catch (WebException w)
+            // An answer that is no version number counts as no answer.
+            catch (Exception w) when (w is WebException || w is FormatException || w is ArgumentException || w is OverflowException)
             {
                 Logging.WriteToLog(w.Message);
-                sUpdaterFile = "Could not contact server.";
-            }
-            catch (FormatException f)
-            {
-                Logging.WriteToLog(f.Message);
-                sUpdaterFile = "Could not contact server.";
-            }
-            catch (ArgumentException a)
-            {
-                Logging.WriteToLog(a.Message);
-                sUpdaterFile = "Could not contact server.";
-            }
-            catch (OverflowException o)
-            {
-                Logging.WriteToLog(o.Message);
                 sUpdaterFile = "Could not contact server.";
             }
             return sUpdaterFile;
