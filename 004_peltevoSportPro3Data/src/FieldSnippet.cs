@@ -175,15 +175,9 @@ namespace peltevo.SportPro3.Data {
           UndoPaste         oUndoItem;
           oUndoItem        = new UndoPaste();
           oUndoItem.Action  = enUndoAction.Add;
-          // The undo entry keeps its own snippet holding this paste's state, and AddedItems lists what to remove.
-          FieldSnippet oUndoSnippet = new FieldSnippet();
-          oUndoSnippet.oData         = oData;
-          oUndoSnippet.oSportCtrl    = oSportCtrl;
-          oUndoSnippet.fieldSize     = fieldSize;
-          oUndoSnippet.hashItemList  = hashItemList;
-          oUndoSnippet.hashPointList = hashPointList;
-          oUndoSnippet.alNewItems    = alNewItems;
-          oUndoItem.Snippet = oUndoSnippet;
+          // The undo entry keeps its own copy of this snippet, holding this paste's state, and
+          // AddedItems lists what to remove. The next paste starts new lists.
+          oUndoItem.Snippet = (FieldSnippet)MemberwiseClone();
           oUndoItem.LayerId = iLayerId;
           oCurrentData.UndoList.Add(oUndoItem);
           oCurrentData.RebuildItemAssociations();
