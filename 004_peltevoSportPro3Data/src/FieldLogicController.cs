@@ -1754,7 +1754,6 @@ namespace peltevo.SportPro3.Data
                     oItem.CurvePoint = null;
                     if (oItem.CurvePoint2 != null)
                     {
-                        ((FieldData.ItemLine)oUndo.Item).CurvePoint2 = oItem.CurvePoint2;
                         this.Data.Points.Remove(oItem.CurvePoint2);
                         oItem.CurvePoint2 = null;
                     }
