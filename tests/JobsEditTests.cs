@@ -305,11 +305,24 @@ namespace peltevo.SportPro3.Tests
             oView.FieldLogic.ProcessToolAction(FieldTools.enButtonType.DrawDelayLine, new FieldPoint(100, 350));
             Drag(oView, 100, 350, 300, 200);
             string sDelayed = (oData.Items.GetMaxNumberFrames() > iFrames).ToString();
+            // A second run that waits for the goalkeeper's run
+            Place(oView, "Red Player", 100, 100);
+            DrawLine(oView, 100, 100, 300, 100, "Run");
+            Click(oView, 100, 100);
+            oView.FieldLogic.ProcessToolAction(FieldTools.enButtonType.DrawDelayLine, new FieldPoint(100, 100));
+            Drag(oView, 100, 100, 300, 350);
             // Draw Player Tag Line from the goalkeeper to the blue player
             Click(oView, 100, 350);
             oView.FieldLogic.ProcessToolAction(FieldTools.enButtonType.DrawTagLine, new FieldPoint(100, 350));
             Drag(oView, 100, 350, 100, 200);
-            return new string[] { CountLines(oData, enAssociationMode.Delay).ToString(), sDelayed, CountLines(oData, enAssociationMode.Tag).ToString() };
+            string sDelays = CountLines(oData, enAssociationMode.Delay).ToString();
+            // The goalkeeper's run deleted, then every undo step of the delete undone, brings each of
+            // its delays back once.
+            int iUndo = oData.UndoList.Count;
+            oData.DeleteItem(LineByType(oData, "Run"));
+            for (int i = oData.UndoList.Count - iUndo; i > 0; i--)
+                oView.View_Undo();
+            return new string[] { sDelays, sDelayed, CountLines(oData, enAssociationMode.Tag).ToString(), CountLines(oData, enAssociationMode.Delay).ToString() };
         }
 
         [Fact]
@@ -317,7 +330,7 @@ namespace peltevo.SportPro3.Tests
         {
             string[] aResult = ProgramHarness.Run<string[]>("SoccerPro.exe", typeof(JobsEditTests), "DelayAndTagLines");
 
-            Assert.Equal(new string[] { "1", "True", "1" }, aResult);
+            Assert.Equal(new string[] { "2", "True", "1", "2" }, aResult);
         }
 
         #endregion

@@ -649,14 +649,13 @@ namespace peltevo.SportPro3.Data
                 oUndo.Action = enUndoAction.Remove;
                 oUndo.Item = null;
                 oUndo.Point = null;
-                // One undo step holds all the delay links, but it is added to the undo list once
-                // per link.
+                // One undo step holds all the delay links.
                 foreach (ItemAssociation oTempAss in oAssList)
                 {
                     Associations.Remove(oTempAss);
                     oUndo.Associations.Add(oTempAss);
-                    this.UndoList.Add(oUndo);
                 }
+                this.UndoList.Add(oUndo);
                 Associations.RemoveItemAssociation(oUndo.Associations);
                 bOK = true;
             }

@@ -19,7 +19,7 @@ namespace peltevo.SportPro3.Data
         private Int32 iLayerId;            // Ebene auf der sich die Figur befindet
 		private bool bIsSelected;          // Gibt an, ob die Figur selektiert wurde
         private enPointMode iMode;         // Charakteristik des Punktes
-        private float fCurrentScale;       // Zoomgröße
+        private float fCurrentScale = 1f;  // Zoomgröße
 		private float _angle;
 
         #endregion

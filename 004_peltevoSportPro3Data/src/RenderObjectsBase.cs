@@ -484,18 +484,18 @@ namespace peltevo.SportPro3.Data
               break;
             case enPlayLineMode.Last:
               // Last draws only the association just before the current one. With current OrderId
-              // 5, only OrderId 6 matches, because 5 == 6 - 1.
-              if(oCurrentAss.OrderId == oAss.OrderId - 1)
+              // 5, only OrderId 4 matches.
+              if(oAss.OrderId == oCurrentAss.OrderId - 1)
                 bCanDraw = true;
               break;
             case enPlayLineMode.Next:
               // Next draws the current association and the one after it. With current OrderId 5,
-              // OrderId 4 also matches, because 5 == 4 + 1.
+              // OrderId 6 also matches.
               if (oCurrentAss.ItemId == oAss.ItemId)
               {
                 bCanDraw = true;
               }
-              else if (oCurrentAss.OrderId == oAss.OrderId + 1)
+              else if (oAss.OrderId == oCurrentAss.OrderId + 1)
               {
                 bCanDraw = true;
               }

@@ -150,13 +150,12 @@ namespace peltevo.SportPro3.Data
                 xmlStream = System.Reflection.Assembly.GetExecutingAssembly().
                                               GetManifestResourceStream(sAssembly);
 
-                //
-                // Can't reference the XSD becuase the samples use the wrong namespace !!!!
-
+                // The schema types the numeric columns that LoadData casts directly, such as
+                // PixelScale, as the other Open methods read it.
                 oDataSet = new DataSet();
-                // No schema is read first, so column types are inferred as strings. Numeric
-                // columns that LoadData casts directly, such as PixelScale, may then fail and give
-                // false.
+                oDataSet.ReadXmlSchema(System.Reflection.Assembly.GetExecutingAssembly().
+                                         GetManifestResourceStream("peltevo.SportPro3.Data.XML.SportInfo.xsd"));
+                oDataSet.EnforceConstraints = false;
                 oDataSet.ReadXml(xmlStream);
                 bLoaded = LoadData();
             }

@@ -287,6 +287,18 @@ namespace peltevo.SportPro3.Windows
 		{
 			PrintPreviewForm oForm = new PrintPreviewForm();
 			System.Drawing.Printing.PrintDocument pdoc = new System.Drawing.Printing.PrintDocument();
+			SportDocDrill oDrill = new SportDocDrill(MainCtrl.Instance.AppInfo, oSportCtrl, null);
+
+			// The drill's own file name titles its page.
+			oDrill.FilePath = sTitle + "." + oSportCtrl.Info.FieldExtension;
+			oDrill.Data = oFieldData;
+			oDrill.FieldInfo = oFieldInfo;
+
+			oForm.FieldTitle = sTitle;
+			oForm.DocumentPrint = pdoc;
+			oForm.Document = oDrill;
+			oForm.MainWindow = (MainWindow)this.Owner;
+			oForm.Export(sPath, "pdf");
 		}
 
 		public void SaveFieldToImage(string sPath, string sThumb, ImageFormat imgFormat, FieldData oFieldData, FieldInfo oFieldInfo)

@@ -259,10 +259,17 @@ namespace peltevo.SportPro3.Windows
 		{
 			PrintPreviewForm	oPrint = new PrintPreviewForm();
 			System.Drawing.Printing.PrintDocument oDoc = new System.Drawing.Printing.PrintDocument();
+			SportDocDrill		oDrill = new SportDocDrill(MainCtrl.Instance.AppInfo, oSportCtrl, null);
+
+			// The drill's own file name titles its page.
+			oDrill.FilePath = sTitle + "." + oSportCtrl.Info.FieldExtension;
+			oDrill.Data = oFieldData;
+			oDrill.FieldInfo = oFieldInfo;
 
 			oPrint.FieldTitle = sTitle;
 			oPrint.DocumentPrint = oDoc;
-			oPrint.Document = null;
+			oPrint.Document = oDrill;
+			oPrint.MainWindow = (MainWindow)this.Owner;
 			
 			oPrint.Export(sPath, "pdf");
 		}

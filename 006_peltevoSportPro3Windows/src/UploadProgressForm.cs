@@ -413,11 +413,15 @@ namespace peltevo.SportPro3.Windows
 
         /// <summary>
         /// The whole file is read into memory and posted as a multipart form with the stored
-        /// account details and the drill details. Returns the server's reply text, or "uploadError"
-        /// if the post fails. A file that cannot be opened throws to the caller.
+        /// account details and the drill details. Returns the server's reply text, "uploadError" if
+        /// the post fails, or "cancelled" without posting once Cancel was pressed, which stops the
+        /// steps after it. A file that cannot be opened throws to the caller.
         /// </summary>
         private string UploadFile(int iNo, string sPath, string sFilename, string sMime)
         {
+            if (backgroundWorker1.CancellationPending)
+                return "cancelled";
+
             FileStream SourceStream = new FileStream(sPath, FileMode.Open, FileAccess.Read);
             byte[] fileData = new byte[SourceStream.Length];
             SourceStream.Read(fileData, 0, fileData.Length);
