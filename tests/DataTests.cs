@@ -132,6 +132,15 @@ namespace peltevo.SportPro3.Tests
         }
 
         [Fact]
+        public void FigureNeverZoomedScalesFromNoZoom()
+        {
+            FieldPoint oPoint = new FieldPoint(50f, 40f);
+            oPoint.Scale(2f);
+
+            Assert.Equal(new float[] { 100f, 80f, 24f }, new float[] { oPoint.X, oPoint.Y, oPoint.PointW });
+        }
+
+        [Fact]
         public void SportDefinitionLoadsAgainstEmbeddedSchema()
         {
             PassLicenceGate();

@@ -35,6 +35,8 @@ namespace peltevo.SportPro3.Tests
             private List<string> alRequests = new List<string>();
             public string Base;
             public string Latest = "99.0.0.0";
+            /// <summary>Posts answered at once; each later post is answered after 3 s.</summary>
+            public int PostsBeforeHold = int.MaxValue;
 
             public Server()
             {
@@ -60,6 +62,8 @@ namespace peltevo.SportPro3.Tests
                     string sBody = new StreamReader(oContext.Request.InputStream, Encoding.GetEncoding(28591)).ReadToEnd();
                     lock (alRequests)
                         alRequests.Add(oContext.Request.HttpMethod + " " + sPath + "\n" + sBody);
+                    if (oContext.Request.HttpMethod == "POST" && --PostsBeforeHold < 0)
+                        Thread.Sleep(3000);
                     byte[] aReply = Encoding.UTF8.GetBytes(sPath.EndsWith("feed.xml") ? sFeed : sPath.EndsWith(".txt") ? Latest : "success");
                     oContext.Response.ContentLength64 = aReply.Length;
                     oContext.Response.OutputStream.Write(aReply, 0, aReply.Length);
@@ -273,6 +277,26 @@ namespace peltevo.SportPro3.Tests
                 return alSeen.Count == 2;
             });
             oMain.UploadToSportplan();
+            // Uploaded again with Cancel pressed on the progress dialog at once; the upload dialog
+            // is then closed and the progress dialog's worker left to end.
+            Form oProgress = null;
+            int iStep = 0;
+            ProgramHarness.WhenShown(delegate(Form oForm)
+            {
+                if (iStep == 0 && oForm is SportPlanUploadForm)
+                    Press(oForm, "Upload");
+                else if (iStep == 1 && oForm is UploadProgressForm)
+                    Press(oProgress = oForm, "Cancel");
+                else if (iStep == 2 && oForm.GetType().Name == "MessageBoxForm")
+                    Press(oForm, "OK");
+                else if (iStep == 3 && oForm is SportPlanUploadForm)
+                    Press(oForm, "Cancel");
+                else
+                    return false;
+                return ++iStep == 4;
+            });
+            oMain.UploadToSportplan();
+            Pump(delegate() { return !Field<System.ComponentModel.BackgroundWorker>(oProgress, "backgroundWorker1").IsBusy; });
             File.Delete(sPath);
             return string.Join("|", alSeen.ToArray()) + "|" + oSize.Width + "x" + oSize.Height + "|" + oMain.GetActiveDocumentSportDrill().FileName;
         }
@@ -294,6 +318,7 @@ namespace peltevo.SportPro3.Tests
             using (Server oServer = new Server())
             {
                 string sDir = UserDir(oServer);
+                oServer.PostsBeforeHold = 5;
                 try
                 {
                     string sSeen = ProgramHarness.Run<string>("SoccerPro.exe", typeof(JobsServersTests), "Upload", sDir);
@@ -305,7 +330,9 @@ namespace peltevo.SportPro3.Tests
                     foreach (string sRequest in aRequests)
                         if (sRequest.StartsWith("POST /drills/ChalkBoard/AnimatorUpload.do\n"))
                             alUploads.Add(sRequest);
-                    Assert.Equal(5, alUploads.Count);
+                    // Five files from the upload; the cancelled one sends at most the file in flight
+                    // when Cancel was pressed (its posts are held).
+                    Assert.InRange(alUploads.Count, 5, 6);
                     Assert.Contains(alUploads, delegate(string s) { return s.Contains(".spf\"\r\nContent-Type: text/xml") && s.Contains("<SportProDB>") && s.Contains("name=\"demo\"\r\n\r\ntrue"); });
                     Assert.NotEqual(UploadedFile(alUploads, aSeen[3] + ".png"), UploadedFile(alUploads, aSeen[3] + "_bw.png"));
                     // The movie's frame (a RECT of twips after the 8-byte header) and the SVG's size.

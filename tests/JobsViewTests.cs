@@ -280,7 +280,24 @@ namespace peltevo.SportPro3.Tests
                 return true;
             });
             Call(oView.View, "menuButtonItemFullScreen_Activate", null);
-            return new string[] { sPlayed, sStopped, sSlower, sFull };
+
+            // Play line modes Last and Next on a player's two runs: the lines drawn at the second
+            // run's last frame and at the first run's first frame.
+            FieldViewControllerWin oRuns = NewDrill(oMain);
+            FieldData.Item oRunner = Place(oRuns, "Blue Player", 100, 300);
+            DrawLine(oRuns, 100, 300, 300, 300, "Run");
+            DrawLine(oRuns, 300, 300, 500, 300, "Run");
+            FieldData.ItemAssociationList oTrace = oRunner.TraceAssociation;
+            RenderObjectsBase oRender = oRuns.RenderObjects;
+            MethodInfo oCanRender = typeof(RenderObjectsBase).GetMethod("CanRenderLine", BindingFlags.Instance | BindingFlags.NonPublic);
+            string sModes = "";
+            foreach (enPlayLineMode iMode in new enPlayLineMode[] { enPlayLineMode.Last, enPlayLineMode.Next })
+            {
+                oRender.Config.PlayLineMode = iMode;
+                int iFrame = iMode == enPlayLineMode.Last ? oRuns.Document.Data.Items.GetMaxNumberFrames() : 1;
+                sModes += iMode + ":" + oCanRender.Invoke(oRender, new object[] { oTrace[0], iFrame }) + "," + oCanRender.Invoke(oRender, new object[] { oTrace[1], iFrame }) + " ";
+            }
+            return new string[] { sPlayed, sStopped, sSlower, sFull, oTrace.Count + " " + sModes.Trim() };
         }
 
         [Fact]
@@ -288,7 +305,7 @@ namespace peltevo.SportPro3.Tests
         {
             string[] aResult = ProgramHarness.Run<string[]>("SoccerPro.exe", typeof(JobsViewTests), "Animate");
 
-            Assert.Equal(new string[] { "True|True|True", "0|Move", "True", "True|True" }, aResult);
+            Assert.Equal(new string[] { "True|True|True", "0|Move", "True", "True|True", "2 Last:True,False Next:True,True" }, aResult);
         }
 
         #endregion
