@@ -298,6 +298,8 @@ namespace peltevo.SportPro3.Data
 				{
 					oNew = new FieldSize(oNew.Height, oNew.Width);
 				}
+				ItemPoint.PointW = oNew.Width;
+				ItemPoint.PointH = oNew.Height;
 				// Rebuilds the marker points from the current item size, using the zone type
 				// stored by the last CreateMakerPoints call.
 				CreateMakerPoints(iZoneType);
