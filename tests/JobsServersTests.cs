@@ -469,11 +469,19 @@ namespace peltevo.SportPro3.Tests
                                     continue;
                                 if (oForm is EvaluationForm)
                                 {
+                                    string sText = null;
+                                    bool bContinue = false;
                                     oForm.Invoke((MethodInvoker)delegate()
                                     {
-                                        EvalText = Field<Label>(oForm, "labelDays").Text;
-                                        ContinueOffered = Field<Button>(oForm, "buttonContinue").Enabled;
+                                        sText = Field<Label>(oForm, "labelDays").Text;
+                                        bContinue = Field<Button>(oForm, "buttonContinue").Enabled;
                                     });
+                                    // The dialog sets its text and its Continue button on Load:
+                                    // until then it is looked at again the next round.
+                                    if (sText == "")
+                                        continue;
+                                    EvalText = sText;
+                                    ContinueOffered = bContinue;
                                     Press(oForm, ContinueOffered && !bCancel ? "Continue" : "Cancel");
                                     alPressed.Add(oForm);
                                 }
