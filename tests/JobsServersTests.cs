@@ -330,8 +330,10 @@ namespace peltevo.SportPro3.Tests
                     foreach (string sRequest in aRequests)
                         if (sRequest.StartsWith("POST /drills/ChalkBoard/AnimatorUpload.do\n"))
                             alUploads.Add(sRequest);
-                    // Five files from the upload; the cancelled one sends at most the file in flight
-                    // when Cancel was pressed (its posts are held).
+                    // Five files from the upload (its id); the cancelled one sends at most the file in
+                    // flight when Cancel was pressed (its posts are held).
+                    Func<string, string> fId = delegate(string s) { return s.Substring(s.IndexOf("name=\"id\"\r\n\r\n") + 13, 36); };
+                    Assert.Equal(5, alUploads.FindAll(delegate(string s) { return fId(s) == fId(alUploads[0]); }).Count);
                     Assert.InRange(alUploads.Count, 5, 6);
                     Assert.Contains(alUploads, delegate(string s) { return s.Contains(".spf\"\r\nContent-Type: text/xml") && s.Contains("<SportProDB>") && s.Contains("name=\"demo\"\r\n\r\ntrue"); });
                     Assert.NotEqual(UploadedFile(alUploads, aSeen[3] + ".png"), UploadedFile(alUploads, aSeen[3] + "_bw.png"));
